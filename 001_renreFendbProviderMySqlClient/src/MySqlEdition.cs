@@ -1,0 +1,35 @@
+namespace renreFen.dbProvider.MySqlClient
+{
+	/// <summary>
+	/// Summary description for MySqlEdition.
+	/// </summary>
+	internal class MySqlEdition
+	{
+		internal enum Editions
+		{
+			Personal,
+			Enterprise,
+			Site,
+		}
+		/// <summary>
+		/// The edition is never changed after this point, so CurrentEdition is always Personal.
+		/// </summary>
+		private static MySqlEdition.Editions m_CurrentEdition = MySqlEdition.Editions.Personal;
+		private static bool m_Debug = false;
+
+		internal MySqlEdition()
+		{
+
+		}
+
+		internal static MySqlEdition.Editions CurrentEdition
+		{
+			get {return m_CurrentEdition;}
+		}
+
+		internal static bool Debug
+		{
+			get {return m_Debug;}
+		}
+	}
+}
