@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace xbot
+{
+	public class About : Form
+	{
+		public About(string version) { }
+	}
+}

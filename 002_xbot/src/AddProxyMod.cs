@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace xbot
+{
+	public class AddProxyMod : Form
+	{
+		public AddProxyMod() { }
+	}
+}

@@ -1,0 +1,10 @@
+using System.Data;
+using System.Windows.Forms;
+
+namespace xbot
+{
+	public class ModifyAccount : Form
+	{
+		public ModifyAccount(IDbCommand DbCommand, string account) { }
+	}
+}
