@@ -12,7 +12,7 @@ namespace renreFen.dbProvider.MySqlClient
 	/// <summary>
 	/// Summary description for MySqlDataReader.
 	/// </summary>
-	public class MySqlDataReader : IDataReader
+	public class MySqlDataReader : IDataReader, IEnumerable
 	{
 		/// <summary>
 		/// One entry per column for the current row: raw server bytes, or null when the field is
@@ -425,7 +425,7 @@ namespace renreFen.dbProvider.MySqlClient
 			try
 			{
 				// check that we are not a local engine
-				if (MySqlEdition.CurrentEdition == MySqlEdition.Editions.Personal)
+				if (MySqlEdition.CurrentEdition == MySqlEdition.Edition.Personal)
 					throw new InvalidOperationException("This edition of the provider does not " +
 						"support different character sets.");
 
@@ -456,7 +456,7 @@ namespace renreFen.dbProvider.MySqlClient
 			{
 				// As in the string overload, this throws for the Personal edition, which is the
 				// only edition ever set.
-				if (MySqlEdition.CurrentEdition == MySqlEdition.Editions.Personal)
+				if (MySqlEdition.CurrentEdition == MySqlEdition.Edition.Personal)
 					throw new InvalidOperationException("This edition of the provider does not " +
 						"support different character sets.");
 

@@ -5,7 +5,7 @@ namespace renreFen.dbProvider.MySqlClient
 	/// </summary>
 	internal class MySqlEdition
 	{
-		internal enum Editions
+		internal enum Edition
 		{
 			Personal,
 			Enterprise,
@@ -14,7 +14,7 @@ namespace renreFen.dbProvider.MySqlClient
 		/// <summary>
 		/// The edition is never changed after this point, so CurrentEdition is always Personal.
 		/// </summary>
-		private static MySqlEdition.Editions m_CurrentEdition = MySqlEdition.Editions.Personal;
+		private static MySqlEdition.Edition m_CurrentEdition = MySqlEdition.Edition.Personal;
 		private static bool m_Debug = false;
 
 		internal MySqlEdition()
@@ -22,7 +22,7 @@ namespace renreFen.dbProvider.MySqlClient
 
 		}
 
-		internal static MySqlEdition.Editions CurrentEdition
+		internal static MySqlEdition.Edition CurrentEdition
 		{
 			get {return m_CurrentEdition;}
 		}

@@ -44,6 +44,15 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 		private const int CLIENT_LOCAL_FILES = 128;
 		private const int CLIENT_IGNORE_SPACE = 256;
 
+		/// <summary>
+		/// Command codes that callers pass to SendCommand.
+		/// </summary>
+		internal sealed class CommandSet
+		{
+			internal const int InitDB = Protocol.INIT_DB;
+			internal const int Ping = Protocol.PING;
+		}
+
 
 
 		internal DbComm()
