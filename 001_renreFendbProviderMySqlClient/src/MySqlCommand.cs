@@ -261,7 +261,7 @@ namespace renreFen.dbProvider.MySqlClient
 					StringBuilder sbTmpParm = new StringBuilder();
 					sbTmpParm.Append(parameter.ParameterName);
 					if(parameter.IsNullable && parameter.Value.GetType()==typeof(DBNull))
-						m_ExecuteText = m_ExecuteText.Replace(sbTmpParm.ToString(), "NULL");
+						ReplaceParameter(sbTmpParm.ToString(), "NULL");
 					else
 					{
 						switch(parameter.DbType)
@@ -271,7 +271,7 @@ namespace renreFen.dbProvider.MySqlClient
 								sParmV = sParmV.Replace("\\","\\\\").Replace("'","\\'");
 								oParmValue.Append("'").Append(sParmV);
 								oParmValue.Append("'");
-								m_ExecuteText = m_ExecuteText.Replace(sbTmpParm.ToString(), oParmValue.ToString());
+								ReplaceParameter(sbTmpParm.ToString(), oParmValue.ToString());
 								break;
 							case DbType.DateTime:
 							case DbType.Date:
@@ -283,31 +283,66 @@ namespace renreFen.dbProvider.MySqlClient
 								oParmValue.Append(oDate.Minute).Append(":").Append(oDate.Second);
 								oParmValue.Append(".").Append(oDate.Millisecond);
 								oParmValue.Append("'");
-								m_ExecuteText = m_ExecuteText.Replace(sbTmpParm.ToString(), oParmValue.ToString());
+								ReplaceParameter(sbTmpParm.ToString(), oParmValue.ToString());
 								break;
 							case DbType.Binary:
 								byte[] b = (byte[])parameter.Value;
 								oParmValue.Append("'").Append(EncodeBytes(b));
 								oParmValue.Append("'");
-								m_ExecuteText = m_ExecuteText.Replace(sbTmpParm.ToString(), oParmValue.ToString());
+								ReplaceParameter(sbTmpParm.ToString(), oParmValue.ToString());
 								break;
 							default:
 								object oValue = parameter.Value;
 								if(IsNumericValue(oValue))
-									m_ExecuteText = m_ExecuteText.Replace(sbTmpParm.ToString(), Convert.ToString(oValue));
+									ReplaceParameter(sbTmpParm.ToString(), Convert.ToString(oValue));
 								else
 								{
 									string sOtherV = Convert.ToString(oValue);
 									sOtherV = sOtherV.Replace("\\","\\\\").Replace("'","\\'");
 									oParmValue.Append("'").Append(sOtherV);
 									oParmValue.Append("'");
-									m_ExecuteText = m_ExecuteText.Replace(sbTmpParm.ToString(), oParmValue.ToString());
+									ReplaceParameter(sbTmpParm.ToString(), oParmValue.ToString());
 								}
 								break;
 						}
 					}
 				}
 			}
+		}
+
+
+
+		/// <summary>
+		/// Writes a value in place of a parameter name. An unnamed parameter ("?") takes the last ?
+		/// outside quoted text; the walk from the end of the sorted list reaches unnamed parameters
+		/// last to first, so each ? gets the value bound for it.
+		/// </summary>
+		private void ReplaceParameter(string name, string value)
+		{
+			if (name != "?")
+			{
+				m_ExecuteText = m_ExecuteText.Replace(name, value);
+				return;
+			}
+			int last = -1;
+			char quote = '\0';
+			for (int i = 0; i < m_ExecuteText.Length; i++)
+			{
+				char c = m_ExecuteText[i];
+				if (quote != '\0')
+				{
+					if (c == '\\')
+						i++;
+					else if (c == quote)
+						quote = '\0';
+				}
+				else if (c == '\'' || c == '"' || c == '`')
+					quote = c;
+				else if (c == '?')
+					last = i;
+			}
+			if (last != -1)
+				m_ExecuteText = m_ExecuteText.Substring(0, last) + value + m_ExecuteText.Substring(last + 1);
 		}
 
 
