@@ -21,6 +21,7 @@ namespace xbot
 		private string			m_strTriggerType;
 		private string			m_strOutputType;
 		private bool			m_boolProcessInMain;
+		private bool			m_boolConfigurable;
 
 		
 		public bool ValidCommand
@@ -68,6 +69,10 @@ namespace xbot
 		{
 			get {return m_boolProcessInMain;}
 		}
+		public bool Configurable
+		{
+			get {return m_boolConfigurable;}
+		}
 
 
 
@@ -104,6 +109,7 @@ namespace xbot
 			m_strTriggerType		= "";
 			m_strOutputType			= "";
 			m_boolProcessInMain		= false;
+			m_boolConfigurable		= false;
 		}
 
 		public void LoadCommandInfo(string Cmd)
@@ -139,6 +145,7 @@ namespace xbot
 					m_strHelpText				= dr["CommandHelp"].ToString();
 					m_strTriggerType			= dr["TriggerType"].ToString();
 					m_strOutputType				= dr["OutputType"].ToString();
+					m_boolConfigurable			= dr.GetBoolean(dr.GetOrdinal("Configurable"));
 
 				}
 				else
