@@ -156,7 +156,7 @@ namespace xbot
 			m_boolEnabled = true;
 		}
 
-		private static string AddParameter(IDbCommand DbCommand, string name, object value)
+		internal static string AddParameter(IDbCommand DbCommand, string name, object value)
 		{
 			IDbDataParameter param = DbCommand.CreateParameter();
 			param.ParameterName = "@" + name;
