@@ -172,9 +172,14 @@ namespace xbot
 
 		private void WhisperForm_Load(object sender, System.EventArgs e)
 		{
-			int systemMenu  =  GetSystemMenu(Handle.ToInt32(), 0);	
-			RemoveMenu(systemMenu, 6, 1024);
-			RemoveMenu(systemMenu, 5, 1024);
+			// User32's system menu calls are missing outside Windows; the window works without them.
+			try
+			{
+				int systemMenu  =  GetSystemMenu(Handle.ToInt32(), 0);	
+				RemoveMenu(systemMenu, 6, 1024);
+				RemoveMenu(systemMenu, 5, 1024);
+			}
+			catch{}
 		}	
 	}
 }
