@@ -51,8 +51,9 @@ namespace xbot
 						else
 						{
 							// Unbanning resets the status to "Normal", clearing any strike count
-							// as well.
+							// and strike state as well.
 							myAccount.Status = "Normal";
+							myAccount.StrikeState = false;
 							myAccount.StatusDate = System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 							myAccount.StatusReason = "Unbanned by " + AcctName;
 							myAccount.Update();
