@@ -146,6 +146,52 @@ namespace Xbot.Tests
 		}
 
 		/// <summary>
+		/// Runs an entry of the Action drop-down on the selected accounts, with text in the
+		/// message box.
+		/// </summary>
+		public void Action(string action, string text, params string[] accounts)
+		{
+			Select(accounts);
+			((ComboBox)Get("drpAction")).SelectedItem = action;
+			((TextBox)Get("txtMessage")).Text = text;
+			Click("btnAction_Click");
+		}
+
+		/// <summary>
+		/// Clicks an entry of the channel list's context menu for the selected accounts.
+		/// </summary>
+		public void Context(string handler, string text, params string[] accounts)
+		{
+			Select(accounts);
+			((TextBox)Get("txtMessage")).Text = text;
+			Click(handler);
+		}
+
+		/// <summary>
+		/// Runs the action and answers Yes to the confirmation it asks for.
+		/// </summary>
+		public void AnswerYes(System.Action action)
+		{
+			System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
+			t.Interval = 200;
+			t.Tick += delegate
+			{
+				foreach (Form f in new ArrayList(Application.OpenForms))
+					if (f.Modal)
+						f.DialogResult = DialogResult.Yes;
+			};
+			t.Start();
+			try
+			{
+				action();
+			}
+			finally
+			{
+				t.Dispose();
+			}
+		}
+
+		/// <summary>
 		/// Logs another account on with the logon bytes the bot uses and joins it to a channel,
 		/// by default the bot's home channel.
 		/// </summary>

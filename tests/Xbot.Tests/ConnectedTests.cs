@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using xbot;
 using Xunit;
@@ -83,6 +84,65 @@ namespace Xbot.Tests
 				BotHarness.Invoke(wf, "btnSend_Click", null, EventArgs.Empty);
 				h.WaitFor(bob, "1004 WHISPER xbot 0002 \"hey\"");
 				Assert.True(BotHarness.Pump(() => wf.xWhisperWindow.Text.Contains("You said to *bob: hey") || h.Display.Contains("You said to *bob: hey"), 5000));
+			}
+		}
+
+		[Fact]
+		public void ActionDropDownContextMenuAndAccountHistoryActOnAccounts()
+		{
+			using (BotHarness h = new BotHarness())
+			{
+				h.Connect();
+				ChatUser bob = h.User("bob");
+				Assert.True(BotHarness.Pump(() => h.InList("bob"), 5000));
+
+				h.Action("Whisper", "hello bob", "bob");
+				h.WaitFor(bob, "1004 WHISPER xbot 0002 \"hello bob\"");
+				h.Action("Emote", "smiles", "bob");
+				h.WaitFor(bob, "1023 EMOTE xbot 0002 \"smiles\"");
+				h.Action("Profile", "", "bob");
+				h.WaitDisplay("bob has no profile.");
+				h.Action("Whois", "", "bob");
+				h.WaitDisplay("bob is using a Chat client");
+				h.Action("User Info", "", "bob");
+				h.WaitDisplay("Account Name: bob, Rank: Guest");
+				h.Action("Last Seen", "", "bob");
+				h.WaitDisplay("The account bob was last seen");
+				h.Action("Show Linked", "", "bob");
+				h.WaitDisplay("That account is not linked.");
+				h.Action("Show Report", "", "bob");
+				h.WaitDisplay("The following reports are on file:");
+				h.Action("Squelch", "", "bob");
+				h.WaitDisplay("bob has been squelched.");
+				Assert.True(BotHarness.Pump(() => ((ListView)h.Get("lvInChannel")).Items[1].ForeColor == System.Drawing.Color.Orange, 5000));
+				h.Action("Unsquelch", "", "bob");
+				h.WaitDisplay("bob has been unsquelched.");
+				h.Action("Kick", "out", "bob");
+				h.WaitFor(bob, "bob was kicked out of the channel by xbot (out).");
+
+				bob.Send("/join Home");
+				Assert.True(BotHarness.Pump(() => h.InList("bob"), 5000));
+				h.Context("mnuContextPromote_Click", "", "bob");
+				Assert.True(BotHarness.Pump(() => new Account(h.Db.Cmd, "bob").Priv == 50, 5000), h.Display);
+				h.Context("mnuContextDemote_Click", "", "bob");
+				Assert.True(BotHarness.Pump(() => new Account(h.Db.Cmd, "bob").Priv == 10, 5000), h.Display);
+				h.Context("mnuContextDesignate_Click", "", "bob");
+				h.WaitDisplay("bob is your new designated heir.");
+				h.Context("mnuEditUser_Click", "", "bob");
+				Assert.Contains(Application.OpenForms.Cast<Form>(), f => f is ModifyAccount);
+				h.AnswerYes(() => h.Context("mnuContextStrike_Click", "spam", "bob"));
+				h.WaitFor(bob, "bob was banned by xbot (spam).");
+				Assert.Equal("1", new Account(h.Db.Cmd, "bob").Status);
+
+				// The account history keeps bob after he has left; the action takes it from there.
+				ComboBox history = (ComboBox)h.Get("drpAcctHistory");
+				history.SelectedIndex = history.FindStringExact("bob");
+				h.Click("drpAcctHistory_SelectionChangeCommitted");
+				((CheckBox)h.Get("chkAcctHistory")).Checked = true;
+				h.Action("Whois", "");
+				h.WaitDisplay("bob is using a Chat client in the channel Void.");
+				h.AnswerYes(() => h.Action("Ban", "flood"));
+				Assert.True(BotHarness.Pump(() => new Account(h.Db.Cmd, "bob").Status == "Banned", 5000), h.Display);
 			}
 		}
 	}
