@@ -145,5 +145,101 @@ namespace Xbot.Tests
 				Assert.True(BotHarness.Pump(() => new Account(h.Db.Cmd, "bob").Status == "Banned", 5000), h.Display);
 			}
 		}
+
+		[Fact]
+		public void AnswersCommandsTalkedAndWhisperedByRank()
+		{
+			using (BotHarness h = new BotHarness(db => db.Join("bob", "Owner")))
+			{
+				h.Connect();
+				ChatUser carol = h.User("carol");
+				ChatUser bob = h.User("bob");
+				Assert.True(BotHarness.Pump(() => h.InList("bob") && h.InList("carol"), 5000));
+
+				bob.Send("/w xbot @version");
+				h.WaitFor(bob, "1004 WHISPER xbot 0002 \"Xbot version 1.3.31\"");
+				bob.Send("@version");
+				h.WaitFor(carol, "1005 TALK xbot 0002 \"Xbot version 1.3.31\"");
+				// time answers whispers only; a talked one goes unanswered.
+				bob.Send("@time");
+				bob.Send("/w xbot @time");
+				h.WaitFor(bob, "1004 WHISPER xbot 0002 \"The local time is: ");
+				bob.Send("/w xbot @who");
+				h.WaitFor(bob, "\"xbot, carol, bob\"");
+				carol.Send("/w xbot @who");
+				h.WaitFor(carol, "1004 WHISPER xbot 0002 \"You have insufficient rights.\"");
+				Assert.Single(System.Text.RegularExpressions.Regex.Matches(bob.Text + carol.Text, "The local time is"));
+
+				bob.Send("/w xbot @cleardisplay");
+				Assert.True(BotHarness.Pump(() => !h.Display.Contains("bob whispers"), 10000), h.Display);
+			}
+		}
+
+		[Fact]
+		public void OnJoinRecordsGreetsByRankDeliversBotmailAndRebans()
+		{
+			using (BotHarness h = new BotHarness(db =>
+			{
+				db.Exec("update tblPriv set PrivJoinMsg = '' where PrivLevel = 10;");
+				db.Join("alice", "Member");
+				db.Join("bob", "Member");
+				db.Say("bob", "@sendmail carol hello carol");
+				db.Join("dave");
+				db.Exec("update tblUsers set status = 'Banned', statusreason = 'cheater' where accountname = 'dave';");
+			}, "GreetingsEnabled", "True", "CheckBotMailOnJoin", "True", "Moderate", "True"))
+			{
+				h.Connect();
+				ChatUser alice = h.User("alice");
+				h.WaitFor(alice, "1005 TALK xbot 0002 \"Hello alice.\"");
+				ChatUser carol = h.User("carol");
+				ChatUser dave = h.User("dave");
+				h.WaitFor(carol, "1004 WHISPER xbot 0002 \"Botmail From: bob, Sent: ");
+				h.WaitFor(carol, "1004 WHISPER xbot 0002 \"Msg: hello carol\"");
+				h.WaitFor(dave, "dave was banned by xbot (cheater).");
+				Account recorded = new Account(h.Db.Cmd, "carol");
+				Assert.Equal("Guest", recorded.PrivName);
+				Assert.InRange(DateTime.Now - Convert.ToDateTime(recorded.LastSeenDate), TimeSpan.Zero, TimeSpan.FromMinutes(1));
+				Assert.DoesNotContain("Welcome", carol.Text);
+			}
+		}
+
+		[Fact]
+		public void LockoutClientLockoutTagBansAndSpambotModeTurnJoinersAway()
+		{
+			using (BotHarness h = new BotHarness(db =>
+			{
+				db.Exec("insert into tblRestrictedTags (keyword, whisper, message, command, enabled) values ('spam', 1, 'No spam tags.', 'KICK', 1);");
+				db.Exec("insert into tblPermittedTags (keyword, whisper, message, command, enabled) values ('ok', 0, '', 'NONE', 1);");
+			}, "Moderate", "True", "LockoutEnabled", "True", "LockoutRank", "10"))
+			{
+				h.Connect();
+				ChatUser eve = h.User("eve");
+				h.WaitFor(eve, "eve was kicked out of the channel by xbot (You are a victim of lockout mode.).");
+
+				h.Settings.LockoutEnabled = false;
+				h.Settings.LockCHAT = true;
+				h.Settings.ClientLockPrivLevel = 50;
+				h.Settings.ClientLockMethod = "BAN";
+				ChatUser frank = h.User("frank");
+				h.WaitFor(frank, "frank was banned by xbot (Unauthorized clients are not permitted.).");
+
+				h.Settings.LockCHAT = false;
+				h.Settings.TagBanEnabled = true;
+				ChatUser spammer = h.User("bigspam");
+				h.WaitFor(spammer, "1004 WHISPER xbot 0002 \"No spam tags.\"");
+				h.WaitFor(spammer, "bigspam was kicked out of the channel by xbot.");
+				h.Settings.TagBanRestrictMode = false;
+				ChatUser okay = h.User("gok");
+				ChatUser harry = h.User("harry");
+				h.WaitFor(harry, "harry was banned by xbot (Tag banned.).");
+				Assert.DoesNotContain("gok was", harry.Text);
+
+				h.Settings.TagBanEnabled = false;
+				h.Click("mnuSpamBotMode_Click");
+				ChatUser ivan = h.User("ivan");
+				h.Type("/squelch ivan");
+				h.WaitFor(ivan, "ivan was banned by xbot (Autospam protection.).");
+			}
+		}
 	}
 }
