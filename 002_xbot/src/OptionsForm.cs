@@ -1237,7 +1237,6 @@ namespace xbot
       this.groupBox1.Location = new System.Drawing.Point(8, 8);
       this.groupBox1.Name = "groupBox1";
       this.groupBox1.Size = new System.Drawing.Size(552, 168);
-      this.groupBox1.TabStop = false;
       this.groupBox1.Text = "Page sound";
       // 
       // label14
@@ -1331,7 +1330,6 @@ namespace xbot
       this.groupBox4.Location = new System.Drawing.Point(8, 8);
       this.groupBox4.Name = "groupBox4";
       this.groupBox4.Size = new System.Drawing.Size(272, 128);
-      this.groupBox4.TabStop = false;
       this.groupBox4.Text = "Mode";
       // 
       // rdoChat
@@ -1416,7 +1414,6 @@ namespace xbot
       this.groupBox2.Location = new System.Drawing.Point(288, 8);
       this.groupBox2.Name = "groupBox2";
       this.groupBox2.Size = new System.Drawing.Size(272, 212);
-      this.groupBox2.TabStop = false;
       this.groupBox2.Text = "Display";
       // 
       // chkTimestamp
@@ -1616,7 +1613,6 @@ namespace xbot
       this.groupBox3.Location = new System.Drawing.Point(432, 192);
       this.groupBox3.Name = "groupBox3";
       this.groupBox3.Size = new System.Drawing.Size(128, 96);
-      this.groupBox3.TabStop = false;
       this.groupBox3.Text = "Filter";
       // 
       // label17
@@ -1716,7 +1712,6 @@ namespace xbot
       this.groupBox5.Location = new System.Drawing.Point(8, 92);
       this.groupBox5.Name = "groupBox5";
       this.groupBox5.Size = new System.Drawing.Size(552, 216);
-      this.groupBox5.TabStop = false;
       this.groupBox5.Text = "Proxy moderators";
       // 
       // lvProxy
@@ -1855,7 +1850,6 @@ namespace xbot
       this.groupBox6.Location = new System.Drawing.Point(8, 8);
       this.groupBox6.Name = "groupBox6";
       this.groupBox6.Size = new System.Drawing.Size(552, 300);
-      this.groupBox6.TabStop = false;
       this.groupBox6.Text = "Auto-responses to talk";
       // 
       // lvAutoResponse
@@ -2204,7 +2198,6 @@ namespace xbot
       this.groupBox7.Location = new System.Drawing.Point(216, 32);
       this.groupBox7.Name = "groupBox7";
       this.groupBox7.Size = new System.Drawing.Size(168, 120);
-      this.groupBox7.TabStop = false;
       this.groupBox7.Text = "Length";
       // 
       // txtStrikeLength
@@ -2250,7 +2243,6 @@ namespace xbot
       this.groupBox8.Location = new System.Drawing.Point(392, 32);
       this.groupBox8.Name = "groupBox8";
       this.groupBox8.Size = new System.Drawing.Size(168, 120);
-      this.groupBox8.TabStop = false;
       this.groupBox8.Text = "Equals";
       // 
       // label27
@@ -2363,7 +2355,6 @@ namespace xbot
       this.groupBox9.Location = new System.Drawing.Point(8, 8);
       this.groupBox9.Name = "groupBox9";
       this.groupBox9.Size = new System.Drawing.Size(200, 112);
-      this.groupBox9.TabStop = false;
       this.groupBox9.Text = "Database type";
       // 
       // rdoLocalDb
@@ -2400,7 +2391,6 @@ namespace xbot
       this.dfdf.Location = new System.Drawing.Point(216, 8);
       this.dfdf.Name = "dfdf";
       this.dfdf.Size = new System.Drawing.Size(344, 140);
-      this.dfdf.TabStop = false;
       this.dfdf.Text = "MySQL / SQL Server";
       // 
       // label35
@@ -2486,7 +2476,6 @@ namespace xbot
       this.groupBox10.Location = new System.Drawing.Point(8, 8);
       this.groupBox10.Name = "groupBox10";
       this.groupBox10.Size = new System.Drawing.Size(552, 72);
-      this.groupBox10.TabStop = false;
       this.groupBox10.Text = "Lockout mode";
       // 
       // chkLockoutEnabled
@@ -2510,7 +2499,6 @@ namespace xbot
       this.groupBox11.Location = new System.Drawing.Point(8, 88);
       this.groupBox11.Name = "groupBox11";
       this.groupBox11.Size = new System.Drawing.Size(160, 76);
-      this.groupBox11.TabStop = false;
       this.groupBox11.Text = "Action";
       // 
       // rdoLockoutKick
@@ -2536,7 +2524,6 @@ namespace xbot
       this.groupBox12.Location = new System.Drawing.Point(176, 88);
       this.groupBox12.Name = "groupBox12";
       this.groupBox12.Size = new System.Drawing.Size(384, 128);
-      this.groupBox12.TabStop = false;
       this.groupBox12.Text = "Rank and message";
       // 
       // label34
@@ -2601,7 +2588,6 @@ namespace xbot
       this.groupBox13.Location = new System.Drawing.Point(8, 44);
       this.groupBox13.Name = "groupBox13";
       this.groupBox13.Size = new System.Drawing.Size(272, 176);
-      this.groupBox13.TabStop = false;
       this.groupBox13.Text = "Clients to lock out";
       // 
       // chkLockCHAT
@@ -2688,7 +2674,6 @@ namespace xbot
       this.groupBox14.Location = new System.Drawing.Point(288, 44);
       this.groupBox14.Name = "groupBox14";
       this.groupBox14.Size = new System.Drawing.Size(272, 76);
-      this.groupBox14.TabStop = false;
       this.groupBox14.Text = "Action";
       // 
       // rdoLockKick
@@ -2711,7 +2696,6 @@ namespace xbot
       this.groupBox15.Location = new System.Drawing.Point(288, 128);
       this.groupBox15.Name = "groupBox15";
       this.groupBox15.Size = new System.Drawing.Size(272, 92);
-      this.groupBox15.TabStop = false;
       this.groupBox15.Text = "Message";
       // 
       // txtLockMessage
@@ -2729,7 +2713,6 @@ namespace xbot
       this.groupBox16.Location = new System.Drawing.Point(8, 228);
       this.groupBox16.Name = "groupBox16";
       this.groupBox16.Size = new System.Drawing.Size(552, 56);
-      this.groupBox16.TabStop = false;
       this.groupBox16.Text = "Rank";
       // 
       // label45
@@ -2776,7 +2759,6 @@ namespace xbot
       this.groupBox17.Location = new System.Drawing.Point(8, 36);
       this.groupBox17.Name = "groupBox17";
       this.groupBox17.Size = new System.Drawing.Size(552, 48);
-      this.groupBox17.TabStop = false;
       this.groupBox17.Text = "Mode";
       // 
       // rdoRestrictTags
@@ -2885,7 +2867,6 @@ namespace xbot
       this.groupBox18.Location = new System.Drawing.Point(392, 92);
       this.groupBox18.Name = "groupBox18";
       this.groupBox18.Size = new System.Drawing.Size(168, 216);
-      this.groupBox18.TabStop = false;
       this.groupBox18.Text = "Names without a permitted tag";
       // 
       // label51
