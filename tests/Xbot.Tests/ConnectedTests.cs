@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using xbot;
@@ -147,9 +148,13 @@ namespace Xbot.Tests
 		}
 
 		[Fact]
-		public void AnswersCommandsTalkedAndWhisperedByRank()
+		public void AnswersCommandsTalkedAndWhisperedByRankAutoResponsesAndPages()
 		{
-			using (BotHarness h = new BotHarness(db => db.Join("bob", "Owner")))
+			using (BotHarness h = new BotHarness(db =>
+			{
+				db.Join("bob", "Owner");
+				db.Exec("insert into tblAutoResponses (keyword, whisper, message, command, enabled) values ('badword', 0, 'Watch your language.', 'KICK', 1);");
+			}, "PageStartEnabled", "True", "PageRepeat", "True", "PageRepeatInterval", "200"))
 			{
 				h.Connect();
 				ChatUser carol = h.User("carol");
@@ -164,11 +169,20 @@ namespace Xbot.Tests
 				bob.Send("@time");
 				bob.Send("/w xbot @time");
 				h.WaitFor(bob, "1004 WHISPER xbot 0002 \"The local time is: ");
-				bob.Send("/w xbot @who");
-				h.WaitFor(bob, "\"xbot, carol, bob\"");
-				carol.Send("/w xbot @who");
+				carol.Send("/w xbot @page");
 				h.WaitFor(carol, "1004 WHISPER xbot 0002 \"You have insufficient rights.\"");
 				Assert.Single(System.Text.RegularExpressions.Regex.Matches(bob.Text + carol.Text, "The local time is"));
+
+				bob.Send("/w xbot @page");
+				h.WaitFor(bob, "1004 WHISPER xbot 0002 \"Paging. . . Set to repeat every 0 seconds.\"");
+				Assert.True(((Timer)h.Get("tmrPageRepeater")).Enabled);
+				h.Click("mnuSilencePage_Click");
+				h.WaitDisplay("Pager Silenced.");
+				Assert.False(((Timer)h.Get("tmrPageRepeater")).Enabled);
+
+				carol.Send("you BADWORD");
+				h.WaitFor(bob, "1005 TALK xbot 0002 \"Watch your language.\"");
+				h.WaitFor(bob, "carol was kicked out of the channel by xbot.");
 
 				bob.Send("/w xbot @cleardisplay");
 				Assert.True(BotHarness.Pump(() => !h.Display.Contains("bob whispers"), 10000), h.Display);
@@ -239,6 +253,39 @@ namespace Xbot.Tests
 				ChatUser ivan = h.User("ivan");
 				h.Type("/squelch ivan");
 				h.WaitFor(ivan, "ivan was banned by xbot (Autospam protection.).");
+			}
+		}
+
+		[Fact]
+		public void TimersUnbanExpiredStrikesRejoinForUnbansKeepAliveRunWebCommandsAndCaptureTheAddress()
+		{
+			using (BotHarness h = new BotHarness(db => db.Exec("insert into tblStrike (StrikeNumber, StrikeLength) values (1, 10);"),
+				"StrikeCheckInterval", "300", "RegistrationUnbanEnabled", "True", "RegistrationUnbanScanInterval", "1", "CaptureIP", "True", "CaptureIPInterval", "300"))
+			{
+				h.Connect();
+				ChatUser bob = h.User("bob");
+				Assert.True(File.Exists("c:\\xbotwebaddress.txt"));
+
+				// A strike given an hour ago with a ten minute length has run out.
+				h.Type("/ban fred");
+				h.WaitDisplay("fred was banned by xbot.");
+				h.Db.Join("fred");
+				h.Db.Exec("update tblUsers set status = '1', strikestate = 1, statusdate = '" + DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss") + "' where accountname = 'fred';");
+				h.WaitDisplay("fred was unbanned by xbot.");
+				Assert.False(new Account(h.Db.Cmd, "fred").StrikeState);
+
+				h.Db.Exec("insert into tblUnban (AccountName) values ('gina');");
+				h.WaitFor(bob, "1003 LEAVE xbot");
+				h.WaitFor(bob, "1002 JOIN xbot");
+
+				File.WriteAllText("c:\\xbotwebcommand.txt", "/emote says hi from the web");
+				h.WaitFor(bob, "1023 EMOTE xbot 0002 \"says hi from the web\"");
+				Assert.False(File.Exists("c:\\xbotwebcommand.txt"));
+
+				((Timer)h.Get("timer2")).Interval = 300;
+				Assert.True(BotHarness.Pump(() => h.Log.Contains("<XBOT> /whoami"), 5000));
+				h.Wait(1000);
+				Assert.DoesNotContain("You are xbot", h.Display);
 			}
 		}
 	}
