@@ -15,7 +15,7 @@ namespace Xbot.Tests
 	public class ConnectedTests
 	{
 		[Fact]
-		public void ConnectsOnStartupListsOperatorsFirstDisconnectsAndReconnects()
+		public void ConnectsOnStartupListsOperatorsFirstReconnectsAndDisconnects()
 		{
 			using (BotHarness h = new BotHarness("AutoConnectOnLaunch", "True"))
 			{
@@ -32,25 +32,23 @@ namespace Xbot.Tests
 				Assert.True(BotHarness.Pump(() => h.InList("carol"), 5000));
 				Assert.Equal(new string[] {"bob", "xbot", "carol"}, h.List);
 
-				h.Click("mnuDisconnect_Click");
-				h.WaitFor(bob, "1003 LEAVE xbot");
-				Assert.Equal("(disconnected)", h.Label("lblLoggedInAs"));
-				Assert.Empty(h.List);
-
-				h.Connect();
-				h.WaitFor(bob, "1002 JOIN xbot");
-
-				// The server goes away and comes back.
+				// The server goes away and comes back; the retry timer's 10 s is cut to 1 s.
 				((Timer)h.Get("timer3")).Interval = 1000;
 				h.StopServer();
 				h.WaitDisplay("Communication to the remote host has failed.");
 				h.StartServer();
 				Assert.True(BotHarness.Pump(() => h.List.Length == 1 && h.List[0] == "xbot", 15000), h.Display);
+
+				ChatUser dave = h.User("dave");
+				h.Click("mnuDisconnect_Click");
+				h.WaitFor(dave, "1003 LEAVE xbot");
+				Assert.Equal("(disconnected)", h.Label("lblLoggedInAs"));
+				Assert.Empty(h.List);
 			}
 		}
 
 		[Fact]
-		public void ShowsTalkEmoteWhisperInfoAndErrorAndSendsTypedText()
+		public void ShowsTalkEmoteWhisperInfoAndErrorAndSendsTypedTextThroughTheQueue()
 		{
 			using (BotHarness h = new BotHarness())
 			{
@@ -63,6 +61,15 @@ namespace Xbot.Tests
 				h.Type("/frobnicate");
 				h.Type("hi all");
 				h.WaitFor(bob, "1005 TALK xbot 0002 \"hi all\"");
+
+				// Flushing the send queue drops what has not gone out yet.
+				h.Type("one");
+				h.Type("two");
+				h.Click("mnuFlush_Click");
+				h.Type("three");
+				h.WaitFor(bob, "\"three\"");
+				Assert.DoesNotContain("\"one\"", bob.Text);
+				Assert.DoesNotContain("\"two\"", bob.Text);
 				foreach (string line in new string[] {"<bob> hello there", "*bob waves*", "*bob whispers: psst", "bob is using a Chat client in the channel Home.", "That is not a valid command.", "<xbot> hi all"})
 					h.WaitDisplay(line);
 			}
