@@ -161,7 +161,7 @@ namespace Xbot.Tests
 			{
 				db.Join("bob", "Owner");
 				db.Exec("insert into tblAutoResponses (keyword, whisper, message, command, enabled) values ('badword', 0, 'Watch your language.', 'KICK', 1);");
-			}, "PageStartEnabled", "True", "PageRepeat", "True", "PageRepeatInterval", "200"))
+			}, "PageStartEnabled", "True", "PageRepeat", "True", "PageRepeatInterval", "60000"))
 			{
 				h.Connect();
 				ChatUser carol = h.User("carol");
@@ -176,12 +176,14 @@ namespace Xbot.Tests
 				bob.Send("@time");
 				bob.Send("/w xbot @time");
 				h.WaitFor(bob, "1004 WHISPER xbot 0002 \"The local time is: ");
+				bob.Send("/w xbot @who");
+				h.WaitFor(bob, "1004 WHISPER xbot 0002 \"xbot, carol, bob\"");
 				carol.Send("/w xbot @page");
 				h.WaitFor(carol, "1004 WHISPER xbot 0002 \"You have insufficient rights.\"");
 				Assert.Single(System.Text.RegularExpressions.Regex.Matches(bob.Text + carol.Text, "The local time is"));
 
 				bob.Send("/w xbot @page");
-				h.WaitFor(bob, "1004 WHISPER xbot 0002 \"Paging. . . Set to repeat every 0 seconds.\"");
+				h.WaitFor(bob, "1004 WHISPER xbot 0002 \"Paging. . . Set to repeat every 60 seconds.\"");
 				Assert.True(((Timer)h.Get("tmrPageRepeater")).Enabled);
 				h.Click("mnuSilencePage_Click");
 				h.WaitDisplay("Pager Silenced.");
