@@ -137,7 +137,8 @@ namespace Xbot.Tests
 				h.Context("mnuContextDesignate_Click", "", "bob");
 				h.WaitDisplay("bob is your new designated heir.");
 				h.Context("mnuEditUser_Click", "", "bob");
-				Assert.Contains(Application.OpenForms.Cast<Form>(), f => f is ModifyAccount);
+				Form edit = Application.OpenForms.Cast<Form>().Single(f => f is ModifyAccount);
+				edit.Close();
 				h.AnswerYes(() => h.Context("mnuContextStrike_Click", "spam", "bob"));
 				h.WaitFor(bob, "bob was banned by xbot (spam).");
 				Assert.Equal("1", new Account(h.Db.Cmd, "bob").Status);
@@ -252,7 +253,7 @@ namespace Xbot.Tests
 				h.WaitFor(spammer, "1004 WHISPER xbot 0002 \"No spam tags.\"");
 				h.WaitFor(spammer, "bigspam was kicked out of the channel by xbot.");
 				h.Settings.TagBanRestrictMode = false;
-				ChatUser okay = h.User("gok");
+				h.User("gok");
 				ChatUser harry = h.User("harry");
 				h.WaitFor(harry, "harry was banned by xbot (Tag banned.).");
 				Assert.DoesNotContain("gok was", harry.Text);
