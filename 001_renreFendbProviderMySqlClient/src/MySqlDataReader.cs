@@ -31,8 +31,8 @@ namespace renreFen.dbProvider.MySqlClient
 		private bool m_fOpen = true;
 		private int m_RowsAffected = 0;
 		/// <summary>
-		/// Set by GetDateTime when a date cannot be parsed; GetValue turns that result into null
-		/// and clears the flag.
+		/// Set by GetDateTime when a date cannot be parsed; GetValue turns that result into
+		/// DBNull.Value and clears the flag.
 		/// </summary>
 		private bool m_Null = false;
 		private MySqlConnection m_connection = null;
@@ -182,9 +182,8 @@ namespace renreFen.dbProvider.MySqlClient
 			string sType = GetDataTypeName (i);
 			object o;
 
-			// A NULL field is returned as null rather than DBNull.Value.
 			if (IsDBNull(i))
-				o = null;
+				o = DBNull.Value;
 			else if (sType.Equals ("varchar")) o = GetString(i);
 			else if (sType.Equals ("tinyint")) o = GetByte(i);
 			else if (sType.Equals ("int16") ||
@@ -217,10 +216,10 @@ namespace renreFen.dbProvider.MySqlClient
 			else o = GetString (i);
 
 			// GetDateTime reports an unparseable date through m_Null instead of throwing; a bad
-			// date becomes null here.
+			// date becomes DBNull.Value here.
 			if (m_Null)
 			{
-				o = null;
+				o = DBNull.Value;
 				m_Null = false;
 			}
 			return o;
@@ -706,8 +705,6 @@ namespace renreFen.dbProvider.MySqlClient
 			for (int i=0; i < m_DataReader.FieldCount; i++)
 			{
 				pda[i] = new MySqlDataReaderPD (m_DataReader.GetName(i), null);
-				// A NULL field stores null, and then PropertyType on that descriptor throws
-				// NullReferenceException.
 				pda[i].SetValue(null, m_DataReader.GetValue(i));
 			}
 			m_PDCollection = new PropertyDescriptorCollection (pda);

@@ -2578,6 +2578,8 @@ namespace xbot
 								break;
 							case "dbmode":
 								xbotSettings.Load();
+								ResetDbConnection();
+								LoadTriggers();
 								break;
 							case "flush":
 								arrSendBuffer.Clear();
@@ -3717,8 +3719,6 @@ namespace xbot
 
 			xbotSettings.MySQLDriver = "MySQL ODBC 3.51 Driver";
 
-			LoadTriggers();
-
 			try
 			{
 				ResetDbConnection();
@@ -3729,6 +3729,8 @@ namespace xbot
 				SendToLog(ex.Message);
 				SendToLog(ex.StackTrace);
 			}
+
+			LoadTriggers();
 
 			txtMessage.Focus();
 

@@ -366,7 +366,7 @@ namespace xbot
 					//get the count of all reports
 					DbCommand.CommandText = "select count(*) from tblReport;";
 
-                    int reportcount = (int)DbCommand.ExecuteScalar();
+                    int reportcount = Convert.ToInt32(DbCommand.ExecuteScalar());
 
 					//If no reports, do nothing.
 					if (reportcount < 1)

@@ -50,7 +50,7 @@ namespace xbot
             try
             {
                 DbCommand.CommandText = "select count(*) from tblUsers where accountname = '" + AccountName + "';";
-                int count = (int)DbCommand.ExecuteScalar();
+                int count = Convert.ToInt32(DbCommand.ExecuteScalar());
                 if (count == 0)
                 {
                     // -1 is reserved as the "use lowest rank" marker, so no real rank can use
@@ -90,7 +90,7 @@ namespace xbot
                 int Priv = (int)DbCommand.ExecuteScalar();
 
                 DbCommand.CommandText = "select count(*) from tblUsers where accountname = '" + AccountName + "';";
-                int count = (int)DbCommand.ExecuteScalar();
+                int count = Convert.ToInt32(DbCommand.ExecuteScalar());
                 if (count == 0)
                 {
                     DbCommand.CommandText = "insert into tblUsers (accountname, priv, status, statusdate, statusreason) values('" + AccountName + "', " + Priv + ", '" + EscapeSql(Status) + "', '" + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "', '" + Reason + "');";
@@ -545,7 +545,7 @@ namespace xbot
             try
             {
                 DbCommand.CommandText = "select count(*) from tblPriv where privlevel = " + PrivLevel + ";";
-                int count = (int)DbCommand.ExecuteScalar();
+                int count = Convert.ToInt32(DbCommand.ExecuteScalar());
                 if (count == 0)
                 {
                     DbCommand.CommandText = "insert into tblPriv (privlevel, privdescription, PrivJoinMsg, Whisper) values(" + PrivLevel + ", '" + EscapeSql(PrivDesc) + "', '" + Greeting + "', " + intWhisper.ToString() + ");";
@@ -621,7 +621,7 @@ namespace xbot
             try
             {
                 DbCommand.CommandText = "select count(*) from tblUsers where accountname = '" + AccountName + "';";
-                int count = (int)DbCommand.ExecuteScalar();
+                int count = Convert.ToInt32(DbCommand.ExecuteScalar());
                 if (count > 0)
                     result = true;
             }
@@ -979,7 +979,7 @@ namespace xbot
             try
             {
                 DbCommand.CommandText = "select count(*) from tblUsers where accountname = '" + AccountName + "';";
-                int count = (int)DbCommand.ExecuteScalar();
+                int count = Convert.ToInt32(DbCommand.ExecuteScalar());
 
                 if (count == 0)
                 {
@@ -1243,7 +1243,7 @@ namespace xbot
             try
             {
                 DbCommand.CommandText = "select count(*) from tblUnban;";
-                int count = (int)DbCommand.ExecuteScalar();
+                int count = Convert.ToInt32(DbCommand.ExecuteScalar());
                 if (count > 0)
                 {
                     DbCommand.CommandText = "delete from tblUnban;";

@@ -88,6 +88,8 @@ namespace MySqlClient.Tests
 				Assert.Equal(new DateTime(2024, 3, 5, 14, 15, 16), rdr.GetDateTime(2));
 				Assert.Equal("01:02:03", rdr.GetValue(3));
 				Assert.True(rdr.IsDBNull(4));
+				// As IDataRecord has it, so rdr["note"].ToString() gives "".
+				Assert.Equal(DBNull.Value, rdr["note"]);
 				Assert.False(rdr.Read());
 
 				DataTable schema = rdr.GetSchemaTable();

@@ -33,7 +33,17 @@ namespace Xbot.Tests
 			get{return m_settings;}
 		}
 
-		public TestDb()
+		public TestDb() : this(false)
+		{
+		}
+
+		/// <summary>
+		/// With mysql, the bot's tables are made anew in the MariaDB test database (XBOT_MYSQL_HOST,
+		/// _PORT, _DB, _USER, as test.sh exports them) from the shipped schema file, and the
+		/// commands go there in MySQL mode, as Form1.ResetDbConnection sets it; the always-local
+		/// tables stay in the local database.
+		/// </summary>
+		public TestDb(bool mysql)
 		{
 			m_strOldDirectory = Directory.GetCurrentDirectory();
 			m_strDirectory = Path.Combine(Path.GetTempPath(), "xbot-" + Guid.NewGuid().ToString("N"));
@@ -43,15 +53,48 @@ namespace Xbot.Tests
 			DbSelector.ConnectionType = DbSelector.ConnectionTypeEnum.OleDB;
 			DbSelector.ConnectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + XbotConfig.GetAppDirectory() + "xbotdb.mdb";
 			DbVersionCheck.RepairDb();
+			m_settings = new XbotConfig();
+			m_settings.XbotVersion = "1.3.31";
+			if (mysql)
+				UseMySql();
 			m_cmd = DbSelector.GetCommand();
+			if (mysql)
+				LoadSchema();
 
 			XbotData.AddPriv(m_cmd, 10, "Guest", "Welcome %a.", true);
 			XbotData.AddPriv(m_cmd, 50, "Member", "Hello %a.", false);
 			XbotData.AddPriv(m_cmd, 100, "Moderator", "", true);
 			XbotData.AddPriv(m_cmd, 200, "Owner", "", true);
+		}
 
-			m_settings = new XbotConfig();
-			m_settings.XbotVersion = "1.3.31";
+		private static string Env(string name, string fallback)
+		{
+			string val = Environment.GetEnvironmentVariable(name);
+			return (val == null || val == "") ? fallback : val;
+		}
+
+		private void UseMySql()
+		{
+			m_settings.DatabaseType = "MySQL";
+			m_settings.MySQLIp = Env("XBOT_MYSQL_HOST", "127.0.0.1");
+			m_settings.MySQLDb = Env("XBOT_MYSQL_DB", "xbot_test");
+			m_settings.MySQLUser = Env("XBOT_MYSQL_USER", "xbot");
+			m_settings.MySQLPassword = "";
+			DbSelector.ConnectionType = DbSelector.ConnectionTypeEnum.MySQL;
+			// Form1's string, with the test server's port, which Form1 leaves at the default.
+			DbSelector.ConnectionString = "Data Source=" + m_settings.MySQLIp + ";Database=" + m_settings.MySQLDb + ";User ID=" + m_settings.MySQLUser + ";Password=" + m_settings.MySQLPassword + ";COMMAND LOGGING=false" + ";Port=" + Env("XBOT_MYSQL_PORT", "3306");
+		}
+
+		/// <summary>
+		/// Drops the tables of an earlier test, then runs the schema file a statement at a time.
+		/// </summary>
+		private void LoadSchema()
+		{
+			foreach (string table in new string[] {"tblAutoResponses", "tblBotMail", "tblPriv", "tblReport", "tblStrike", "tblUnban", "tblUsers", "tblPermittedTags", "tblRestrictedTags"})
+				Exec("drop table if exists " + table + ";");
+			foreach (string sql in File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(TestDb).Assembly.Location), "mysql/xbotdb_mysql.sql")).Split(';'))
+				if (sql.Trim() != "")
+					Exec(sql);
 		}
 
 		/// <summary>
