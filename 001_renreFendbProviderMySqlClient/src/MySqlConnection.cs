@@ -461,6 +461,10 @@ namespace renreFen.dbProvider.MySqlClient
 				if ( MySqlEdition.CurrentEdition == MySqlEdition.Edition.Personal )
 				{
 					m_Encoding = System.Text.Encoding.GetEncoding(m_DefaultEncoding);
+					// A server with a character set per connection (4.1 on) is told to read and
+					// send latin1, which is this code page, instead of its own default.
+					if (d.ServerVariables.ContainsKey("character_set_client"))
+						d.SendCommand(renreFen.dbProvider.MySqlClient.DbCommunication.Protocol.QUERY, "SET NAMES latin1", null);
 				}		
 				else
 				{

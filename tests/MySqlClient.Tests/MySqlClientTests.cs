@@ -159,6 +159,24 @@ namespace MySqlClient.Tests
 		}
 
 		[Fact]
+		public void TextBeyondAsciiIsStoredAndReadBack()
+		{
+			MySqlConnection conn = Open();
+			try
+			{
+				Run(conn, "DROP TABLE IF EXISTS t_text");
+				Run(conn, "CREATE TABLE t_text (name VARCHAR(20)) CHARACTER SET utf8mb4");
+				Run(conn, "INSERT INTO t_text VALUES ('Zo\u00eb caf\u00e9')");
+				Assert.Equal("Zo\u00eb caf\u00e9", new MySqlCommand("SELECT name FROM t_text", conn).ExecuteScalar());
+				Assert.Equal(1, Convert.ToInt32(new MySqlCommand("SELECT COUNT(*) FROM t_text WHERE name = 'ZO\u00cb CAF\u00c9'", conn).ExecuteScalar()));
+			}
+			finally
+			{
+				conn.Close();
+			}
+		}
+
+		[Fact]
 		public void DataAdapterFillsDataSet()
 		{
 			MySqlConnection conn = Open();
