@@ -366,7 +366,7 @@ namespace renreFen.dbProvider.MySqlClient
 		#region methods
 			public System.Data.IDbCommand CreateCommand()
 			{
-				return new MySqlCommand();
+				return new MySqlCommand(null, this);
 			}
 
 			/// <summary>

@@ -137,6 +137,9 @@ namespace renreFen.dbProvider.MySqlClient
 
 		public bool Read()
 		{
+			// A statement that returns no columns, such as an INSERT, has no rows to wait for.
+			if (m_MySqlDataTable.Columns.Count == 0)
+				return false;
 			// Asks the connection for the next row with the expected field count; null marks the
 			// end of the results.
 			m_CurrentRow = m_connection.NextReaderRow (m_MySqlDataTable.Columns.Count);

@@ -65,6 +65,7 @@ namespace MySqlClient.Tests
 				Assert.Equal(1, cmd.LastInsertID);
 				cmd.CommandText = "UPDATE t_nonquery SET name = 'z' WHERE id > 1";
 				Assert.Equal(2, cmd.ExecuteNonQuery());
+				Assert.StartsWith("Rows matched: 2", cmd.ServerMessage);
 			}
 			finally
 			{
@@ -112,6 +113,8 @@ namespace MySqlClient.Tests
 			try
 			{
 				Assert.Equal(42, new MySqlCommand("SELECT 40 + 2", conn).ExecuteScalar());
+				// A statement without a result set gives no value rather than waiting for rows.
+				Assert.Null(new MySqlCommand("DO 1", conn).ExecuteScalar());
 			}
 			finally
 			{
@@ -136,8 +139,7 @@ namespace MySqlClient.Tests
 
 				// As the program binds a ?: through IDbCommand with an unnamed parameter, in text
 				// that holds a ? of its own inside a literal.
-				IDbCommand icmd = new MySqlCommand();
-				icmd.Connection = conn;
+				IDbCommand icmd = ((IDbConnection)conn).CreateCommand();
 				icmd.CommandText = "SELECT p1, p10, seen, '?' FROM t_param WHERE p2 = ?";
 				IDbDataParameter unnamed = icmd.CreateParameter();
 				unnamed.Value = 12;

@@ -385,7 +385,7 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 				{
 					updated_row_count     = p.ReadLength();	// affected rows
 					insert_id             = p.ReadLength();	// last insert id
-					serverMessage         = p.ReadString();	// server info
+					serverMessage         = p.ReadStringWithLength();	// server info
 					if(serverMessage.Length > 0)
 					{
 						long newUpdatedRowCount = GetUpdatedRows(serverMessage);
