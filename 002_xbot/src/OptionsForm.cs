@@ -1262,7 +1262,6 @@ namespace xbot
       // 
       // rdoPagePlayOnce
       // 
-      this.rdoPagePlayOnce.AutoCheck = false;
       this.rdoPagePlayOnce.Location = new System.Drawing.Point(16, 56);
       this.rdoPagePlayOnce.Name = "rdoPagePlayOnce";
       this.rdoPagePlayOnce.Size = new System.Drawing.Size(120, 24);
@@ -1272,7 +1271,6 @@ namespace xbot
       // 
       // rdoPageRepeat
       // 
-      this.rdoPageRepeat.AutoCheck = false;
       this.rdoPageRepeat.Location = new System.Drawing.Point(16, 84);
       this.rdoPageRepeat.Name = "rdoPageRepeat";
       this.rdoPageRepeat.Size = new System.Drawing.Size(120, 24);
