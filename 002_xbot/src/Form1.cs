@@ -3711,7 +3711,7 @@ namespace xbot
 
 			// The log is reopened only when the configured path changed; the new stream starts
 			// writing at offset 0.
-			if(fs.Name != logpath)
+			if(fs.Name != Path.GetFullPath(logpath))
 			{
 				fs.Close();
 				fs = new FileStream(logpath, System.IO.FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
