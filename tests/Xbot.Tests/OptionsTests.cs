@@ -341,7 +341,8 @@ namespace Xbot.Tests
 			using (Form1 main = OpenMain())
 			{
 				bool commandAdded = false, commandDeleted = false;
-				string[] responses = null, permitted = null, restricted = null, after = null;
+				string[] responses = null, permitted = null, restricted = null;
+				int left = -1;
 				Drive(main, "mnuLoadOptionsForm_Click",
 					On<OptionsForm>(delegate(OptionsForm options) { Click(options, "btnAddCommand"); }),
 					On<AddModifyCommand>(delegate(AddModifyCommand dialog)
@@ -403,7 +404,7 @@ namespace Xbot.Tests
 					Yes(),
 					On<OptionsForm>(delegate(OptionsForm options)
 					{
-						after = new string[] {Texts(options, "lvAutoResponse").Length.ToString(), Texts(options, "lvPermitTags").Length.ToString(), Texts(options, "lvRestrictTags").Length.ToString()};
+						left = Texts(options, "lvAutoResponse").Length + Texts(options, "lvPermitTags").Length + Texts(options, "lvRestrictTags").Length;
 						Click(options, "btnCancel");
 					}));
 				Assert.True(commandAdded);
@@ -411,7 +412,7 @@ namespace Xbot.Tests
 				Assert.Equal(new string[] {"hi"}, responses);
 				Assert.Equal(new string[] {"[OK]"}, permitted);
 				Assert.Equal(new string[] {"[XX]"}, restricted);
-				Assert.Equal(new string[] {"0", "0", "0"}, after);
+				Assert.Equal(0, left);
 				Assert.Equal("", new AutoResponse(db.Cmd, "hi").Trigger);
 				Assert.Equal("", new RestrictedTag(db.Cmd, "[XX]").Trigger);
 			}
@@ -537,6 +538,8 @@ namespace Xbot.Tests
 				Call(main, "notifyIcon1_DoubleClick");
 				Assert.True(main.Visible);
 				Assert.False(tray.Visible);
+				Get<DebugForm>(main, "debugform").Dispose();
+				whispers.Dispose();
 			}
 		}
 
