@@ -320,6 +320,7 @@ namespace xbot
 			}
 			catch{}
 
+            DbVersionCheck.RepairDb();
 			try
 			{
 				ResetDbConnection();
@@ -346,7 +347,6 @@ namespace xbot
 			if(xbotSettings.AutoConnectOnLaunch)
 				ConnectInit();
 
-            DbVersionCheck.RepairDb();
 			txtMessage.Focus();
 		}
 

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.IO;
+using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 using xbot;
@@ -29,18 +31,34 @@ namespace Xbot.Tests
 		}
 
 		[Fact]
-		public void MainWindowOpensWithItsIcons()
+		public void FirstStartOpensTheWindowWithoutErrorAndCreatesSettingsDatabaseAndLog()
 		{
-			using (TestDb db = new TestDb())
-			using (Form1 form = new Form1())
+			string old = Directory.GetCurrentDirectory();
+			string dir = Path.Combine(Path.GetTempPath(), "xbot-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			Directory.SetCurrentDirectory(dir);
+			try
 			{
-				form.Show();
-				Application.DoEvents();
-				Assert.True(form.Visible);
-				Assert.Equal(16, form.Icon.Width);
-				Assert.IsType<Icon>(new ResourceManager(typeof(Form1)).GetObject("notifyIcon1.Icon"));
-				Assert.NotNull(new UserFilter().Icon);
-				Assert.NotNull(new WhisperForm().Icon);
+				using (Form1 form = new Form1())
+				{
+					form.Show();
+					Application.DoEvents();
+					Assert.True(form.Visible);
+					RichTextBox display = (RichTextBox)typeof(Form1).GetField("xdisplay", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+					Assert.Equal("", display.Text.Trim());
+					Assert.True(File.Exists("xbotconfig.xml"));
+					Assert.True(File.Exists("xbotdb.mdb"));
+					Assert.NotEmpty(Directory.GetFiles(".", "*.log"));
+					Assert.Equal(16, form.Icon.Width);
+					Assert.IsType<Icon>(new ResourceManager(typeof(Form1)).GetObject("notifyIcon1.Icon"));
+					Assert.NotNull(new UserFilter().Icon);
+					Assert.NotNull(new WhisperForm().Icon);
+				}
+			}
+			finally
+			{
+				Directory.SetCurrentDirectory(old);
+				Directory.Delete(dir, true);
 			}
 		}
 
