@@ -16,11 +16,11 @@ namespace xbot
 		private System.Windows.Forms.Label label2;
 		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.Label label4;
-		private System.Windows.Forms.TextBox txtAccount;
-		private System.Windows.Forms.ComboBox cboRank;
-		private System.Windows.Forms.ComboBox cboStatus;
-		private System.Windows.Forms.TextBox txtReason;
-		private System.Windows.Forms.Button btnOK;
+		protected System.Windows.Forms.TextBox txtAccount;
+		protected System.Windows.Forms.ComboBox cboRank;
+		protected System.Windows.Forms.ComboBox cboStatus;
+		protected System.Windows.Forms.TextBox txtReason;
+		protected System.Windows.Forms.Button btnOK;
 		private System.Windows.Forms.Button btnCancel;
 
 		public AddAccount(IDbCommand DbCommand)
@@ -189,7 +189,7 @@ namespace xbot
 
 		#region Private Fields
 		private System.ComponentModel.Container components = null;
-		private IDbCommand m_cmd;
+		protected IDbCommand m_cmd;
 		#endregion
 
 		/// <summary>
@@ -205,7 +205,7 @@ namespace xbot
 			}
 			try
 			{
-				XbotData.AddUser(m_cmd, txtAccount.Text.Trim(), cboRank.Text, cboStatus.Text, txtReason.Text);
+				Save();
 				this.DialogResult = DialogResult.OK;
 				this.Close();
 			}
@@ -213,6 +213,14 @@ namespace xbot
 			{
 				MessageBox.Show(ex.Message);
 			}
+		}
+
+		/// <summary>
+		/// Writes the values; ModifyAccount changes the existing account instead.
+		/// </summary>
+		protected virtual void Save()
+		{
+			XbotData.AddUser(m_cmd, txtAccount.Text.Trim(), cboRank.Text, cboStatus.Text, txtReason.Text);
 		}
 
 		private void btnCancel_Click(object sender, System.EventArgs e)

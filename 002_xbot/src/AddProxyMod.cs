@@ -16,12 +16,12 @@ namespace xbot
 		private System.Windows.Forms.Label label3;
 		private System.Windows.Forms.Label label4;
 		private System.Windows.Forms.Label label5;
-		private System.Windows.Forms.TextBox txtAccount;
-		private System.Windows.Forms.TextBox txtPrefix;
-		private System.Windows.Forms.TextBox txtKick;
-		private System.Windows.Forms.TextBox txtStrike;
-		private System.Windows.Forms.TextBox txtBan;
-		private System.Windows.Forms.Button btnOK;
+		protected System.Windows.Forms.TextBox txtAccount;
+		protected System.Windows.Forms.TextBox txtPrefix;
+		protected System.Windows.Forms.TextBox txtKick;
+		protected System.Windows.Forms.TextBox txtStrike;
+		protected System.Windows.Forms.TextBox txtBan;
+		protected System.Windows.Forms.Button btnOK;
 		private System.Windows.Forms.Button btnCancel;
 
 		public AddProxyMod()
@@ -211,7 +211,7 @@ namespace xbot
 			}
 			try
 			{
-				XbotData.AddProxyMod(txtAccount.Text.Trim(), txtPrefix.Text, txtKick.Text, txtStrike.Text, txtBan.Text);
+				Save();
 				this.DialogResult = DialogResult.OK;
 				this.Close();
 			}
@@ -219,6 +219,14 @@ namespace xbot
 			{
 				MessageBox.Show(ex.Message);
 			}
+		}
+
+		/// <summary>
+		/// Writes the values; ModifyProxyMod changes the listed mod instead.
+		/// </summary>
+		protected virtual void Save()
+		{
+			XbotData.AddProxyMod(txtAccount.Text.Trim(), txtPrefix.Text, txtKick.Text, txtStrike.Text, txtBan.Text);
 		}
 
 		private void btnCancel_Click(object sender, System.EventArgs e)

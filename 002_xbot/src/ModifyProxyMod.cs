@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace xbot
@@ -8,29 +7,16 @@ namespace xbot
 	/// <summary>
 	/// Changes a proxy mod's prefix and kick, strike and ban words through
 	/// XbotData.ModifyProxyMod; the current values come from XbotData.GetProxyMods. The account
-	/// name itself cannot be changed.
+	/// name itself cannot be changed. The controls are AddProxyMod's.
 	/// </summary>
-	public class ModifyProxyMod : System.Windows.Forms.Form
+	public class ModifyProxyMod : AddProxyMod
 	{
-		private System.Windows.Forms.Label label1;
-		private System.Windows.Forms.Label label2;
-		private System.Windows.Forms.Label label3;
-		private System.Windows.Forms.Label label4;
-		private System.Windows.Forms.Label label5;
-		private System.Windows.Forms.Label lblAccount;
-		private System.Windows.Forms.TextBox txtPrefix;
-		private System.Windows.Forms.TextBox txtKick;
-		private System.Windows.Forms.TextBox txtStrike;
-		private System.Windows.Forms.TextBox txtBan;
-		private System.Windows.Forms.Button btnOK;
-		private System.Windows.Forms.Button btnCancel;
-
 		public ModifyProxyMod(IDbCommand DbCommand, string account)
 		{
-			InitializeComponent();
-
-			m_strAccount = account;
-			lblAccount.Text = account;
+			this.Text = "Modify proxy mod";
+			txtAccount.Text = account;
+			txtAccount.ReadOnly = true;
+			txtAccount.TabStop = false;
 			try
 			{
 				// Each entry holds the columns of tblProxyMods in order: accountname, prefix,
@@ -52,195 +38,9 @@ namespace xbot
 			}
 		}
 
-		// Clean up any resources being used.
-		protected override void Dispose( bool disposing )
+		protected override void Save()
 		{
-			if( disposing )
-			{
-				if( components != null )
-					components.Dispose();
-			}
-			base.Dispose(disposing);
-		}
-
-		#region Windows Form Designer generated code
-		/// <summary>
-		/// Required method for Designer support -- do not modify
-		/// the contents of this method with the code editor.
-		/// </summary>
-		private void InitializeComponent()
-		{
-			this.label1 = new System.Windows.Forms.Label();
-			this.label2 = new System.Windows.Forms.Label();
-			this.label3 = new System.Windows.Forms.Label();
-			this.label4 = new System.Windows.Forms.Label();
-			this.label5 = new System.Windows.Forms.Label();
-			this.lblAccount = new System.Windows.Forms.Label();
-			this.txtPrefix = new System.Windows.Forms.TextBox();
-			this.txtKick = new System.Windows.Forms.TextBox();
-			this.txtStrike = new System.Windows.Forms.TextBox();
-			this.txtBan = new System.Windows.Forms.TextBox();
-			this.btnOK = new System.Windows.Forms.Button();
-			this.btnCancel = new System.Windows.Forms.Button();
-			this.SuspendLayout();
-			// 
-			// label1
-			// 
-			this.label1.Location = new System.Drawing.Point(8, 12);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(96, 16);
-			this.label1.TabIndex = 0;
-			this.label1.Text = "Account";
-			// 
-			// lblAccount
-			// 
-			this.lblAccount.Location = new System.Drawing.Point(112, 12);
-			this.lblAccount.Name = "lblAccount";
-			this.lblAccount.Size = new System.Drawing.Size(176, 16);
-			this.lblAccount.TabIndex = 1;
-			this.lblAccount.Text = "";
-			// 
-			// label2
-			// 
-			this.label2.Location = new System.Drawing.Point(8, 40);
-			this.label2.Name = "label2";
-			this.label2.Size = new System.Drawing.Size(96, 16);
-			this.label2.TabIndex = 2;
-			this.label2.Text = "Command prefix";
-			// 
-			// txtPrefix
-			// 
-			this.txtPrefix.Location = new System.Drawing.Point(112, 36);
-			this.txtPrefix.MaxLength = 1;
-			this.txtPrefix.Name = "txtPrefix";
-			this.txtPrefix.Size = new System.Drawing.Size(24, 20);
-			this.txtPrefix.TabIndex = 3;
-			this.txtPrefix.Text = "";
-			// 
-			// label3
-			// 
-			this.label3.Location = new System.Drawing.Point(8, 68);
-			this.label3.Name = "label3";
-			this.label3.Size = new System.Drawing.Size(96, 16);
-			this.label3.TabIndex = 4;
-			this.label3.Text = "Kick command";
-			// 
-			// txtKick
-			// 
-			this.txtKick.Location = new System.Drawing.Point(112, 64);
-			this.txtKick.MaxLength = 50;
-			this.txtKick.Name = "txtKick";
-			this.txtKick.Size = new System.Drawing.Size(176, 20);
-			this.txtKick.TabIndex = 5;
-			this.txtKick.Text = "";
-			// 
-			// label4
-			// 
-			this.label4.Location = new System.Drawing.Point(8, 96);
-			this.label4.Name = "label4";
-			this.label4.Size = new System.Drawing.Size(96, 16);
-			this.label4.TabIndex = 6;
-			this.label4.Text = "Strike command";
-			// 
-			// txtStrike
-			// 
-			this.txtStrike.Location = new System.Drawing.Point(112, 92);
-			this.txtStrike.MaxLength = 50;
-			this.txtStrike.Name = "txtStrike";
-			this.txtStrike.Size = new System.Drawing.Size(176, 20);
-			this.txtStrike.TabIndex = 7;
-			this.txtStrike.Text = "";
-			// 
-			// label5
-			// 
-			this.label5.Location = new System.Drawing.Point(8, 124);
-			this.label5.Name = "label5";
-			this.label5.Size = new System.Drawing.Size(96, 16);
-			this.label5.TabIndex = 8;
-			this.label5.Text = "Ban command";
-			// 
-			// txtBan
-			// 
-			this.txtBan.Location = new System.Drawing.Point(112, 120);
-			this.txtBan.MaxLength = 50;
-			this.txtBan.Name = "txtBan";
-			this.txtBan.Size = new System.Drawing.Size(176, 20);
-			this.txtBan.TabIndex = 9;
-			this.txtBan.Text = "";
-			// 
-			// btnOK
-			// 
-			this.btnOK.Location = new System.Drawing.Point(136, 152);
-			this.btnOK.Name = "btnOK";
-			this.btnOK.Size = new System.Drawing.Size(72, 24);
-			this.btnOK.TabIndex = 10;
-			this.btnOK.Text = "OK";
-			this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
-			// 
-			// btnCancel
-			// 
-			this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-			this.btnCancel.Location = new System.Drawing.Point(216, 152);
-			this.btnCancel.Name = "btnCancel";
-			this.btnCancel.Size = new System.Drawing.Size(72, 24);
-			this.btnCancel.TabIndex = 11;
-			this.btnCancel.Text = "Cancel";
-			this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
-			// 
-			// ModifyProxyMod
-			// 
-			this.AcceptButton = this.btnOK;
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-			this.CancelButton = this.btnCancel;
-			this.ClientSize = new System.Drawing.Size(296, 184);
-			this.Controls.Add(this.btnCancel);
-			this.Controls.Add(this.btnOK);
-			this.Controls.Add(this.txtBan);
-			this.Controls.Add(this.label5);
-			this.Controls.Add(this.txtStrike);
-			this.Controls.Add(this.label4);
-			this.Controls.Add(this.txtKick);
-			this.Controls.Add(this.label3);
-			this.Controls.Add(this.txtPrefix);
-			this.Controls.Add(this.label2);
-			this.Controls.Add(this.lblAccount);
-			this.Controls.Add(this.label1);
-			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
-			this.MaximizeBox = false;
-			this.MinimizeBox = false;
-			this.Name = "ModifyProxyMod";
-			this.ShowInTaskbar = false;
-			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-			this.Text = "Modify proxy mod";
-			this.ResumeLayout(false);
-		}
-		#endregion
-
-		#region Private Fields
-		private System.ComponentModel.Container components = null;
-		private string m_strAccount;
-		#endregion
-
-		/// <summary>
-		/// Saves and closes. On a failure the message is shown and the dialog stays open.
-		/// </summary>
-		private void btnOK_Click(object sender, System.EventArgs e)
-		{
-			try
-			{
-				XbotData.ModifyProxyMod(m_strAccount, txtPrefix.Text, txtKick.Text, txtStrike.Text, txtBan.Text);
-				this.DialogResult = DialogResult.OK;
-				this.Close();
-			}
-			catch (Exception ex)
-			{
-				MessageBox.Show(ex.Message);
-			}
-		}
-
-		private void btnCancel_Click(object sender, System.EventArgs e)
-		{
-			this.Close();
+			XbotData.ModifyProxyMod(txtAccount.Text, txtPrefix.Text, txtKick.Text, txtStrike.Text, txtBan.Text);
 		}
 	}
 }
