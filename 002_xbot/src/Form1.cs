@@ -320,6 +320,7 @@ namespace xbot
 			}
 			catch{}
 
+            DbVersionCheck.RepairDb();
 			try
 			{
 				ResetDbConnection();
@@ -346,7 +347,6 @@ namespace xbot
 			if(xbotSettings.AutoConnectOnLaunch)
 				ConnectInit();
 
-            DbVersionCheck.RepairDb();
 			txtMessage.Focus();
 		}
 
@@ -2578,6 +2578,8 @@ namespace xbot
 								break;
 							case "dbmode":
 								xbotSettings.Load();
+								ResetDbConnection();
+								LoadTriggers();
 								break;
 							case "flush":
 								arrSendBuffer.Clear();
@@ -3709,15 +3711,13 @@ namespace xbot
 
 			// The log is reopened only when the configured path changed; the new stream starts
 			// writing at offset 0.
-			if(fs.Name != logpath)
+			if(fs.Name != Path.GetFullPath(logpath))
 			{
 				fs.Close();
 				fs = new FileStream(logpath, System.IO.FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
 			}
 
 			xbotSettings.MySQLDriver = "MySQL ODBC 3.51 Driver";
-
-			LoadTriggers();
 
 			try
 			{
@@ -3729,6 +3729,8 @@ namespace xbot
 				SendToLog(ex.Message);
 				SendToLog(ex.StackTrace);
 			}
+
+			LoadTriggers();
 
 			txtMessage.Focus();
 

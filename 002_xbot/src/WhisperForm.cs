@@ -172,14 +172,9 @@ namespace xbot
 
 		private void WhisperForm_Load(object sender, System.EventArgs e)
 		{
-			// User32's system menu calls are missing outside Windows; the window works without them.
-			try
-			{
-				int systemMenu  =  GetSystemMenu(Handle.ToInt32(), 0);	
-				RemoveMenu(systemMenu, 6, 1024);
-				RemoveMenu(systemMenu, 5, 1024);
-			}
-			catch{}
+			int systemMenu  =  GetSystemMenu(Handle.ToInt32(), 0);	
+			RemoveMenu(systemMenu, 6, 1024);
+			RemoveMenu(systemMenu, 5, 1024);
 		}	
 	}
 }

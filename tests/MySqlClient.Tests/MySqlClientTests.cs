@@ -65,6 +65,7 @@ namespace MySqlClient.Tests
 				Assert.Equal(1, cmd.LastInsertID);
 				cmd.CommandText = "UPDATE t_nonquery SET name = 'z' WHERE id > 1";
 				Assert.Equal(2, cmd.ExecuteNonQuery());
+				Assert.StartsWith("Rows matched: 2", cmd.ServerMessage);
 			}
 			finally
 			{
@@ -88,6 +89,8 @@ namespace MySqlClient.Tests
 				Assert.Equal(new DateTime(2024, 3, 5, 14, 15, 16), rdr.GetDateTime(2));
 				Assert.Equal("01:02:03", rdr.GetValue(3));
 				Assert.True(rdr.IsDBNull(4));
+				// As IDataRecord has it, so rdr["note"].ToString() gives "".
+				Assert.Equal(DBNull.Value, rdr["note"]);
 				Assert.False(rdr.Read());
 
 				DataTable schema = rdr.GetSchemaTable();
@@ -112,6 +115,8 @@ namespace MySqlClient.Tests
 			try
 			{
 				Assert.Equal(42, new MySqlCommand("SELECT 40 + 2", conn).ExecuteScalar());
+				// A statement without a result set gives no value rather than waiting for rows.
+				Assert.Null(new MySqlCommand("DO 1", conn).ExecuteScalar());
 			}
 			finally
 			{
@@ -136,8 +141,7 @@ namespace MySqlClient.Tests
 
 				// As the program binds a ?: through IDbCommand with an unnamed parameter, in text
 				// that holds a ? of its own inside a literal.
-				IDbCommand icmd = new MySqlCommand();
-				icmd.Connection = conn;
+				IDbCommand icmd = ((IDbConnection)conn).CreateCommand();
 				icmd.CommandText = "SELECT p1, p10, seen, '?' FROM t_param WHERE p2 = ?";
 				IDbDataParameter unnamed = icmd.CreateParameter();
 				unnamed.Value = 12;
@@ -149,6 +153,24 @@ namespace MySqlClient.Tests
 				Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5), rdr.GetDateTime(2));
 				Assert.Equal("?", rdr.GetString(3));
 				rdr.Close();
+			}
+			finally
+			{
+				conn.Close();
+			}
+		}
+
+		[Fact]
+		public void TextBeyondAsciiIsStoredAndReadBack()
+		{
+			MySqlConnection conn = Open();
+			try
+			{
+				Run(conn, "DROP TABLE IF EXISTS t_text");
+				Run(conn, "CREATE TABLE t_text (name VARCHAR(20)) CHARACTER SET utf8mb4");
+				Run(conn, "INSERT INTO t_text VALUES ('Zo\u00eb caf\u00e9')");
+				Assert.Equal("Zo\u00eb caf\u00e9", new MySqlCommand("SELECT name FROM t_text", conn).ExecuteScalar());
+				Assert.Equal(1, Convert.ToInt32(new MySqlCommand("SELECT COUNT(*) FROM t_text WHERE name = 'ZO\u00cb CAF\u00c9'", conn).ExecuteScalar()));
 			}
 			finally
 			{
