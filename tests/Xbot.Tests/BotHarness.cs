@@ -36,11 +36,6 @@ namespace Xbot.Tests
 			get{return m_db;}
 		}
 
-		public Form1 Form
-		{
-			get{return m_form;}
-		}
-
 		public XbotConfig Settings
 		{
 			get{return (XbotConfig)Get("xbotSettings");}
@@ -214,7 +209,7 @@ namespace Xbot.Tests
 		}
 
 		/// <summary>
-		/// Stops the chat server, as when it goes away, and starts it again on the same port.
+		/// Stops the chat server, as when it goes away; StartServer brings it back on the same port.
 		/// </summary>
 		public void StopServer()
 		{
@@ -258,11 +253,6 @@ namespace Xbot.Tests
 			return Field(m_form, field);
 		}
 
-		public object Call(string method, params object[] args)
-		{
-			return Invoke(m_form, method, args);
-		}
-
 		public void Click(string handler)
 		{
 			Invoke(m_form, handler, null, EventArgs.Empty);
@@ -303,6 +293,8 @@ namespace Xbot.Tests
 			catch
 			{
 			}
+			((Form)Get("whisperform")).Dispose();
+			((Form)Get("debugform")).Dispose();
 			m_form.Dispose();
 			Application.DoEvents();
 			try
@@ -350,11 +342,6 @@ namespace Xbot.Tests
 		{
 			byte[] bytes = Encoding.ASCII.GetBytes(line + "\r\n");
 			m_client.GetStream().Write(bytes, 0, bytes.Length);
-		}
-
-		public void Clear()
-		{
-			lock (m_received) m_received.Length = 0;
 		}
 
 		private void Read()
