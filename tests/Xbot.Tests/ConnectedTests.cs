@@ -177,6 +177,8 @@ namespace Xbot.Tests
 				bob.Send("@time");
 				bob.Send("/w xbot @time");
 				h.WaitFor(bob, "1004 WHISPER xbot 0002 \"The local time is: ");
+				bob.Send("/w xbot @say hello all");
+				h.WaitFor(carol, "1005 TALK xbot 0002 \"hello all\"");
 				bob.Send("/w xbot @who");
 				h.WaitFor(bob, "1004 WHISPER xbot 0002 \"xbot, carol, bob\"");
 				carol.Send("/w xbot @page");
