@@ -1,7 +1,7 @@
 #!/bin/bash
 # Installs what this machine lacks, builds everything, starts a throwaway MariaDB on 127.0.0.1
 # and runs every test. Usage: ./test.sh   (as root, or with the packages already installed)
-set -e
+set -e -o pipefail
 cd "$(dirname "$0")"
 need=""
 for p in mono-devel libmono-sqlite4.0-cil mariadb-server xvfb xauth gcc; do
@@ -13,6 +13,8 @@ if [ -n "$need" ]; then
 fi
 
 export XBOT_MYSQL_HOST=127.0.0.1 XBOT_MYSQL_PORT=${XBOT_MYSQL_PORT:-3306} XBOT_MYSQL_DB=xbot_test XBOT_MYSQL_USER=xbot
+# the next free port from there, should another server hold it
+while (echo > /dev/tcp/127.0.0.1/$XBOT_MYSQL_PORT) 2>/dev/null; do XBOT_MYSQL_PORT=$((XBOT_MYSQL_PORT + 1)); done
 DBDIR=$(mktemp -d)
 mariadb-install-db --datadir=$DBDIR --user=root >/dev/null
 mariadbd --datadir=$DBDIR --socket=$DBDIR/sock --port=$XBOT_MYSQL_PORT --bind-address=127.0.0.1 --user=root >$DBDIR/log 2>&1 &
@@ -24,11 +26,12 @@ mariadb --socket=$DBDIR/sock -uroot -e "CREATE DATABASE xbot_test;
 	GRANT ALL ON *.* TO 'xbot'@'localhost'; GRANT ALL ON *.* TO 'xbot'@'127.0.0.1';"
 
 dotnet build xbot.slnx -nologo -v q
-RUNNER=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net472)/xunit.console.exe
+PACKAGES=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+RUNNER=${PACKAGES%/}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe
 passed=0; failed=0; rc=0
 for dll in tests/*/bin/Debug/net48/*.Tests.dll; do
 	xvfb-run -a mono $RUNNER $dll -noshadow | tee $DBDIR/out || rc=1
-	t=$(grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*' $DBDIR/out | tail -1 | grep -o '[0-9]\+' | tr '\n' ' ')
+	t=$(grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*' $DBDIR/out | tail -1 | grep -o '[0-9]\+' | tr '\n' ' ' || true)
 	set -- $t
 	passed=$((passed + ${1:-0} - ${3:-0})); failed=$((failed + ${2:-0} + ${3:-0}))
 done
