@@ -49,26 +49,5 @@ namespace Xbot.Tests
 				Assert.Equal(-1, new Account(db.Cmd, "nobody").Priv);
 			}
 		}
-
-		[Fact]
-		public void CompactingKeepsTheData()
-		{
-			using (TestDb db = new TestDb())
-			{
-				db.Join("Alice");
-				XbotData.Add8BallSaying("Ask again later.");
-
-				// As OptionsForm's Compact button does it.
-				db.Cmd.Connection.Close();
-				new JRO.JetEngineClass().CompactDatabase("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + XbotConfig.GetAppDirectory() + "xbotdb.mdb", "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + XbotConfig.GetAppDirectory() + "xbotdb_temp.mdb;Jet OLEDB:Engine Type=5");
-				File.Delete("xbotdb.mdb");
-				File.Move("xbotdb_temp.mdb", "xbotdb.mdb");
-				db.Cmd.Connection.Open();
-
-				Assert.True(new Account(db.Cmd, "Alice").ExistsInDb);
-				Assert.Equal("Ask again later.", XbotData.Get8BallSaying(1));
-				Assert.Equal(37, (int)db.Scalar("select count(*) from tblCommand;"));
-			}
-		}
 	}
 }

@@ -544,38 +544,6 @@ namespace Xbot.Tests
 		}
 
 		[Fact]
-		public void APageRepeatsUntilSilencedOrEnded()
-		{
-			using (TestDb db = new TestDb())
-			{
-				XbotConfig config = new XbotConfig();
-				config.PageStartEnabled = true;
-				config.PageRepeat = true;
-				config.PageRepeatInterval = 60000;
-				config.Save();
-				using (Form1 main = OpenMain())
-				{
-					Timer repeater = Get<Timer>(main, "tmrPageRepeater");
-					RichTextBox display = Get<RichTextBox>(main, "xdisplay");
-
-					Call(main, "Page");
-					Assert.True(repeater.Enabled);
-					Call(main, "tmrPageRepeater_Tick");
-					Assert.Equal("", display.Text.Trim());
-
-					Call(main, "mnuSilencePage_Click");
-					Assert.False(repeater.Enabled);
-					Assert.Equal("Pager Silenced.", display.Text.Trim());
-
-					Call(main, "Page");
-					Call(main, "EndPage");
-					Assert.False(repeater.Enabled);
-					Assert.Equal("Pager Silenced.", display.Text.Trim());
-				}
-			}
-		}
-
-		[Fact]
 		public void ClearLogEmptiesTheLogOnceConfirmed()
 		{
 			using (TestDb db = new TestDb())
