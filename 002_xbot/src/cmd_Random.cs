@@ -58,8 +58,7 @@ namespace xbot
 			}
 			else
 			{
-				// With no argument this reports the database mode rather than a random number.
-				OutMsg.Add("The database is currently in " + xbotSettings.DatabaseType + " mode.");
+				OutMsg.Add("You must supply both a minimum and maximum number.");
 			}
 
 

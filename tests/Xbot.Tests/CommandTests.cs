@@ -151,6 +151,7 @@ namespace Xbot.Tests
 				Assert.Equal(new object[] {"/w alice The Magic 8 Ball says: You didn't ask a question, silly."}, db.Say("alice", "@8ball").ToArray());
 				Assert.Equal(new object[] {"/w alice The random number is: 4"}, db.Say("alice", "@random 4 4").ToArray());
 				Assert.Equal(new object[] {"/w alice You must supply both a minimum and maximum number."}, db.Say("alice", "@random 4").ToArray());
+				Assert.Equal(new object[] {"/w alice You must supply both a minimum and maximum number."}, db.Say("alice", "@random").ToArray());
 				Assert.Equal(new object[] {"/w alice Max and min values must be positive integers."}, db.Say("alice", "@random 6 1").ToArray());
 				Assert.StartsWith("/w alice The local time is: ", (string)db.Say("alice", "@time")[0]);
 				Assert.Equal(new object[] {"Xbot version 1.3.31"}, db.Say("alice", "@version", false).ToArray());
