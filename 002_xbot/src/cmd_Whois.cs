@@ -53,12 +53,12 @@ namespace xbot
 					}
 			
 					strOutMsg = "Account Name: " + myAccount.AccountName + ", Rank: " + myAccount.PrivName + ", Status: " + strikestate + ", Status Date: " + myAccount.StatusDate;
-					OutMsg.Add(strOutMsg);
 
-					// When a reason is stored it becomes the second line; otherwise the summary
-					// line is added a second time below.
+					// When a reason is stored the summary goes out here and the reason becomes the
+					// second line; otherwise the summary is the only line, added below.
 					if (myAccount.StatusReason != "")
 					{
+						OutMsg.Add(strOutMsg);
 						strOutMsg = "Reason for current status: " + myAccount.StatusReason;
 					}
 				}

@@ -47,6 +47,10 @@ namespace Xbot.Tests
 				Account bob = new Account(db.Cmd, "bob");
 
 				Assert.Equal(new object[] {"/w alice Account Name: bob, Rank: Guest, Status: Normal, Status Date: " + bob.StatusDate, "/w alice Reason for current status: Added to database."}, db.Say("alice", "@whois bob").ToArray());
+				// clearstatus leaves no reason, so the summary is the only line.
+				db.Say("mod", "@clearstatus bob");
+				bob = new Account(db.Cmd, "bob");
+				Assert.Equal(new object[] {"/w alice Account Name: bob, Rank: Guest, Status: Normal, Status Date: " + bob.StatusDate}, db.Say("alice", "@whois bob").ToArray());
 				Assert.Equal(new object[] {"/w alice The account bob was last seen " + bob.LastSeenDate + "."}, db.Say("alice", "@lastseen BOB").ToArray());
 				Assert.Equal(new object[] {"/w alice That user does not exist in the database."}, db.Say("alice", "@lastseen nobody").ToArray());
 				Assert.Equal(new object[] {"/w alice Currents privilege levels are: Guest, Member, Moderator, Owner"}, db.Say("alice", "@listranks").ToArray());
