@@ -603,7 +603,7 @@ namespace xbot
 			m_boolLoggingEnabled=true;
 			m_strPageWaveFile="c:\\mysound.wav";
 			m_boolPageRepeat=false;
-			m_intPageRepeatInterval=10;
+			m_intPageRepeatInterval=10000; //10 secs
 			m_boolPageStartEnabled=false;
 			m_strCommandPrefix="@";
 			m_boolBotEnabled=true;

@@ -211,6 +211,7 @@ namespace Xbot.Tests
 						Assert.Equal(new string[] {"hi"}, Texts(options, "lvAutoResponse"));
 						Assert.Equal(new string[] {"[OK]"}, Texts(options, "lvPermitTags"));
 						Assert.Equal(new string[] {"[XX]"}, Texts(options, "lvRestrictTags"));
+						Assert.Equal("10", Get<TextBox>(options, "txtPageInterval").Text);
 
 						Get<TabControl>(options, "tabControl1").SelectedIndex = 2;
 						Get<TextBox>(options, "txtAcctName").Text = "Bot2";
