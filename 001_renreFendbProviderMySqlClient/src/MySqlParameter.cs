@@ -31,12 +31,6 @@ namespace renreFen.dbProvider.MySqlClient
 			m_Ordinal = System.Threading.Interlocked.Increment(ref m_Created);
 		}
 
-		public MySqlParameter(string name, object value) : this()
-		{
-			ParameterName = name;
-			Value = value;
-		}
-
 		/// <summary>
 		/// An unnamed parameter reads as "?".
 		/// </summary>
@@ -110,11 +104,6 @@ namespace renreFen.dbProvider.MySqlClient
 		internal int Ordinal
 		{
 			get { return m_Ordinal; }
-		}
-
-		public override string ToString()
-		{
-			return ParameterName;
 		}
 	}
 }

@@ -18,13 +18,6 @@ namespace renreFen.dbProvider.MySqlClient
 			return base.Add((MySqlParameter)value);
 		}
 
-		public MySqlParameter Add(string parameterName, object value)
-		{
-			MySqlParameter p = new MySqlParameter(parameterName, value);
-			Add(p);
-			return p;
-		}
-
 		public object this[string parameterName]
 		{
 			get { return this[IndexOf(parameterName)]; }

@@ -124,6 +124,15 @@ namespace MySqlClient.Tests
 			}
 		}
 
+		// As the program binds a named value (AutoResponse.AddParameter), through IDbCommand.
+		private static void Bind(IDbCommand cmd, string name, object value)
+		{
+			IDbDataParameter p = cmd.CreateParameter();
+			p.ParameterName = name;
+			p.Value = value;
+			cmd.Parameters.Add(p);
+		}
+
 		[Fact]
 		public void ParametersAreSubstitutedAsValues()
 		{
@@ -133,10 +142,10 @@ namespace MySqlClient.Tests
 				Run(conn, "DROP TABLE IF EXISTS t_param");
 				Run(conn, "CREATE TABLE t_param (p1 VARCHAR(40), p2 INT, p10 VARCHAR(10), seen DATETIME)");
 				MySqlCommand cmd = new MySqlCommand("INSERT INTO t_param VALUES (@p1, @p2, @p10, @seen)", conn);
-				cmd.Parameters.Add("@p1", "it's a \\ path?");
-				cmd.Parameters.Add("@p2", 12);
-				cmd.Parameters.Add("@p10", DBNull.Value);
-				cmd.Parameters.Add("@seen", new DateTime(2024, 1, 2, 3, 4, 5));
+				Bind(cmd, "@p1", "it's a \\ path?");
+				Bind(cmd, "@p2", 12);
+				Bind(cmd, "@p10", DBNull.Value);
+				Bind(cmd, "@seen", new DateTime(2024, 1, 2, 3, 4, 5));
 				Assert.Equal(1, cmd.ExecuteNonQuery());
 
 				// As the program binds a ?: through IDbCommand with an unnamed parameter, in text
