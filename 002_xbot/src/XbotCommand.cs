@@ -375,6 +375,10 @@ namespace xbot
 						arrOutput = cmd_Adduser.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
 						boolResult = true;
 						break;
+					case "purgeguests":
+						arrOutput = cmd_Purgeguests.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						boolResult = true;
+						break;
 					case "rejoin":
 						arrOutput = cmd_Rejoin.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
 						boolResult = true;

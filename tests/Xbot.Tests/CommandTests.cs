@@ -90,6 +90,25 @@ namespace Xbot.Tests
 		}
 
 		[Fact]
+		public void PurgeguestsDeletesOnlyTheLowestRankAndIsForOwners()
+		{
+			using (TestDb db = new TestDb())
+			{
+				db.Join("alice");
+				db.Join("bob");
+				db.Join("member", "Member");
+				db.Join("owner", "Owner");
+
+				Assert.Equal(new object[] {"/w member You have insufficient rights."}, db.Say("member", "@purgeguests").ToArray());
+				Assert.Equal(4, db.Scalar("select count(*) from tblUsers;"));
+				Assert.Equal(new object[] {"/w owner Deleted 2 guest account(s) from the database."}, db.Say("owner", "@purgeguests").ToArray());
+				Assert.Equal(0, db.Scalar("select count(*) from tblUsers where priv = 10;"));
+				Assert.True(XbotData.IsAccountInDb(db.Cmd, "member"));
+				Assert.True(XbotData.IsAccountInDb(db.Cmd, "owner"));
+			}
+		}
+
+		[Fact]
 		public void ReportsAreStoredShownAndTheLastFiveListed()
 		{
 			using (TestDb db = new TestDb())

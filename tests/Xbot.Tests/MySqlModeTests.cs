@@ -42,6 +42,10 @@ namespace Xbot.Tests
 				Assert.Equal(200, new Account(db.Cmd, "owner").Priv);
 				XbotData.BotOwnerDbCheck(db.Cmd, "bob");
 				Assert.Equal(200, new Account(db.Cmd, "bob").Priv);
+
+				// Guests alice and carol go; the named parameter and the affected-row count.
+				Assert.Equal(new object[] {"/w owner Deleted 2 guest account(s) from the database."}, db.Say("owner", "@purgeguests").ToArray());
+				Assert.Equal(3L, db.Scalar("select count(*) from tblUsers;"));
 			}
 		}
 
