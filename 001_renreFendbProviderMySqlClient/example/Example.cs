@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using renreFen.dbProvider.MySqlClient;
 
 namespace renreFen.dbProvider.MySqlClient.Example
 {
