@@ -260,7 +260,7 @@ namespace renreFen.dbProvider.MySqlClient
 					StringBuilder oParmValue= new StringBuilder();
 					StringBuilder sbTmpParm = new StringBuilder();
 					sbTmpParm.Append(parameter.ParameterName);
-					if(parameter.IsNullable && parameter.Value.GetType()==typeof(DBNull))
+					if(parameter.IsNullable && (parameter.Value == null || parameter.Value.GetType()==typeof(DBNull)))
 						ReplaceParameter(sbTmpParm.ToString(), "NULL");
 					else
 					{
@@ -281,7 +281,7 @@ namespace renreFen.dbProvider.MySqlClient
 								oParmValue.Append(oDate.Month).Append("-").Append(oDate.Day);
 								oParmValue.Append(" ").Append(oDate.Hour).Append(":");
 								oParmValue.Append(oDate.Minute).Append(":").Append(oDate.Second);
-								oParmValue.Append(".").Append(oDate.Millisecond);
+								oParmValue.Append(".").Append(oDate.Millisecond.ToString("000"));
 								oParmValue.Append("'");
 								ReplaceParameter(sbTmpParm.ToString(), oParmValue.ToString());
 								break;
@@ -294,7 +294,7 @@ namespace renreFen.dbProvider.MySqlClient
 							default:
 								object oValue = parameter.Value;
 								if(IsNumericValue(oValue))
-									ReplaceParameter(sbTmpParm.ToString(), Convert.ToString(oValue));
+									ReplaceParameter(sbTmpParm.ToString(), Convert.ToString(oValue, System.Globalization.CultureInfo.InvariantCulture));
 								else
 								{
 									string sOtherV = Convert.ToString(oValue);
@@ -313,17 +313,13 @@ namespace renreFen.dbProvider.MySqlClient
 
 
 		/// <summary>
-		/// Writes a value in place of a parameter name. An unnamed parameter ("?") takes the last ?
-		/// outside quoted text; the walk from the end of the sorted list reaches unnamed parameters
-		/// last to first, so each ? gets the value bound for it.
+		/// Writes a value in place of a parameter name outside quoted text, so a value written
+		/// earlier is left as it is. An unnamed parameter ("?") takes the last ? outside quoted
+		/// text; the walk from the end of the sorted list reaches unnamed parameters last to first,
+		/// so each ? gets the value bound for it.
 		/// </summary>
 		private void ReplaceParameter(string name, string value)
 		{
-			if (name != "?")
-			{
-				m_ExecuteText = m_ExecuteText.Replace(name, value);
-				return;
-			}
 			int last = -1;
 			char quote = '\0';
 			for (int i = 0; i < m_ExecuteText.Length; i++)
@@ -338,8 +334,13 @@ namespace renreFen.dbProvider.MySqlClient
 				}
 				else if (c == '\'' || c == '"' || c == '`')
 					quote = c;
-				else if (c == '?')
+				else if (name == "?" && c == '?')
 					last = i;
+				else if (name != "?" && String.CompareOrdinal(m_ExecuteText, i, name, 0, name.Length) == 0)
+				{
+					m_ExecuteText = m_ExecuteText.Substring(0, i) + value + m_ExecuteText.Substring(i + name.Length);
+					i += value.Length - 1;
+				}
 			}
 			if (last != -1)
 				m_ExecuteText = m_ExecuteText.Substring(0, last) + value + m_ExecuteText.Substring(last + 1);

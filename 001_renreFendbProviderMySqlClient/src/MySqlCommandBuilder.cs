@@ -64,9 +64,8 @@ namespace renreFen.dbProvider.MySqlClient
 			MySqlCommand cmd = new MySqlCommand();
 
 			//Create command string
-			string select = this.m_DataAdapter.SelectCommand.CommandText.Trim().ToUpper();
-			// The select text is already trimmed and upper-cased, so the table name and the column
-			// names come back in upper case.
+			string select = this.m_DataAdapter.SelectCommand.CommandText.Trim();
+			// The select text is trimmed; the table name and the column names keep their case.
 			string table = GetTableName( select );
 			string [] columns = GetColumnNames( table, select );
 			StringBuilder sql = new StringBuilder();
@@ -120,13 +119,13 @@ namespace renreFen.dbProvider.MySqlClient
 		string GetTableName( string select )
 		{
 			string table = "";
-			// Splits only on spaces and tabs, so the table is the token right after the first
-			// "FROM". A "FROM" that is the last token, or a missing "FROM", makes the index run
-			// past the array.
-			string[] args = select.Split( new char[] {' ', '\t'} );
+			// Splits on white space, so the table is the token right after the first "FROM". A
+			// "FROM" that is the last token, or a missing "FROM", makes the index run past the
+			// array.
+			string[] args = select.Split( new char[] {' ', '\t', '\r', '\n'}, StringSplitOptions.RemoveEmptyEntries );
 			int	i;
 			for( i = 0; i < args.Length; ++i)
-				if (args[i].Equals("FROM"))
+				if (args[i].ToUpper().Equals("FROM"))
 					break;
 			table = args[i+1];
 
@@ -180,15 +179,15 @@ namespace renreFen.dbProvider.MySqlClient
 			reader.Close();
 
 			//split fields list
-			string[] args = select.Split( new char[] {' ', '\t'} );
+			// Commas and white space both separate the fields.
+			string[] args = select.Split( new char[] {' ', '\t', '\r', '\n', ','}, StringSplitOptions.RemoveEmptyEntries );
 			int	start=0;
 			int end=0;
-			// Loops up to the number of characters in select, not the token count, and stops at
-			// the first "FROM".
-			for( i = 0; i < select.Length; ++i)
-				if (args[i].Equals("SELECT"))
+			// Stops at the first "FROM".
+			for( i = 0; i < args.Length; ++i)
+				if (args[i].ToUpper().Equals("SELECT"))
 					start = i;
-				else if (args[i].Equals("FROM"))
+				else if (args[i].ToUpper().Equals("FROM"))
 				{
 					end = i;
 					break;
@@ -211,12 +210,9 @@ namespace renreFen.dbProvider.MySqlClient
 				//Remove "table." and "," from field names
 				for( i = 0; i < fieldList.Length; ++i )
 				{
-					// Strips only a one-letter qualifier such as "T."; longer prefixes are kept as
-					// they are.
-					if( fieldList[i][1] == '.' )
-						fieldList[i] = fieldList[i].Substring( 2 );
-					// A comma joined to the end of a name is removed, e.g. "A," becomes "A"; a
-					// comma written alone as " , " stays as its own token.
+					// Strips a qualifier such as "T." or "tblUsers.".
+					fieldList[i] = fieldList[i].Substring( fieldList[i].LastIndexOf('.') + 1 );
+					// A comma joined to the end of a name is removed, e.g. "A," becomes "A".
 					if( fieldList[i][fieldList[i].Length-1] == ',' )
 						fieldList[i] = fieldList[i].Substring( 0, fieldList[i].Length-1 );
 				}

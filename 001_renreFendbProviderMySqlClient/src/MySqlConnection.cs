@@ -85,16 +85,16 @@ namespace renreFen.dbProvider.MySqlClient
 							m_sConnString = value; 
 
 							//Parse connection string
-							string[] args = m_sConnString.Split(new Char[] {'=', ';'});
-							for( int i=0; i<args.Length; i+=2 )
+							string[] args = m_sConnString.Split(new Char[] {';'});
+							for( int i=0; i<args.Length; i++ )
 							{
-								// A trailing key with no value ends parsing; keys already read
-								// keep their values.
-								if ((i+1) >= args.Length) return;
-								// Keys are compared in upper case and are not trimmed, so a space
-								// after ";" makes the key unrecognised.
-								string key = args[i].ToUpper(); 
-								string val = args[i+1];
+								// A part with no "=" (as after a trailing ";") is skipped; a value
+								// runs from the first "=" to the next ";".
+								int eq = args[i].IndexOf('=');
+								if (eq < 0) continue;
+								// Keys are trimmed and compared in upper case.
+								string key = args[i].Substring(0, eq).Trim().ToUpper(); 
+								string val = args[i].Substring(eq+1);
 
 								if( key.Equals("DATA SOURCE") || key.Equals("SERVER") || key.Equals("ADDRESS") || key.Equals("ADDR") || key.Equals("NETWORK ADDRESS") )
 									m_Host = val;
@@ -230,6 +230,10 @@ namespace renreFen.dbProvider.MySqlClient
 				try
 				{
 					MySqlCommand cmd = new MySqlCommand();
+					// Both the isolation level and BEGIN run on this connection, in this
+					// transaction.
+					cmd.Connection = this;
+					cmd.Transaction = t;
 					if (m_HasIsolationLevels )
 					{
 						StringBuilder sql = new StringBuilder("SET SESSION TRANSACTION ISOLATION LEVEL ");
@@ -253,11 +257,6 @@ namespace renreFen.dbProvider.MySqlClient
 								break;
 						}
 						cmd.CommandText = sql.ToString();
-						// The connection and transaction are set only inside this branch; BEGIN
-						// relies on the command's default connection when isolation levels are not
-						// supported.
-						cmd.Connection = this;
-						cmd.Transaction = t;
 						cmd.ExecuteNonQuery();
 					}
 					cmd.CommandText = "BEGIN";
@@ -335,9 +334,9 @@ namespace renreFen.dbProvider.MySqlClient
 				//Close connection pool connection
 				if ( m_DbComm != null )
 				{
-					// Must mirror Open: the Personal edition closes directly, other editions hand
-					// the connection back to the pool.
-					if (MySqlEdition.CurrentEdition == MySqlEdition.Edition.Personal)
+					// Must mirror Open: a direct connection (the Personal edition, or pooling not
+					// asked for) is closed, a pooled one is handed back to the pool.
+					if (MySqlEdition.CurrentEdition == MySqlEdition.Edition.Personal || !m_PoolingRequested)
 						m_DbComm.Close();
 					else
 						renreFen.dbProvider.MySqlClient.ConnectionPool.Pool.ReleaseConnection( this );
@@ -638,7 +637,9 @@ namespace renreFen.dbProvider.MySqlClient
 				}
 				catch
 				{
-					m_State = m_PreviousState;
+					// Only a command that got as far as Executing has a state to restore.
+					if (m_State == ConnectionState.Executing)
+						m_State = m_PreviousState;
 					throw;
 				}
 
@@ -743,15 +744,17 @@ namespace renreFen.dbProvider.MySqlClient
 				string table_name = "";
 						 
 				string[] args = command.Trim().ToUpper().Split( new char[] {' ', '\t'} );
+				// The table name keeps the case it is written in.
+				string[] names = command.Trim().Split( new char[] {' ', '\t'} );
 				if( args[0].Equals("UPDATE"))
 				{
 					if( !args[1].Equals("SET") )
-						table_name = args[1].Trim();
+						table_name = names[1].Trim();
 				}
 				else if( args[0].Equals("INSERT"))
 				{
 					if( !args[2].Equals("INTO") && !args[2].Equals("VALUES") )
-						table_name = args[2].Trim();
+						table_name = names[2].Trim();
 					// Cuts off a column list joined to the name, e.g. "T(A,B)" becomes "T".
 					int	i = table_name.IndexOf("(");
 					if( i > 0 )
@@ -760,9 +763,9 @@ namespace renreFen.dbProvider.MySqlClient
 				else if( args[0].Equals("DELETE"))
 				{
 					if( !args[1].Equals("FROM") )
-						table_name = args[1].Trim();
+						table_name = names[1].Trim();
 					else if( !args[2].Equals("FROM") )
-						table_name = args[2];
+						table_name = names[2];
 				}
 				else
 				{
@@ -802,13 +805,12 @@ namespace renreFen.dbProvider.MySqlClient
 				}
 
 				/// <summary>
-				/// Only an Open connection is closed; a connection that is Executing or Fetching is
-				/// left as it is.
+				/// Closes the connection unless it is closed already, also while a reader is open.
 				/// </summary>
 				private void Dispose(bool disposing) 
 				{
 					// if we are still open, then close
-					if( m_State == ConnectionState.Open )
+					if( m_State != ConnectionState.Closed )
 						this.Close();
 				}
 		#endregion

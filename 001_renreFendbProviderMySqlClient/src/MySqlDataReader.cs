@@ -229,16 +229,16 @@ namespace renreFen.dbProvider.MySqlClient
 		}
 
         /// <summary>
-        /// Loops over the current row's width but returns values.Length. A shorter array throws
-        /// IndexOutOfRangeException, and a longer one reports entries that were never filled.
+        /// Fills as many entries as both the array and the row have, and returns that number.
         /// </summary>
         public int GetValues(object[] values)
 		{
-			for (int i=0; i < m_CurrentRow.Length; i++)
+			int count = Math.Min(values.Length, m_CurrentRow.Length);
+			for (int i=0; i < count; i++)
 			{
 				values[i] = GetValue(i);
 			}
-			return values.Length;
+			return count;
 		}
 
 		/// <summary>
@@ -272,12 +272,11 @@ namespace renreFen.dbProvider.MySqlClient
 		{
 			string sType = GetDataTypeName (i);
 
-			// Numeric columns are converted from their text form, so Convert.ToBoolean must accept
-			// the decoded string, or it throws FormatException.
+			// Numeric columns are read as a number from their text form; any nonzero value is true.
 			if (sType.Equals ("int") ||
 				sType.Equals ("tinyint") ||
 				sType.Equals ("smallint"))
-				return Convert.ToBoolean(DecodeString(m_CurrentRow[i]));
+				return Convert.ToInt64(DecodeString(m_CurrentRow[i])) != 0;
 			// For "char" and "varchar", only "T" or "TRUE" (any case) give true; every other text,
 			// including "1", gives false.
 			if (sType.Equals ("char") || sType.Equals("varchar"))
@@ -305,9 +304,12 @@ namespace renreFen.dbProvider.MySqlClient
 		/// <summary>
 		/// Clamps length to the bytes left in the field and to the space left in the buffer.
 		/// Example: a 10-byte field at offset 8 into a 100-byte buffer copies at most 2 bytes.
+		/// A null buffer gives the field's length.
 		/// </summary>
 		public long GetBytes (int i, long fieldoffset, byte[] buffer, int bufferoffset, int length)
 		{
+			if (buffer == null)
+				return m_CurrentRow[i].Length;
 			if (length > m_CurrentRow[i].Length - fieldoffset)
 				length = m_CurrentRow[i].Length - (int)fieldoffset;
 			if (length > buffer.Length - bufferoffset)
@@ -329,11 +331,13 @@ namespace renreFen.dbProvider.MySqlClient
 		{
 			string sType = GetDataTypeName (i);
 
-			// Decodes exactly length bytes starting at fieldoffset and returns length itself, not
-			// the number of chars written.
+			// Decodes at most length bytes starting at fieldoffset, no further than the field's
+			// end, and returns the number of chars written.
 			if (sType.Equals ("varchar"))
 			{
-				m_connection.CharacterEncoding.GetChars(m_CurrentRow[i],
+				if (length > m_CurrentRow[i].Length - fieldoffset)
+					length = m_CurrentRow[i].Length - (int)fieldoffset;
+				length = m_connection.CharacterEncoding.GetChars(m_CurrentRow[i],
 					(int)fieldoffset,
 					length,
 					buffer,
@@ -399,7 +403,7 @@ namespace renreFen.dbProvider.MySqlClient
 
 			if (sType.Equals ("float"))
 				return Convert.ToSingle(DecodeString(m_CurrentRow[i]),
-					CultureInfo.CurrentCulture);
+					CultureInfo.InvariantCulture);
 			throw new InvalidCastException();
 		}
 
@@ -409,7 +413,7 @@ namespace renreFen.dbProvider.MySqlClient
 
 			if (sType.Equals ("double"))
 				return Convert.ToDouble(DecodeString(m_CurrentRow[i]),
-					CultureInfo.CurrentCulture);
+					CultureInfo.InvariantCulture);
 			throw new InvalidCastException();
 		}
 
@@ -480,11 +484,11 @@ namespace renreFen.dbProvider.MySqlClient
 		{
 			string sType = GetDataTypeName (i);
 
-			// Uses the current culture, so the parse depends on the client's decimal separator;
-			// the same holds for GetFloat and GetDouble.
+			// The server writes numbers with a dot, whatever the client's culture; the same holds
+			// for GetFloat and GetDouble.
 			if (sType.Equals ("decimal"))
 				return Convert.ToDecimal(DecodeString(m_CurrentRow[i]),
-					CultureInfo.CurrentCulture);
+					CultureInfo.InvariantCulture);
 			throw new InvalidCastException();
 		}
 
@@ -510,6 +514,10 @@ namespace renreFen.dbProvider.MySqlClient
 				}
 				else
 					throw new InvalidCastException();
+			}
+			catch (InvalidCastException)
+			{
+				throw;
 			}
 			catch
 			{
@@ -922,8 +930,8 @@ namespace renreFen.dbProvider.MySqlClient
 
 		PropertyDescriptor ICustomTypeDescriptor.GetDefaultProperty()
 		{
-			// Returns the second column, so a result with fewer than two columns throws here.
-			return m_PDCollection[1];
+			// The first column.
+			return m_PDCollection[0];
 		}
 
 		object ICustomTypeDescriptor.GetEditor(Type t)

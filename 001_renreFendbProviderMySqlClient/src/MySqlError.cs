@@ -69,15 +69,13 @@ namespace renreFen.dbProvider.MySqlClient
 
 		public object SyncRoot
 		{
-			// Returns null, so callers cannot lock on it.
-			get {return null;}
+			get {return m_ErrorCollection.SyncRoot;}
 		}
 
 		public void CopyTo(System.Array array, int index)
 		{
-			// Copies from position index in this collection to the start of array, which is the
-			// reverse of the usual ICollection meaning of index.
-			m_ErrorCollection.CopyTo(index, array, 0, m_ErrorCollection.Count - index);
+			// Copies the whole collection into array, starting at position index of the array.
+			m_ErrorCollection.CopyTo(array, index);
 		}
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()

@@ -49,6 +49,15 @@ namespace MySqlClient.Tests
 			Assert.Equal(Database, conn.Database);
 			conn.Close();
 			Assert.Equal(ConnectionState.Closed, conn.State);
+
+			// Spaces after ";" and a value holding "=".
+			conn = new MySqlConnection("Logging File=a=b.log; " + ConnectionString(Database).Replace(";", "; "));
+			conn.Open();
+			Assert.Equal(Database, conn.Database);
+			// Disposing closes the connection, also while a reader is open.
+			new MySqlCommand("SELECT 1", conn).ExecuteReader();
+			((IDisposable)conn).Dispose();
+			Assert.Equal(ConnectionState.Closed, conn.State);
 		}
 
 		[Fact]
@@ -88,6 +97,13 @@ namespace MySqlClient.Tests
 				Assert.Equal("seven", rdr["name"]);
 				Assert.Equal(new DateTime(2024, 3, 5, 14, 15, 16), rdr.GetDateTime(2));
 				Assert.Equal("01:02:03", rdr.GetValue(3));
+				// A number read as a flag; a null buffer asks for the length; chars stop at the
+				// field's end.
+				Assert.True(rdr.GetBoolean(0));
+				Assert.Equal(5, rdr.GetBytes(1, 0, null, 0, 0));
+				char[] chars = new char[10];
+				Assert.Equal(3, rdr.GetChars(1, 2, chars, 0, 10));
+				Assert.Equal("ven", new string(chars, 0, 3));
 				Assert.True(rdr.IsDBNull(4));
 				// As IDataRecord has it, so rdr["note"].ToString() gives "".
 				Assert.Equal(DBNull.Value, rdr["note"]);
@@ -162,10 +178,47 @@ namespace MySqlClient.Tests
 				Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5), rdr.GetDateTime(2));
 				Assert.Equal("?", rdr.GetString(3));
 				rdr.Close();
+
+				// A value that holds another parameter's name stays as it was bound.
+				icmd.CommandText = "SELECT @b, @a";
+				icmd.Parameters.Clear();
+				Bind(icmd, "@b", "@a");
+				Bind(icmd, "@a", "x");
+				rdr = icmd.ExecuteReader();
+				Assert.True(rdr.Read());
+				Assert.Equal("@a", rdr.GetString(0));
+				Assert.Equal("x", rdr.GetString(1));
+				rdr.Close();
 			}
 			finally
 			{
 				conn.Close();
+			}
+		}
+
+		[Fact]
+		public void NumbersKeepTheirPointInACommaCulture()
+		{
+			System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			MySqlConnection conn = Open();
+			try
+			{
+				Run(conn, "DROP TABLE IF EXISTS t_number");
+				Run(conn, "CREATE TABLE t_number (d DOUBLE, f FLOAT)");
+				MySqlCommand cmd = new MySqlCommand("INSERT INTO t_number VALUES (@d, 2.25)", conn);
+				Bind(cmd, "@d", 1.5);
+				cmd.ExecuteNonQuery();
+				MySqlDataReader rdr = (MySqlDataReader)new MySqlCommand("SELECT d, f FROM t_number", conn).ExecuteReader();
+				Assert.True(rdr.Read());
+				Assert.Equal(1.5, rdr.GetDouble(0));
+				Assert.Equal(2.25f, rdr.GetFloat(1));
+				rdr.Close();
+			}
+			finally
+			{
+				conn.Close();
+				System.Threading.Thread.CurrentThread.CurrentCulture = culture;
 			}
 		}
 
@@ -218,6 +271,9 @@ namespace MySqlClient.Tests
 			MySqlException ex = Assert.Throws<MySqlException>(() => bad.Open());
 			Assert.Contains("no_such_db_xyz", ex.Message);
 			Assert.Equal(ConnectionState.Closed, bad.State);
+			// A refused login gives the server's own error.
+			ex = Assert.Throws<MySqlException>(() => new MySqlConnection(ConnectionString(Database) + ";Password=wrong").Open());
+			Assert.Contains("authentication", ex.Message);
 
 			MySqlConnection conn = Open();
 			try

@@ -70,7 +70,15 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 			IPEndPoint ep           = new IPEndPoint(serverAddr, m_Port);
 			m_DbSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 			m_DbSocket.SetSocketOption(SocketOptionLevel.Tcp, SocketOptionName.NoDelay, 1);
-			m_DbSocket.Connect(ep);
+			try
+			{
+				m_DbSocket.Connect(ep);
+			}
+			catch
+			{
+				m_DbSocket.Close();
+				throw;
+			}
 	
 
 			if (!m_DbSocket.Connected)
@@ -205,9 +213,9 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 					// Error occured so display it.
 					if(this.m_Protocol_Version > 9)
 					{
-						RP_Packet.ReadInt();
+						int errno = RP_Packet.ReadInt();
 						serverMessage = RP_Packet.ReadString();
-						throw(new Exception("Communication failure during handshake.  Server may not be running."));
+						throw(new MySqlException(serverMessage, errno));
 					}
 					serverMessage = RP_Packet.ReadString();
 
@@ -234,8 +242,10 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 				{
 					throw(new MySqlException("Unknown error from server."));
 				}
-			}catch{
-				throw new Exception("Could not initiate communication with the server.");
+			}catch(MySqlException){
+				throw;
+			}catch(Exception ex){
+				throw new Exception("Could not initiate communication with the server.", ex);
 			}
 		}
 
@@ -570,7 +580,7 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 		internal void Close()
 		{
 			Packet p     = new Packet(6);
-			this.m_PacketSequence = 0x00;
+			this.m_PacketSequence = -1;
 			p.WriteByte(1); // COM_QUIT
 
 			Send(p);
