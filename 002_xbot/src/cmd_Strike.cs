@@ -80,6 +80,7 @@ namespace xbot
 							{
 								outmsgStr = "Note: The account " + TargetAccount + " is already banned in the local database. Action canceled.";
 								OutMsg.Add(outmsgStr);
+								strikeok = false;
 							}
 							else
 							{

@@ -39,6 +39,7 @@ namespace Xbot.Tests
 				BackdateStatus(db, "bob", 3);
 				Assert.Equal(new object[] {"/ban bob last", "/w mod Account Struck: bob"}, db.Say("mod", "@strike bob last").ToArray());
 				Assert.Equal("Banned", new Account(db.Cmd, "bob").Status);
+				Assert.Equal(new object[] {"/w mod Note: The account bob is already banned in the local database. Action canceled."}, db.Say("mod", "@strike bob again").ToArray());
 				Assert.Equal(new object[] {"/w mod You may not give a strike to a person of that rank."}, db.Say("mod", "@strike owner").ToArray());
 
 				// Unbanned, the account is neither struck nor rebanned when it joins.
