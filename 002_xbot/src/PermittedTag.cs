@@ -400,25 +400,19 @@ namespace xbot
 					}
                     else
 					{ //if there are more reports than the number desired to be returned, return the number desired.
-						//get the max reportID
-						DbCommand.CommandText = "select Max(ReportId) from tblReport;";
-
-                        int maxreport = (int)DbCommand.ExecuteScalar();
-
-						//calulate the appropriate ReportId to select from
-						int valuetouse = maxreport - ReportsToGet;
-
-						DbCommand.CommandText="select * from tblReport where ReportId > " + valuetouse + ";";
+						//newest first, as ids may have gaps where reports were deleted
+						DbCommand.CommandText="select * from tblReport order by ReportId desc;";
 						IDataReader myreader = null;
 
 						try
 						{
 							myreader = DbCommand.ExecuteReader();
 
-							while(myreader.Read())
+							//keep them oldest first, as the other branch returns them
+							while(arrayReports.Count < ReportsToGet && myreader.Read())
 							{
 								Report report = new Report(myreader);
-								arrayReports.Add(report);
+								arrayReports.Insert(0, report);
 							}
 						}
 						catch(Exception e)

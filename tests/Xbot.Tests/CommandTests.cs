@@ -132,6 +132,15 @@ namespace Xbot.Tests
 				Assert.Equal(5, last.Count);
 				Assert.StartsWith("/w mod Who: nobody, Re: flooding, By: alice on ", (string)last[0]);
 				Assert.StartsWith("/w mod Who: bob, Re: reason4, By: alice on ", (string)last[4]);
+
+				// Deleted reports leave gaps in the ids; the newest five are still listed.
+				db.Say("alice", "@report nobody again");
+				db.Say("alice", "@report bob reason5");
+				Report.DeleteReportsForAccount(db.Cmd, "nobody");
+				last = db.Say("mod", "@last5reports");
+				Assert.Equal(5, last.Count);
+				Assert.StartsWith("/w mod Who: bob, Re: reason1, By: alice on ", (string)last[0]);
+				Assert.StartsWith("/w mod Who: bob, Re: reason5, By: alice on ", (string)last[4]);
 			}
 		}
 
