@@ -320,9 +320,6 @@ namespace xbot
                     this.listView1.Items.AddRange(new ListViewItem[] { myItem });
                 }
 
-                //Update the index as the number to also display.
-                this.listView1.EndUpdate();
-
                 //list count
                 this.lblRecords.Text = this.listView1.Items.Count.ToString();
 
@@ -335,6 +332,8 @@ namespace xbot
             {
                 MessageBox.Show(err.Message.ToString());
             }
+            //Update the index as the number to also display.
+            this.listView1.EndUpdate();
         }
 
         private void btnFilterUsers_Click(object sender, EventArgs e)
@@ -466,8 +465,6 @@ namespace xbot
                     this.lvProxy.Items.AddRange(new ListViewItem[] { myItem });
                 }
 
-                //update index
-                this.lvProxy.EndUpdate();
                 myReader.Close();
                 conn.Close();
             }
@@ -475,6 +472,8 @@ namespace xbot
             {
                 MessageBox.Show(err.Message.ToString());
             }
+            //update index
+            this.lvProxy.EndUpdate();
         }
         private void btnProxyAdd_Click(object sender, EventArgs e)
         {
@@ -565,8 +564,6 @@ namespace xbot
                     this.lv8Ball.Items.AddRange(new ListViewItem[] { myItem });
                 }
 
-                //update index
-                this.lv8Ball.EndUpdate();
                 myReader.Close();
                 conn.Close();
             }
@@ -574,6 +571,8 @@ namespace xbot
             {
                 MessageBox.Show(err.Message.ToString());
             }
+            //update index
+            this.lv8Ball.EndUpdate();
         }
 
         private void btnAddNewSaying_Click(object sender, EventArgs e)
@@ -658,8 +657,6 @@ namespace xbot
                     this.lvCmd.Items.AddRange(new ListViewItem[] { myItem });
                 }
 
-                //update index
-                this.lvCmd.EndUpdate();
                 myReader.Close();
                 conn.Close();
             }
@@ -667,6 +664,8 @@ namespace xbot
             {
                 MessageBox.Show(err.Message.ToString());
             }
+            //update index
+            this.lvCmd.EndUpdate();
         }
 
         /// <summary>
@@ -711,8 +710,6 @@ namespace xbot
                     this.lvCmd.Items.AddRange(new ListViewItem[] { myItem });
                 }
 
-                //update index
-                this.lvCmd.EndUpdate();
                 myReader.Close();
                 conn.Close();
             }
@@ -720,6 +717,8 @@ namespace xbot
             {
                 MessageBox.Show(err.Message.ToString());
             }
+            //update index
+            this.lvCmd.EndUpdate();
         }
 
         private void btnModifyCmd_Click(object sender, EventArgs e)
@@ -802,8 +801,6 @@ namespace xbot
                     this.lvPrivs.Items.AddRange(new ListViewItem[] { myItem });
                 }
 
-                //Update the index as the number to also display.
-                this.lvPrivs.EndUpdate();
                 myreader.Close();
 
             }
@@ -811,6 +808,8 @@ namespace xbot
             {
                 MessageBox.Show(err.Message.ToString());
             }
+            //Update the index as the number to also display.
+            this.lvPrivs.EndUpdate();
 
         }
 
@@ -977,8 +976,6 @@ namespace xbot
                 this.lvStrikes.Items.AddRange(new ListViewItem[] { myItem });
             }
 
-            //Update the index as the number to also display.
-            this.lvStrikes.EndUpdate();
             myreader.Close();
 
         }
@@ -988,6 +985,8 @@ namespace xbot
         }
         finally
         {
+            //Update the index as the number to also display.
+            this.lvStrikes.EndUpdate();
             // The finally block releases the reader on the error path too, so the shared m_cmd can
             // run its next query.
             if (myreader != null) myreader.Close();

@@ -117,10 +117,17 @@ namespace xbot
 
             if (lvStrikes.SelectedItems.Count != 0)
             {
-                if (Convert.ToInt32(lblMinutes.Text) >= 1)
-                    XbotData.ModifyStrike(m_cmd, Convert.ToInt32(strStrikeOffense), Convert.ToInt32(lblMinutes.Text));
-                else
-                    MessageBox.Show("The duration must not be less than 1 minute.");
+                try
+                {
+                    if (Convert.ToInt32(lblMinutes.Text) >= 1)
+                        XbotData.ModifyStrike(m_cmd, Convert.ToInt32(strStrikeOffense), Convert.ToInt32(lblMinutes.Text));
+                    else
+                        MessageBox.Show("The duration must not be less than 1 minute.");
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message.ToString());
+                }
             }
             else
                 MessageBox.Show("You did not select an item to modify.");
@@ -235,7 +242,6 @@ namespace xbot
                     lvi.SubItems.Add(vals[3]);
                     lvi.SubItems.Add(vals[4]);
                 }
-                this.lvAutoResponse.EndUpdate();
                 reader.Close();
             }
             catch (Exception ex)
@@ -244,6 +250,7 @@ namespace xbot
             }
             finally
             {
+                this.lvAutoResponse.EndUpdate();
                 if (reader != null)
                     reader.Close();
             }
@@ -266,7 +273,6 @@ namespace xbot
                     System.Windows.Forms.ListViewItem lvi = new System.Windows.Forms.ListViewItem(vals[0]);
                     this.lvPermitTags.Items.AddRange(new System.Windows.Forms.ListViewItem[] { lvi });
                 }
-                this.lvPermitTags.EndUpdate();
                 reader.Close();
             }
             catch (Exception ex)
@@ -275,6 +281,7 @@ namespace xbot
             }
             finally
             {
+                this.lvPermitTags.EndUpdate();
                 if (reader != null)
                     reader.Close();
             }
@@ -298,7 +305,6 @@ namespace xbot
                     System.Windows.Forms.ListViewItem lvi = new System.Windows.Forms.ListViewItem(vals[0]);
                     this.lvRestrictTags.Items.AddRange(new System.Windows.Forms.ListViewItem[] { lvi });
                 }
-                this.lvRestrictTags.EndUpdate();
                 reader.Close();
             }
             catch (Exception ex)
@@ -307,6 +313,7 @@ namespace xbot
             }
             finally
             {
+                this.lvRestrictTags.EndUpdate();
                 if (reader != null)
                     reader.Close();
             }
@@ -583,6 +590,8 @@ namespace xbot
             catch(Exception erc)
             {
                 MessageBox.Show("Error compacting database.\r\n" + erc.Message + "\r\n\r\n" + erc.StackTrace);
+                if (m_cmd.Connection.State == System.Data.ConnectionState.Closed)
+                    m_cmd.Connection.Open();
             }
         }
 

@@ -84,12 +84,20 @@ namespace Xbot.Tests
 		/// </summary>
 		private static Step Yes()
 		{
+			return Press("Yes");
+		}
+
+		/// <summary>
+		/// Clicks the button with that text on the message box on top.
+		/// </summary>
+		private static Step Press(string answer)
+		{
 			Step step = new Step();
 			step.Window = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic);
 			step.Act = delegate(Form box)
 			{
 				foreach (Control control in box.Controls)
-					if (control.Text == "Yes")
+					if (control.Text == answer)
 						((Button)control).PerformClick();
 			};
 			return step;
@@ -456,9 +464,15 @@ namespace Xbot.Tests
 						Get<TextBox>(options, "txtStrikeLength").Text = "1";
 						Click(options, "btnModifyStrike");
 						minutes = Get<ListView>(options, "lvStrikes").Items[0].SubItems[1].Text;
+						// Fractional minutes are refused with a message, as on add.
+						Get<RadioButton>(options, "rdoMinutes").Checked = true;
+						Get<TextBox>(options, "txtStrikeLength").Text = "1.5";
+						Select(options, "lvStrikes", "1");
+						Click(options, "btnModifyStrike");
 						Select(options, "lvStrikes", "1");
 						Click(options, "btnDeleteStrike");
 					}),
+					Press("OK"),
 					Yes(),
 					On<OptionsForm>(delegate(OptionsForm options)
 					{
@@ -497,12 +511,16 @@ namespace Xbot.Tests
 				Drive(main, "mnuLoadOptionsForm_Click", On<OptionsForm>(delegate(OptionsForm options)
 				{
 					Click(options, "btnCompact");
+					// A compaction that fails leaves the database open too.
+					Directory.CreateDirectory("xbotdb_temp.mdb");
+					Click(options, "btnCompact");
+					Directory.Delete("xbotdb_temp.mdb");
 					Get<TextBox>(options, "txtPrivLevelEdit").Text = "5";
 					Get<TextBox>(options, "txtPrivDescEdit").Text = "Visitor";
 					Click(options, "btnAddPriv");
 					ranks = Texts(options, "lvPrivs");
 					Click(options, "btnCancel");
-				}));
+				}), Press("OK"));
 				Assert.Equal(new string[] {"5", "10", "50", "100", "200"}, ranks);
 				Assert.False(File.Exists("xbotdb_temp.mdb"));
 				Assert.True(new Account(DbInterfaces.DbSelector.GetCommand(), "Alice").ExistsInDb);
