@@ -39,12 +39,12 @@ namespace xbot
                 try
                 {
                     // The box takes minutes and the config stores milliseconds, so 5 becomes
-                    // 300000. Text that is not a number stores 1, without scaling.
+                    // 300000. Text that is not a number falls back to 300000, which is 5 minutes.
                     myconfig.CaptureIPInterval = Convert.ToInt32(txtCaptureInterval.Text) * 60000;
                 }
                 catch
                 {
-                    myconfig.CaptureIPInterval = 1;
+                    myconfig.CaptureIPInterval = 300000;
                 }
 
                 myconfig.PageWaveFile = txtPageWaveFileLocation.Text;
@@ -114,13 +114,14 @@ namespace xbot
 
                 try
                 {
-                    // If the lookup throws, LockoutRank keeps whatever value the new XbotConfig
-                    // started with.
+                    // With no rank to choose, LockoutRank keeps whatever value the new XbotConfig
+                    // started with; a failed lookup of a chosen rank ends the save.
                     myconfig.LockoutRank = XbotData.GetPrivLevel(this.m_cmd, cboLockoutPriv.Text);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    // nothing
+                    if (cboLockoutPriv.Text != "")
+                        throw new Exception("Failed to look up the lockout rank.", ex);
                 }
 
                 myconfig.LockCHAT = chkLockCHAT.Checked;
@@ -150,13 +151,14 @@ namespace xbot
 
                 try
                 {
-                    // If the lookup throws, ClientLockPrivLevel keeps the value the new XbotConfig
-                    // started with.
+                    // With no rank to choose, ClientLockPrivLevel keeps the value the new
+                    // XbotConfig started with; a failed lookup of a chosen rank ends the save.
                     myconfig.ClientLockPrivLevel = XbotData.GetPrivLevel(this.m_cmd, cboLockRank.Text);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    // nothing
+                    if (cboLockRank.Text != "")
+                        throw new Exception("Failed to look up the client lock rank.", ex);
                 }
 
                 if (rdoLockKick.Checked) myconfig.ClientLockMethod = "KICK";
@@ -383,10 +385,9 @@ namespace xbot
         {
             string strSQLCommand = "";
             // Single quotes in each filter are doubled so the pattern stays inside its SQL
-            // literal, so O'Neil becomes O''Neil. The WHERE test on PrivDescription means users
-            // whose priv has no tblPriv row drop out despite the outer join, because a NULL never
-            // matches LIKE.
-            strSQLCommand = "SELECT tblUsers.id, tblUsers.accountname, tblPriv.PrivDescription, tblUsers.status, tblUsers.statusdate FROM tblUsers LEFT OUTER JOIN tblPriv ON tblUsers.priv = tblPriv.PrivLevel WHERE (((tblUsers.accountname) Like '" + this.lblAcctFilter.Text.Replace("'", "''") + "') AND ((tblPriv.PrivDescription) like '" + this.lblPrivFilter.Text.Replace("'", "''") + "') AND ((tblUsers.status) Like '" + this.lblStatusFilter.Text.Replace("'", "''") + "')) order by tblUsers.accountname;";
+            // literal, so O'Neil becomes O''Neil. A NULL never matches LIKE, so with the rank
+            // filter at "%" users whose priv has no tblPriv row are let through by name.
+            strSQLCommand = "SELECT tblUsers.id, tblUsers.accountname, tblPriv.PrivDescription, tblUsers.status, tblUsers.statusdate FROM tblUsers LEFT OUTER JOIN tblPriv ON tblUsers.priv = tblPriv.PrivLevel WHERE (((tblUsers.accountname) Like '" + this.lblAcctFilter.Text.Replace("'", "''") + "') AND ((tblPriv.PrivDescription) like '" + this.lblPrivFilter.Text.Replace("'", "''") + "'" + (this.lblPrivFilter.Text == "%" ? " or tblPriv.PrivDescription is null" : "") + ") AND ((tblUsers.status) Like '" + this.lblStatusFilter.Text.Replace("'", "''") + "')) order by tblUsers.accountname;";
             fill_list(strSQLCommand);
         }
 
@@ -396,6 +397,8 @@ namespace xbot
             string strMsg = "";
             string strAcctName = "";
 
+            if (this.listView1.SelectedItems.Count == 0)
+                MessageBox.Show("No account was selected!");
             foreach (ListViewItem item in this.listView1.SelectedItems)
             {
                 strAcctName = item.Text;
@@ -825,9 +828,10 @@ namespace xbot
             // The text is parsed to an int before concatenation, so only a number reaches the SQL.
             this.m_cmd.CommandText = "select PrivLevel, PrivDescription, PrivJoinMsg, Whisper from tblPriv where privlevel = " + privlevel.ToString() + ";";
 
+            IDataReader myreader = null;
             try
             {
-                IDataReader myreader = m_cmd.ExecuteReader();
+                myreader = m_cmd.ExecuteReader();
                 if (myreader.Read())
                 {
                     this.txtPrivLevelEdit.Text = myreader["PrivLevel"].ToString();
@@ -852,6 +856,10 @@ namespace xbot
             {
                 MessageBox.Show(err.Message.ToString());
             }
+            finally
+            {
+                if (myreader != null) myreader.Close();
+            }
         }
 
         private void btnAddPriv_Click(object sender, EventArgs e)
@@ -866,13 +874,19 @@ namespace xbot
                 try
                 {
                     int privlevel = Convert.ToInt32(this.txtPrivLevelEdit.Text);
-                    // A failure in AddPriv lands in the same catch and shows the same integer
-                    // message as a bad level.
+                    // A failure in AddPriv shows its own message and keeps the fields for another
+                    // try; only a bad level gets the integer message.
                     XbotData.AddPriv(this.m_cmd, privlevel, this.txtPrivDescEdit.Text, this.txtGreeting.Text, this.chkGreetingWhisper.Checked);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    MessageBox.Show("Level must be an integer value. Canceled.");
+                    if (ex is FormatException || ex is OverflowException)
+                        MessageBox.Show("Level must be an integer value. Canceled.");
+                    else
+                    {
+                        MessageBox.Show(ex.Message);
+                        return;
+                    }
                 }
             }
             //clean up
