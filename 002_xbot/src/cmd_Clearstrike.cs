@@ -73,9 +73,8 @@ namespace xbot
 								throw new Exception("Could not remove a strike.",error);
 							}
 
-							// This uses a 12-hour format with AM/PM, unlike the 24-hour format in
-							// the other commands.
-							account.StatusDate = DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss tt");
+							// The same sortable 24-hour form as the other commands.
+							account.StatusDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 
 							if (reason != "")
 								account.StatusReason = "By " + AcctName + ": (unstruck) " + reason;

@@ -54,6 +54,10 @@ namespace xbot
 				{
 					MessageBox.Show(error.Message);
 				}
+				finally
+				{
+					myconn.Close();
+				}
 
 			}
 			else
@@ -111,8 +115,13 @@ namespace xbot
 					myconn.Close();
 
 				}
-				catch
+				catch(Exception error)
 				{
+					MessageBox.Show(error.Message);
+				}
+				finally
+				{
+					myconn.Close();
 				}
 			}
 			return command_arraylist;
