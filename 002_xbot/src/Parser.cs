@@ -34,11 +34,11 @@ namespace xbot
 				//strAR will be filled with parsed params.
 				
 				strAR = new string[6];
+				// Emptied first, so an empty line or the end of the data parses nothing.
+				strTemp = "";
 
 				//get the next line.
 				nIndexOfLineEndChar = strBuffer.IndexOf("\r\n");
-				// Index 0 means an empty line. In that case strTemp still holds the previous line,
-				// and that line is parsed and added a second time.
 				if (nIndexOfLineEndChar > 0)
 				{
 					strTemp = strBuffer.Substring(0, nIndexOfLineEndChar); //a complete line.
@@ -88,12 +88,7 @@ namespace xbot
 
 						if (strTemp.IndexOf(" ") == -1)
 						{
-							// With no space after the code and first token, the last character is
-							// dropped. The loop is then left by break, so this result is never
-							// added to arrMessages and any further lines stay in the buffer
-							// unread.
-							strAR[1] = strTemp.Substring(0, strTemp.Length-1);
-							break;
+							strAR[1] = strTemp;
 						}
 						else
 						{
@@ -102,9 +97,7 @@ namespace xbot
 
 							if (strTemp.Length == 0)
 							{
-								// Leaves the while loop on a trailing space, so lines after this
-								// one are neither parsed nor returned in strNewBuffer.
-								break;
+								//nothing left to parse
 							}						
 							else
 							{
@@ -252,9 +245,10 @@ namespace xbot
 			
 			try
 			{
-				// Skips "Ping:" and one more character. If "Ping:" is missing, breakpos is -1,
-				// this throws, and the whole remainder becomes Ping.
-				StatString = StatString.Remove(0, breakpos + 6);
+				// Skips "Ping:" and one more character. If "Ping:" is missing, the whole remainder
+				// becomes Ping.
+				if (breakpos > -1)
+					StatString = StatString.Remove(0, breakpos + 6);
 			}
 			catch
 			{

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -73,6 +74,16 @@ namespace Xbot.Tests
 				foreach (string line in new string[] {"<bob> hello there", "*bob waves*", "*bob whispers: psst", "bob is using a Chat client in the channel Home.", "That is not a valid command.", "<xbot> hi all"})
 					h.WaitDisplay(line);
 			}
+		}
+
+		[Fact]
+		public void ParserReturnsEachCompleteLineOnceAndKeepsTheUnfinishedOne()
+		{
+			string rest;
+			ArrayList lines;
+			Assert.True(Parser.Parse("2010 NAME 1234567\r\n\r\n2000 NULL\r\n1005 TALK bob 0010 \"hi\"\r\n1018 INFO", "", out rest, out lines));
+			Assert.Equal(new object[] {new string[] {"2010", "NAME", "1234567", "", "", ""}, new string[] {"2000", "NULL", "", "", "", ""}, new string[] {"1005", "TALK", "bob", "0010", "", "hi"}}, lines.ToArray());
+			Assert.Equal("1018 INFO", rest);
 		}
 
 		[Fact]
