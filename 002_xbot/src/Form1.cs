@@ -1180,7 +1180,11 @@ namespace xbot
 			try
 			{
 				pwdflag = true;
-				AddToBuffer(str);
+				// The logon goes ahead of anything still queued from before the connection
+				// dropped, so it is the next send and the one that takes the flag.
+				arrSendBuffer.Insert(0, str);
+				tmrMessageChecker.Interval = 300;
+				tmrMessageChecker.Enabled = true;
 			}
 			catch
 			{
@@ -1216,6 +1220,8 @@ namespace xbot
 					Display("", "", ex.Message + "\r\n", "", "");
 					SendToLog(ex.Message);
 				}
+				s.Close();
+				throw new Exception("Failed to connect.", ex);
 			}
 			return s;
 		}
@@ -1283,9 +1289,9 @@ namespace xbot
 		{
 			bool commandvalid = true;
 			
-			// pwdflag is set just before the logon string is queued, so the next send skips
-			// display and the log file and the account password is never written out. The flag
-			// clears itself after that one send.
+			// pwdflag is set just before the logon string is queued at the head of the queue, so
+			// the next send skips display and the log file and the account password is never
+			// written out. The flag clears itself after that one send.
 			if(!pwdflag)
 			{
 				if(mystring.Substring(0, 1) != "/")
@@ -2311,6 +2317,7 @@ namespace xbot
 
 		/// <summary>
 		/// Opens the socket, queues the logon and the channel join, then turns off the retry timer.
+		/// A failed connect queues nothing and leaves the retry timer on while auto-reconnect is on.
 		/// The first call reaches the NullReferenceException branch because s is still null.
 		/// </summary>
 		private void Reconnect()
@@ -2321,6 +2328,7 @@ namespace xbot
 				if (!s.Connected) 
 				{
 					lvInChannel.Items.Clear();
+					s.Close();
 					s = Connect();
 					Logon(xbotSettings.AccountName, xbotSettings.AccountPassword);
 					// The pause gives the logon time before /join is queued behind it; both go out

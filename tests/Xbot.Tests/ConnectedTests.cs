@@ -18,7 +18,7 @@ namespace Xbot.Tests
 		[Fact]
 		public void ConnectsOnStartupListsOperatorsFirstReconnectsAndDisconnects()
 		{
-			using (BotHarness h = new BotHarness("AutoConnectOnLaunch", "True"))
+			using (BotHarness h = new BotHarness("AutoConnectOnLaunch", "True", "AccountPassword", "s3cret"))
 			{
 				h.WaitJoined();
 				Assert.Equal(BotHarness.Bot, h.Label("lblLoggedInAs"));
@@ -33,12 +33,21 @@ namespace Xbot.Tests
 				Assert.True(BotHarness.Pump(() => h.InList("carol"), 5000));
 				Assert.Equal(new string[] {"bob", "xbot", "carol"}, h.List);
 
-				// The server goes away and comes back; the retry timer's 10 s is cut to 1 s.
-				((Timer)h.Get("timer3")).Interval = 1000;
+				// The server goes away and comes back; the retry timer's ticks are called here. A
+				// retry while it is away queues no logon or join.
 				h.StopServer();
 				h.WaitDisplay("Communication to the remote host has failed.");
+				h.Click("timer3_Tick");
+				Assert.Empty((ArrayList)h.Get("arrSendBuffer"));
+				// Lines typed just before the retry that succeeds go out after the logon, and the
+				// password is neither shown nor logged.
 				h.StartServer();
+				h.Type("one");
+				h.Type("two");
+				h.Click("timer3_Tick");
 				Assert.True(BotHarness.Pump(() => h.List.Length == 1 && h.List[0] == "xbot", 15000), h.Display);
+				Assert.Equal(BotHarness.Bot, h.Label("lblLoggedInAs"));
+				Assert.DoesNotContain("s3cret", h.Display + h.Log);
 
 				ChatUser dave = h.User("dave");
 				h.Click("mnuDisconnect_Click");
