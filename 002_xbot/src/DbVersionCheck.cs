@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Data.OleDb;
 
@@ -11,9 +12,9 @@ namespace xbot
 		}
 
 		/// <summary>
-		/// Opens the local OleDb database and runs each table check on one shared command. Any
-		/// exception that escapes is swallowed, so a failed open leaves the database unchanged
-		/// without a report.
+		/// Opens the local OleDb database and runs each table check on one shared command, then
+		/// closes it. An error the table checks do not catch themselves, such as a failed open,
+		/// is rethrown.
 		/// </summary>
 		public static void RepairDb()
 		{
@@ -44,8 +45,16 @@ namespace xbot
 				RepairVerifytblRestrictedTags(mycmd);
 
 			}
-			catch
+			catch(Exception ex)
 			{
+				throw new Exception("Failed to repair the local database.", ex);
+			}
+			finally
+			{
+				if (mycmd != null)
+					mycmd.Dispose();
+				if (myconn != null)
+					myconn.Close();
 			}
 		}
 

@@ -320,7 +320,16 @@ namespace xbot
 			}
 			catch{}
 
-            DbVersionCheck.RepairDb();
+			try
+			{
+				DbVersionCheck.RepairDb();
+			}
+			catch(Exception ex)
+			{
+				Display("", "", ex.Message + "\r\n", "", "");
+				SendToLog(ex.Message);
+				SendToLog(ex.StackTrace);
+			}
 			try
 			{
 				ResetDbConnection();

@@ -156,7 +156,7 @@ namespace xbot
 			}
 			catch( Exception e )
 			{
-				MessageBox.Show(e.Message.ToString());
+				throw new Exception("Failed to load command info.", e);
 			}
 			finally
 			{

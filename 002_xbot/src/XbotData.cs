@@ -243,11 +243,12 @@ namespace xbot
         {
             ArrayList a = new ArrayList();
             OleDbConnection myconnection = new OleDbConnection(myconnstring());
+            OleDbDataReader reader = null;
             try
             {
                 OleDbCommand cmd = new OleDbCommand("Select * from tblProxyMods;", myconnection);
                 myconnection.Open();
-                OleDbDataReader reader = cmd.ExecuteReader();
+                reader = cmd.ExecuteReader();
                 while (reader.Read())
                 {
                     string[] s = new string[reader.FieldCount];
@@ -255,12 +256,16 @@ namespace xbot
                         s[i] = reader[i].ToString();
                     a.Add(s);
                 }
-                reader.Close();
-                myconnection.Close();
             }
             catch (Exception ex)
             {
                 throw new Exception("Failed to fill proxy mod array list.", ex);
+            }
+            finally
+            {
+                if (reader != null)
+                    reader.Close();
+                myconnection.Close();
             }
             return a;
         }
@@ -750,11 +755,14 @@ namespace xbot
                 OleDbCommand myCommand = new OleDbCommand("Select count(*) from tblProxyMods where AccountName = '" + EscapeSql(AccountName) + "';", myconnection);
                 myconnection.Open();
                 intResult = (int)myCommand.ExecuteScalar();
-                myconnection.Close();
             }
             catch (Exception ex)
             {
                 throw new Exception("Failed to determine if " + AccountName + " is a proxy mod.", ex);
+            }
+            finally
+            {
+                myconnection.Close();
             }
             return (intResult > 0);
         }
