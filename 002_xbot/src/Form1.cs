@@ -3710,7 +3710,14 @@ namespace xbot
 
 			mnuConnectOnStartup.Checked = xbotSettings.AutoConnectOnLaunch;
 
-			tmrRegUnbanScan.Interval = xbotSettings.RegistrationUnbanScanInterval * 1000;
+			try
+			{
+				tmrRegUnbanScan.Interval = xbotSettings.RegistrationUnbanScanInterval * 1000;
+			}
+			catch
+			{
+				tmrRegUnbanScan.Interval = 60000;
+			}
 
 			if(xbotSettings.BotHasOps && xbotSettings.RegistrationUnbanEnabled)
 				this.tmrRegUnbanScan.Enabled = true;
@@ -3726,12 +3733,12 @@ namespace xbot
 				tmrExpireChecker.Enabled = true;
 			}
 
-			// The log is reopened only when the configured path changed; the new stream starts
-			// writing at offset 0.
+			// The log is reopened only when the configured path changed; the new stream writes on
+			// the end of a file that already exists.
 			if(fs.Name != Path.GetFullPath(logpath))
 			{
 				fs.Close();
-				fs = new FileStream(logpath, System.IO.FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+				fs = new FileStream(logpath, System.IO.FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
 			}
 
 			xbotSettings.MySQLDriver = "MySQL ODBC 3.51 Driver";

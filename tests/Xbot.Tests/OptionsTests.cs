@@ -243,17 +243,23 @@ namespace Xbot.Tests
 		}
 
 		[Fact]
-		public void ClosingOptionsWithTheSameLogPathKeepsTheLogWritingOnItsEnd()
+		public void ClosingOptionsKeepsTheLogWritingOnItsEndAndTakesAZeroUnbanScanInterval()
 		{
 			using (TestDb db = new TestDb())
-			using (Form1 main = OpenMain())
 			{
-				FileStream log = Get<FileStream>(main, "fs");
-				Drive(main, "mnuLoadOptionsForm_Click", On<OptionsForm>(delegate(OptionsForm options)
+				XbotConfig config = new XbotConfig();
+				config.RegistrationUnbanScanInterval = 0;
+				config.Save();
+				using (Form1 main = OpenMain())
 				{
-					Click(options, "btnCancel");
-				}));
-				Assert.Same(log, Get<FileStream>(main, "fs"));
+					FileStream log = Get<FileStream>(main, "fs");
+					Drive(main, "mnuLoadOptionsForm_Click", On<OptionsForm>(delegate(OptionsForm options)
+					{
+						Click(options, "btnCancel");
+					}));
+					Assert.Same(log, Get<FileStream>(main, "fs"));
+					Assert.Equal(60000, Get<Timer>(main, "tmrRegUnbanScan").Interval);
+				}
 			}
 		}
 
