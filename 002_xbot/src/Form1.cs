@@ -1224,10 +1224,12 @@ namespace xbot
 			}
 			catch(Exception ex)
 			{
+				// Shown once; later retries stay quiet until a send succeeds or Connect is chosen.
 				if(reconnect_msg)
 				{
 					Display("", "", ex.Message + "\r\n", "", "");
 					SendToLog(ex.Message);
+					reconnect_msg = false;
 				}
 				s.Close();
 				throw new Exception("Failed to connect.", ex);
