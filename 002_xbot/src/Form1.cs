@@ -320,7 +320,16 @@ namespace xbot
 			}
 			catch{}
 
-            DbVersionCheck.RepairDb();
+			try
+			{
+				DbVersionCheck.RepairDb();
+			}
+			catch(Exception ex)
+			{
+				Display("", "", ex.Message + "\r\n", "", "");
+				SendToLog(ex.Message);
+				SendToLog(ex.StackTrace);
+			}
 			try
 			{
 				ResetDbConnection();
@@ -1180,7 +1189,11 @@ namespace xbot
 			try
 			{
 				pwdflag = true;
-				AddToBuffer(str);
+				// The logon goes ahead of anything still queued from before the connection
+				// dropped, so it is the next send and the one that takes the flag.
+				arrSendBuffer.Insert(0, str);
+				tmrMessageChecker.Interval = 300;
+				tmrMessageChecker.Enabled = true;
 			}
 			catch
 			{
@@ -1211,11 +1224,15 @@ namespace xbot
 			}
 			catch(Exception ex)
 			{
+				// Shown once; later retries stay quiet until a send succeeds or Connect is chosen.
 				if(reconnect_msg)
 				{
 					Display("", "", ex.Message + "\r\n", "", "");
 					SendToLog(ex.Message);
+					reconnect_msg = false;
 				}
+				s.Close();
+				throw new Exception("Failed to connect.", ex);
 			}
 			return s;
 		}
@@ -1283,9 +1300,9 @@ namespace xbot
 		{
 			bool commandvalid = true;
 			
-			// pwdflag is set just before the logon string is queued, so the next send skips
-			// display and the log file and the account password is never written out. The flag
-			// clears itself after that one send.
+			// pwdflag is set just before the logon string is queued at the head of the queue, so
+			// the next send skips display and the log file and the account password is never
+			// written out. The flag clears itself after that one send.
 			if(!pwdflag)
 			{
 				if(mystring.Substring(0, 1) != "/")
@@ -2311,6 +2328,7 @@ namespace xbot
 
 		/// <summary>
 		/// Opens the socket, queues the logon and the channel join, then turns off the retry timer.
+		/// A failed connect queues nothing and leaves the retry timer on while auto-reconnect is on.
 		/// The first call reaches the NullReferenceException branch because s is still null.
 		/// </summary>
 		private void Reconnect()
@@ -2321,6 +2339,7 @@ namespace xbot
 				if (!s.Connected) 
 				{
 					lvInChannel.Items.Clear();
+					s.Close();
 					s = Connect();
 					Logon(xbotSettings.AccountName, xbotSettings.AccountPassword);
 					// The pause gives the logon time before /join is queued behind it; both go out
@@ -3693,7 +3712,14 @@ namespace xbot
 
 			mnuConnectOnStartup.Checked = xbotSettings.AutoConnectOnLaunch;
 
-			tmrRegUnbanScan.Interval = xbotSettings.RegistrationUnbanScanInterval * 1000;
+			try
+			{
+				tmrRegUnbanScan.Interval = xbotSettings.RegistrationUnbanScanInterval * 1000;
+			}
+			catch
+			{
+				tmrRegUnbanScan.Interval = 60000;
+			}
 
 			if(xbotSettings.BotHasOps && xbotSettings.RegistrationUnbanEnabled)
 				this.tmrRegUnbanScan.Enabled = true;
@@ -3709,12 +3735,12 @@ namespace xbot
 				tmrExpireChecker.Enabled = true;
 			}
 
-			// The log is reopened only when the configured path changed; the new stream starts
-			// writing at offset 0.
+			// The log is reopened only when the configured path changed; the new stream writes on
+			// the end of a file that already exists.
 			if(fs.Name != Path.GetFullPath(logpath))
 			{
 				fs.Close();
-				fs = new FileStream(logpath, System.IO.FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+				fs = new FileStream(logpath, System.IO.FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
 			}
 
 			xbotSettings.MySQLDriver = "MySQL ODBC 3.51 Driver";

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -17,7 +18,7 @@ namespace Xbot.Tests
 		[Fact]
 		public void ConnectsOnStartupListsOperatorsFirstReconnectsAndDisconnects()
 		{
-			using (BotHarness h = new BotHarness("AutoConnectOnLaunch", "True"))
+			using (BotHarness h = new BotHarness("AutoConnectOnLaunch", "True", "AccountPassword", "s3cret"))
 			{
 				h.WaitJoined();
 				Assert.Equal(BotHarness.Bot, h.Label("lblLoggedInAs"));
@@ -32,12 +33,21 @@ namespace Xbot.Tests
 				Assert.True(BotHarness.Pump(() => h.InList("carol"), 5000));
 				Assert.Equal(new string[] {"bob", "xbot", "carol"}, h.List);
 
-				// The server goes away and comes back; the retry timer's 10 s is cut to 1 s.
-				((Timer)h.Get("timer3")).Interval = 1000;
+				// The server goes away and comes back; the retry timer's ticks are called here. A
+				// retry while it is away queues no logon or join.
 				h.StopServer();
 				h.WaitDisplay("Communication to the remote host has failed.");
+				h.Click("timer3_Tick");
+				Assert.Empty((ArrayList)h.Get("arrSendBuffer"));
+				// Lines typed just before the retry that succeeds go out after the logon, and the
+				// password is neither shown nor logged.
 				h.StartServer();
+				h.Type("one");
+				h.Type("two");
+				h.Click("timer3_Tick");
 				Assert.True(BotHarness.Pump(() => h.List.Length == 1 && h.List[0] == "xbot", 15000), h.Display);
+				Assert.Equal(BotHarness.Bot, h.Label("lblLoggedInAs"));
+				Assert.DoesNotContain("s3cret", h.Display + h.Log);
 
 				ChatUser dave = h.User("dave");
 				h.Click("mnuDisconnect_Click");
@@ -73,6 +83,16 @@ namespace Xbot.Tests
 				foreach (string line in new string[] {"<bob> hello there", "*bob waves*", "*bob whispers: psst", "bob is using a Chat client in the channel Home.", "That is not a valid command.", "<xbot> hi all"})
 					h.WaitDisplay(line);
 			}
+		}
+
+		[Fact]
+		public void ParserReturnsEachCompleteLineOnceAndKeepsTheUnfinishedOne()
+		{
+			string rest;
+			ArrayList lines;
+			Assert.True(Parser.Parse("2010 NAME 1234567\r\n\r\n2000 NULL\r\n1005 TALK bob 0010 \"hi\"\r\n1018 INFO", "", out rest, out lines));
+			Assert.Equal(new object[] {new string[] {"2010", "NAME", "1234567", "", "", ""}, new string[] {"2000", "NULL", "", "", "", ""}, new string[] {"1005", "TALK", "bob", "0010", "", "hi"}}, lines.ToArray());
+			Assert.Equal("1018 INFO", rest);
 		}
 
 		[Fact]
