@@ -185,7 +185,14 @@ namespace xbot
             XbotConfig cfg = new XbotConfig();
             cfg.Load();
             cfg.LastOptionTab = this.tabControl1.SelectedIndex;
-            cfg.Save();
+            try
+            {
+                cfg.Save();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message.ToString());
+            }
         }
 
         private void btnSetFont_Click(object sender, System.EventArgs e)

@@ -768,9 +768,7 @@ namespace xbot
 			}
 			catch(Exception eX)
 			{
-				// Any write error is caught and its message is kept only in this local, so the
-				// caller is never told the save failed.
-				string estrX=eX.Message.ToString();
+				throw new Exception("Failed to save the configuration file.", eX);
 			}
 
 
@@ -884,8 +882,8 @@ namespace xbot
 			{
 				// The defaults are restored before saving so the file written holds only default
 				// values, not a mix with anything set earlier on this instance. Reading right
-				// after Save depends on Save having written the file. Save hides its own write
-				// errors, so a failed write shows up as an exception from the read that follows.
+				// after Save depends on Save having written the file; a failed write throws
+				// from Save.
 				Initialize();
 				Save();
 				string strConfigFilename = GetAppDirectory() + "xbotconfig.xml";

@@ -88,14 +88,17 @@ namespace Xbot.Tests
 		}
 
 		/// <summary>
-		/// Clicks the button with that text on the message box on top.
+		/// Clicks the button with that text on the message box on top, which must hold message
+		/// when one is given.
 		/// </summary>
-		private static Step Press(string answer)
+		private static Step Press(string answer, string message = null)
 		{
 			Step step = new Step();
 			step.Window = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic);
 			step.Act = delegate(Form box)
 			{
+				if (message != null)
+					Assert.Contains(message, Get<string>(box, "msgbox_text"));
 				foreach (Control control in box.Controls)
 					if (control.Text == answer)
 						((Button)control).PerformClick();
@@ -258,11 +261,20 @@ namespace Xbot.Tests
 				XbotConfig config = new XbotConfig();
 				config.RegistrationUnbanScanInterval = 0;
 				config.Save();
+				byte[] saved = File.ReadAllBytes("xbotconfig.xml");
 				using (Form1 main = OpenMain())
 				{
 					FileStream log = Get<FileStream>(main, "fs");
 					Drive(main, "mnuLoadOptionsForm_Click", On<OptionsForm>(delegate(OptionsForm options)
 					{
+						// A settings file that cannot be written is reported and Options stays open.
+						File.Delete("xbotconfig.xml");
+						Directory.CreateDirectory("xbotconfig.xml");
+						Click(options, "btnSave");
+					}), Press("OK", "Failed to save the configuration file."), On<OptionsForm>(delegate(OptionsForm options)
+					{
+						Directory.Delete("xbotconfig.xml");
+						File.WriteAllBytes("xbotconfig.xml", saved);
 						Click(options, "btnCancel");
 					}));
 					Assert.Same(log, Get<FileStream>(main, "fs"));
