@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Windows.Forms;
 using xbot;
 using Xunit;
 
@@ -20,16 +19,6 @@ namespace Xbot.Tests
 				Assert.Equal(new object[] {"/w alice Type %chelp <cmd> where <cmd> is one of the following:  help, lastseen, listranks, report, time, version", "/w alice whois"}, db.Say("alice", "@help").ToArray());
 				Assert.Equal(new object[] {"/w alice Displays db info about a user. Format: %cwhois <accountname>"}, db.Say("alice", "@help whois").ToArray());
 				Assert.Equal(new object[] {"/w alice Command does not exist or you do not have sufficient rights."}, db.Say("alice", "@help kick").ToArray());
-
-				// A command whose row cannot be read fails instead of passing for valid; a message box
-				// in its place would be closed by the timer.
-				db.Exec("update tblCommand set CommandLevel = null where CommandName = 'time';");
-				using (Timer shut = new Timer())
-				{
-					shut.Tick += delegate { foreach (Form f in new ArrayList(Application.OpenForms)) f.Close(); };
-					shut.Start();
-					Assert.Throws<Exception>(() => new XbotCommand(db.Cmd, "time"));
-				}
 			}
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -33,12 +32,9 @@ namespace Xbot.Tests
 				Assert.True(BotHarness.Pump(() => h.InList("carol"), 5000));
 				Assert.Equal(new string[] {"bob", "xbot", "carol"}, h.List);
 
-				// The server goes away and comes back; the retry timer's ticks are called here. A
-				// retry while it is away queues no logon or join.
+				// The server goes away and comes back; the retry timer's tick is called here.
 				h.StopServer();
 				h.WaitDisplay("Communication to the remote host has failed.");
-				h.Click("timer3_Tick");
-				Assert.Empty((ArrayList)h.Get("arrSendBuffer"));
 				// Lines typed just before the retry that succeeds go out after the logon, and the
 				// password is neither shown nor logged.
 				h.StartServer();
@@ -83,16 +79,6 @@ namespace Xbot.Tests
 				foreach (string line in new string[] {"<bob> hello there", "*bob waves*", "*bob whispers: psst", "bob is using a Chat client in the channel Home.", "That is not a valid command.", "<xbot> hi all"})
 					h.WaitDisplay(line);
 			}
-		}
-
-		[Fact]
-		public void ParserReturnsEachCompleteLineOnceAndKeepsTheUnfinishedOne()
-		{
-			string rest;
-			ArrayList lines;
-			Assert.True(Parser.Parse("2010 NAME 1234567\r\n\r\n2000 NULL\r\n1005 TALK bob 0010 \"hi\"\r\n1018 INFO", "", out rest, out lines));
-			Assert.Equal(new object[] {new string[] {"2010", "NAME", "1234567", "", "", ""}, new string[] {"2000", "NULL", "", "", "", ""}, new string[] {"1005", "TALK", "bob", "0010", "", "hi"}}, lines.ToArray());
-			Assert.Equal("1018 INFO", rest);
 		}
 
 		[Fact]

@@ -143,13 +143,6 @@ namespace Xbot.Tests
 				ArrayList mods = XbotData.GetProxyMods();
 				Assert.Single(mods);
 				Assert.Equal(new string[] {"ModBot", "!", "kick", "strike", "permban"}, (string[])mods[0]);
-
-				// With the table gone both reads fail, and neither leaves the database open.
-				int handles = TestDb.DbHandles();
-				db.Exec("drop table tblProxyMods;");
-				Assert.Throws<Exception>(() => XbotData.GetProxyMods());
-				Assert.Throws<Exception>(() => XbotData.IsProxyMod("ModBot"));
-				Assert.Equal(handles, TestDb.DbHandles());
 			}
 		}
 

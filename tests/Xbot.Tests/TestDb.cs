@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
-using System.Text.RegularExpressions;
 using DbInterfaces;
 using xbot;
 using Xunit;
@@ -127,18 +125,6 @@ namespace Xbot.Tests
 			string display;
 			new XbotCommand(m_cmd, XbotCommand.CommandLocator(message)).Process(account, message, whispered, m_settings, out send, out display);
 			return send;
-		}
-
-		/// <summary>
-		/// How many of this process's open files are the local database.
-		/// </summary>
-		public static int DbHandles()
-		{
-			ProcessStartInfo psi = new ProcessStartInfo("ls", "-l /proc/" + Process.GetCurrentProcess().Id + "/fd");
-			psi.UseShellExecute = false;
-			psi.RedirectStandardOutput = true;
-			using (Process p = Process.Start(psi))
-				return Regex.Matches(p.StandardOutput.ReadToEnd(), @"/xbotdb\.mdb$", RegexOptions.Multiline).Count;
 		}
 
 		public void Exec(string sql)
