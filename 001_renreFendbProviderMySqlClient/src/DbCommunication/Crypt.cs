@@ -17,17 +17,17 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 		internal static string OldEncrypt(string Password, string Seed)
 		{
 			long			l1,l2,seed,s1,s2;
-			long n30	   = 0x1ffffffL;
-			double d31;
+			long maxValue = 0x1ffffffL;
+			double fraction;
 			char[]    chs;
-			byte num3;
+			byte scrambled;
          
 			if((Password ==null)||(Password.Length == 0))
 				return Password;
 
 			l1 =OldHash(Seed);
 			l2 = OldHash(Password);
-			seed = (l1 ^ l2) % n30;
+			seed = (l1 ^ l2) % maxValue;
 			s1   = seed;
 			s2   = seed/2;
 			chs  = new char[Seed.Length];
@@ -35,11 +35,11 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 
 			for(int i=0;i < Seed.Length;i++)
 			{
-				s1 = ((s1* 3)+ s2) % n30;
-				s2 = (s1 + s2 + 0X21) % n30;
-				d31 = ((double) s1) / ((double) n30);
-				num3 = (byte)Math.Floor((d31* 31.0D) + 64.0D);
-				chs[i] = (char)num3;
+				s1 = ((s1* 3)+ s2) % maxValue;
+				s2 = (s1 + s2 + 0X21) % maxValue;
+				fraction = ((double) s1) / maxValue;
+				scrambled = (byte)Math.Floor((fraction* 31.0D) + 64.0D);
+				chs[i] = (char)scrambled;
 			}
          
 			return new string(chs);
@@ -53,11 +53,11 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 		/// <returns>The two hash parts</returns>
 		internal static long[] Hash(string s)
 		{
-			long n3 = 0x7fffffffL;
+			long mask = 0x7fffffffL;
 
 			long count		= 7L;
-			long part0      = 0x50305735L; //result
-			long result		= 0x12345671L; //result
+			long part0      = 0x50305735L;
+			long part1		= 0x12345671L;
 			long temp;
 
 			//this algorithm does not work unless it is an ASCII string AND a stylistic choice was made
@@ -66,15 +66,15 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 			for (i = 0; i < s.Length; i++)
 			{
 				if (s[i] ==' ' || s[i] =='\t') continue;
-				temp	= (0xff & (int) s[i]);
+				temp	= (0xff & s[i]);
 				part0	   ^= ((part0 & 0x3F)+ count) * temp + (part0 << 8);
-				result = result + ((result << 8) ^ part0);
+				part1 = part1 + ((part1 << 8) ^ part0);
 				count  += temp;
 			}
-			long[] r2 = new long[2];
-			r2[0]		= (part0 & n3);
-			r2[1]		= (result & n3);
-			return      r2;
+			long[] parts = new long[2];
+			parts[0]		= (part0 & mask);
+			parts[1]		= (part1 & mask);
+			return      parts;
 		}
 
 
@@ -94,7 +94,7 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 			for (int i = 0; i < s.Length; i++)
 			{
 				if (s[i] ==' ' || s[i] =='\t') continue;
-				temp = (int) s[i];
+				temp = s[i];
 				n1  ^= ((n1 & 0x3F)+ count) * temp + (n1 << 8);
 				count  += temp;
 			}
