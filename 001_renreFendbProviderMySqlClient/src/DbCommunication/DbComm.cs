@@ -122,13 +122,11 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 				int indx = m_Server_Version.IndexOf(".");
 				if (indx != -1)  //-1 is could not be found
 				{
-					int num_pos_dot = 0;
 					string part2Version;
 
 					try 
 					{
-						num_pos_dot = int.Parse(m_Server_Version.Substring(0, indx));
-						this.m_ServerMajorVersion = num_pos_dot;
+						this.m_ServerMajorVersion = int.Parse(m_Server_Version.Substring(0, indx));
 					} 
 					catch { } 
 					part2Version = m_Server_Version.Substring(indx + 1, m_Server_Version.Length - (indx + 1));
@@ -138,8 +136,7 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 					{
 						try 
 						{
-							num_pos_dot = int.Parse(part2Version.Substring(0, indx));
-							this.m_ServerMinorVersion = num_pos_dot;
+							this.m_ServerMinorVersion = int.Parse(part2Version.Substring(0, indx));
 						} 
 						catch {	} 
 						part2Version = part2Version.Substring(indx + 1, part2Version.Length - (indx + 1));
@@ -154,8 +151,7 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 								break;
 						}
 						try { 
-							num_pos_dot = int.Parse(part2Version.Substring(0, i));
-							this.m_ServerSubMinorVersion = num_pos_dot;
+							this.m_ServerSubMinorVersion = int.Parse(part2Version.Substring(0, i));
 						} 
 						catch {	}
 					}
@@ -204,27 +200,27 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 
 
 				//The Result Packet
-				Packet RP_Packet = ReadPacket();
-				byte RP_b		  = RP_Packet.ReadByte();
+				Packet resultPacket = ReadPacket();
+				byte resultCode	  = resultPacket.ReadByte();
 
-				if(RP_b == 0xff) //255, error packet
+				if(resultCode == 0xff) //255, error packet
 				{
 					string serverMessage="";
 					// Error occured so display it.
 					if(this.m_Protocol_Version > 9)
 					{
-						int errno = RP_Packet.ReadInt();
-						serverMessage = RP_Packet.ReadString();
+						int errno = resultPacket.ReadInt();
+						serverMessage = resultPacket.ReadString();
 						throw(new MySqlException(serverMessage, errno));
 					}
-					serverMessage = RP_Packet.ReadString();
+					serverMessage = resultPacket.ReadString();
 
 					if(serverMessage.IndexOf("Access denied") != -1)
 						throw(new MySqlException("Access is denied."));
 						
 					throw(new MySqlException("Problem authenticating with the server."));
 				}
-				else if(RP_b == 0)
+				else if(resultCode == 0)
 				{
 					if(this.m_ServerMajorVersion>=3 && this.m_ServerMinorVersion>=22 && m_ServerSubMinorVersion>=5){
 						OutPacket.ReadLength();
@@ -301,14 +297,14 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 				m_SendPacket.WriteByte((byte)command);
 				switch(command)
 				{
-					case 3: // COM_QUERY
-					case 2: // COM_INIT_DB
-					case 5: // COM_CREATE_DB
-					case 6: // COM_DROP_DB
+					case Protocol.QUERY:
+					case Protocol.INIT_DB:
+					case Protocol.CREATE_DB:
+					case Protocol.DROP_DB:
 						m_SendPacket.WriteStringNoNull(ExtraData);
 						break;
 
-					case 12: // COM_PROCESS_KILL
+					case Protocol.PROCESS_KILL:
 						long extra = System.Convert.ToInt32(ExtraData);
 						m_SendPacket.WriteLong(extra);
 						break;
@@ -375,12 +371,12 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
          else
             this.m_SendPacket.Clear();
 
-			this.m_SendPacket.WriteByte((byte)3); // COM_QUERY
+			this.m_SendPacket.WriteByte((byte)Protocol.QUERY);
 			this.m_SendPacket.WriteStringNoNull(Query);     
 			ClearAllReceive();   //other wise get out of sync with server
 
            
-			Packet p		= SendCommand(3, null, this.m_SendPacket);
+			Packet p		= SendCommand(Protocol.QUERY, null, this.m_SendPacket);
 
 			
 			p.pos--;
@@ -450,7 +446,7 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 
 				MySqlDataColumn c 	  = new MySqlDataColumn(table_name, Protocol.MySqlToNetType(packet_Type));
 
-				if( packet_Type>=249 && packet_Type<=254)
+				if( packet_Type>=Protocol.FIELD_TYPE_TINY_BLOB && packet_Type<=Protocol.FIELD_TYPE_STRING)
 					c.MaxLength      = len;
 				if((mysqlFlag & 1)!=0)
 					c.AllowDBNull    = false;
@@ -489,7 +485,7 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 
 				schemaTable.Columns.Add(c);
 			}
-			Packet p2           = ReadPacket();
+			ReadPacket();
 			schemaTable.TableName = "SchemaTable";
 			return schemaTable;
 		}
@@ -532,8 +528,7 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 				// have to change over.
 				for(int i = 0; i < columnCount; i++)
 				{
-					int temp			= dataPacket.pos;
-					columnIndex[i]		= temp;
+					columnIndex[i]		= dataPacket.pos;
 					long column_length = dataPacket.ReadLength();
 					dataPacket.pos	    = (int) column_length + dataPacket.pos;
 				}
@@ -581,7 +576,7 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 		{
 			Packet p     = new Packet(6);
 			this.m_PacketSequence = -1;
-			p.WriteByte(1); // COM_QUIT
+			p.WriteByte((byte)Protocol.QUIT);
 
 			Send(p);
 			ForceClose();
@@ -682,14 +677,14 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 		{	
 			byte[] headerByte = new byte[3] {0,0,0};
 			int header        = 0;
-			int lenRead = m_DbSocket.Receive(headerByte, 0, 1, SocketFlags.None);
+			m_DbSocket.Receive(headerByte, 0, 1, SocketFlags.None);
 			m_DbSocket.Receive(headerByte, 1, 1, SocketFlags.None);
 			m_DbSocket.Receive(headerByte, 2, 1, SocketFlags.None);
 
 			header			  = headerByte[0] + 256*headerByte[1] + 
 				(MAXBUF+1)*headerByte[2];
 
-			lenRead            = m_DbSocket.Receive(headerByte, 1, SocketFlags.None);  //the packet sequence number
+			m_DbSocket.Receive(headerByte, 1, SocketFlags.None);  //the packet sequence number
 			
 			byte[] buffer   = new byte[header+1];
 			ReadBuffer(buffer, 0, header);
@@ -720,7 +715,7 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 			header			  = (headerByte[0] + 256*headerByte[1] + 
 				(MAXBUF+1)*headerByte[2]);
 
-			int lenRead        = m_DbSocket.Receive(headerByte, 1, SocketFlags.None);  //the packet sequence number
+			m_DbSocket.Receive(headerByte, 1, SocketFlags.None);  //the packet sequence number
 			Reuse.pos         = 0x00;
 			Reuse.send_length = 0x00;
 
@@ -764,7 +759,7 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 			Packet.WriteLongInt(len-HEADER_LENGTH); 
 			Packet.WriteByte((byte) this.m_PacketSequence);
 
-			len = m_DbSocket.Send(Packet.buffer,0,len,SocketFlags.None);
+			m_DbSocket.Send(Packet.buffer,0,len,SocketFlags.None);
 		}
 
 
