@@ -83,7 +83,7 @@ namespace renreFen.dbProvider.MySqlClient
 			get { return m_connection; }
 			set
 			{
-				if((object)m_connection != (object)value)
+				if(m_connection != value)
 					this.Transaction = null;
 				m_connection = (MySqlConnection)value; 
 			}
@@ -99,7 +99,7 @@ namespace renreFen.dbProvider.MySqlClient
 
 		IDataParameterCollection IDbCommand.Parameters
 		{ 
-			get { return (IDataParameterCollection) this.Parameters; }
+			get { return this.Parameters; }
 		}
 
 
@@ -162,7 +162,7 @@ namespace renreFen.dbProvider.MySqlClient
 
 		public IDbDataParameter CreateParameter()
 		{
-			return (IDbDataParameter) new MySqlParameter();
+			return new MySqlParameter();
 		}
 
 
@@ -258,10 +258,8 @@ namespace renreFen.dbProvider.MySqlClient
 				{
 					MySqlParameter parameter = (MySqlParameter)m_parameters[i];
 					StringBuilder oParmValue= new StringBuilder();
-					StringBuilder sbTmpParm = new StringBuilder();
-					sbTmpParm.Append(parameter.ParameterName);
 					if(parameter.IsNullable && (parameter.Value == null || parameter.Value.GetType()==typeof(DBNull)))
-						ReplaceParameter(sbTmpParm.ToString(), "NULL");
+						ReplaceParameter(parameter.ParameterName, "NULL");
 					else
 					{
 						switch(parameter.DbType)
@@ -271,7 +269,7 @@ namespace renreFen.dbProvider.MySqlClient
 								sParmV = sParmV.Replace("\\","\\\\").Replace("'","\\'");
 								oParmValue.Append("'").Append(sParmV);
 								oParmValue.Append("'");
-								ReplaceParameter(sbTmpParm.ToString(), oParmValue.ToString());
+								ReplaceParameter(parameter.ParameterName, oParmValue.ToString());
 								break;
 							case DbType.DateTime:
 							case DbType.Date:
@@ -283,25 +281,25 @@ namespace renreFen.dbProvider.MySqlClient
 								oParmValue.Append(oDate.Minute).Append(":").Append(oDate.Second);
 								oParmValue.Append(".").Append(oDate.Millisecond.ToString("000"));
 								oParmValue.Append("'");
-								ReplaceParameter(sbTmpParm.ToString(), oParmValue.ToString());
+								ReplaceParameter(parameter.ParameterName, oParmValue.ToString());
 								break;
 							case DbType.Binary:
 								byte[] b = (byte[])parameter.Value;
 								oParmValue.Append("'").Append(EncodeBytes(b));
 								oParmValue.Append("'");
-								ReplaceParameter(sbTmpParm.ToString(), oParmValue.ToString());
+								ReplaceParameter(parameter.ParameterName, oParmValue.ToString());
 								break;
 							default:
 								object oValue = parameter.Value;
 								if(IsNumericValue(oValue))
-									ReplaceParameter(sbTmpParm.ToString(), Convert.ToString(oValue, System.Globalization.CultureInfo.InvariantCulture));
+									ReplaceParameter(parameter.ParameterName, Convert.ToString(oValue, System.Globalization.CultureInfo.InvariantCulture));
 								else
 								{
 									string sOtherV = Convert.ToString(oValue);
 									sOtherV = sOtherV.Replace("\\","\\\\").Replace("'","\\'");
 									oParmValue.Append("'").Append(sOtherV);
 									oParmValue.Append("'");
-									ReplaceParameter(sbTmpParm.ToString(), oParmValue.ToString());
+									ReplaceParameter(parameter.ParameterName, oParmValue.ToString());
 								}
 								break;
 						}
@@ -359,10 +357,10 @@ namespace renreFen.dbProvider.MySqlClient
 
 		private string EncodeBytes(byte[] b)
 		{ 
-			int ofs = b.Length;
+			int len = b.Length;
 			int pos = 0;
-			byte[] b2 = new byte[ofs*2];
-			for(int i=0;i<ofs;i++)
+			byte[] b2 = new byte[len*2];
+			for(int i=0;i<len;i++)
 			{
 				switch(b[i])
 				{
@@ -389,8 +387,7 @@ namespace renreFen.dbProvider.MySqlClient
 			}
 			char[] c = new char[pos];
 			System.Array.Copy(b2,0,c,0,pos);
-			string s = new string(c);
-			return s;
+			return new string(c);
 		}
 
 
