@@ -93,7 +93,7 @@ namespace renreFen.dbProvider.MySqlClient
 				p.SourceColumn = s;
 				// The parameter type comes from the .NET type picked for the column in
 				// GetColumnNames; the column name must match a DESCRIBE name or the lookup fails.
-				p.DbType = renreFen.dbProvider.MySqlClient.DbCommunication.Protocol.TypeToDbType( dcc[s].DataType );
+				p.DbType = DbCommunication.Protocol.TypeToDbType( dcc[s].DataType );
 				cmd.Parameters.Add(p);
 			}
 	
@@ -173,7 +173,7 @@ namespace renreFen.dbProvider.MySqlClient
 				// "VARCHAR".
 				if (sType.IndexOf("(")>0)
 					sType = sType.Substring(0, sType.IndexOf("("));
-				column.DataType = renreFen.dbProvider.MySqlClient.DbCommunication.Protocol.MySqlToNetType( sType );
+				column.DataType = DbCommunication.Protocol.MySqlToNetType( sType );
 				m_DataTable.Columns.Add( column );
 			}
 			reader.Close();

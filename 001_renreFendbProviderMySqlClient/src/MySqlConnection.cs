@@ -5,6 +5,7 @@ using System.Data;
 using System.Net.Sockets;
 using System.IO;
 using System.Text;
+using renreFen.dbProvider.MySqlClient.DbCommunication;
 
 namespace renreFen.dbProvider.MySqlClient
 {
@@ -20,7 +21,7 @@ namespace renreFen.dbProvider.MySqlClient
 			/// Code page used whenever the server character set is unknown, or for the Personal
 			/// edition.
 			/// </summary>
-			private const int m_DefaultEncoding = 1252;
+			private const int DefaultCodePage = 1252;
 
 			private ConnectionState m_State;
 			private ConnectionState m_PreviousState;
@@ -29,7 +30,7 @@ namespace renreFen.dbProvider.MySqlClient
 			private int		m_ConnectionTimeout = 0;
 			private int		m_MaxAllowedPacket = 65536;
 			private int		m_NetBufferLength = 16384;
-			private renreFen.dbProvider.MySqlClient.DbCommunication.DbComm	m_DbComm = null;
+			private DbComm	m_DbComm = null;
 			private int		m_Port = 3306;
 			private string	m_Host = "localhost";
 			private string	m_Database = "";
@@ -40,9 +41,9 @@ namespace renreFen.dbProvider.MySqlClient
 			private bool	m_HasIsolationLevels = false;
 			private IsolationLevel	m_IsolationLevel = IsolationLevel.Unspecified;
 			private bool	m_RelaxAutoCommit = false;
-			private bool	m_CapitalizeDBMDTypes = false;
+			private bool	m_CapitalizeTypeNames = false;
 			private int		m_InitialTimeout = 0;
-			private int		m_MaxRows = 50000000;
+			private int		m_MaxRows = Protocol.MAX_ROWS;
 			private	bool	m_UseUnicode = false;
 			private int     m_PoolID=0;
 			private bool	m_PoolingRequested = true;
@@ -54,9 +55,9 @@ namespace renreFen.dbProvider.MySqlClient
 			/// <summary>
 			/// Starts as the default code page until a server reports its character set.
 			/// </summary>
-			private System.Text.Encoding	m_Encoding = System.Text.Encoding.GetEncoding(m_DefaultEncoding);
+			private System.Text.Encoding	m_Encoding = System.Text.Encoding.GetEncoding(DefaultCodePage);
 			private bool	m_CloseConnection = false;
-			private renreFen.dbProvider.MySqlClient.MySqlTransaction	m_CurrentTransaction = null;
+			private MySqlTransaction	m_CurrentTransaction = null;
 		#endregion
 
 		#region Constructors and Destructor
@@ -111,7 +112,7 @@ namespace renreFen.dbProvider.MySqlClient
 								else if( key.Equals("RELAXAUTOCOMMIT") )
 									m_RelaxAutoCommit = Convert.ToBoolean(val);
 								else if( key.Equals("CAPITALIZETYPENAMES") )
-									m_CapitalizeDBMDTypes = Convert.ToBoolean(val);
+									m_CapitalizeTypeNames = Convert.ToBoolean(val);
 								else if( key.Equals("INITIALTIMEOUT") )
 									m_InitialTimeout = Convert.ToInt32(val);
 								else if( key.Equals("MAXROWS") )
@@ -265,10 +266,9 @@ namespace renreFen.dbProvider.MySqlClient
 				}
 				catch
 				{
-					t = null;
 					// On failure the current transaction is cleared, so the connection is not left
 					// holding a half-started transaction.
-					m_CurrentTransaction = t;
+					m_CurrentTransaction = null;
 					throw;
 				}
 
@@ -304,7 +304,7 @@ namespace renreFen.dbProvider.MySqlClient
 					if( MySqlEdition.CurrentEdition == MySqlEdition.Edition.Personal || !m_PoolingRequested)
 						m_DbComm = CreateConnection();
 					else
-						m_DbComm = renreFen.dbProvider.MySqlClient.ConnectionPool.Pool.GetConnection( this );
+						m_DbComm = ConnectionPool.Pool.GetConnection( this );
 	                    
 					// Reads limits, transaction support and encoding from the server variables
 					// gathered when the connection was made.
@@ -339,7 +339,7 @@ namespace renreFen.dbProvider.MySqlClient
 					if (MySqlEdition.CurrentEdition == MySqlEdition.Edition.Personal || !m_PoolingRequested)
 						m_DbComm.Close();
 					else
-						renreFen.dbProvider.MySqlClient.ConnectionPool.Pool.ReleaseConnection( this );
+						ConnectionPool.Pool.ReleaseConnection( this );
 					m_DbComm = null;
 				}
 				if( m_Logging )
@@ -372,21 +372,21 @@ namespace renreFen.dbProvider.MySqlClient
 			/// Opens a socket connection, selects the database and loads SHOW VARIABLES into
 			/// ServerVariables.
 			/// </summary>
-			internal renreFen.dbProvider.MySqlClient.DbCommunication.DbComm CreateConnection()
+			internal DbComm CreateConnection()
 			{
-				renreFen.dbProvider.MySqlClient.DbCommunication.DbComm TmpDbComm = new renreFen.dbProvider.MySqlClient.DbCommunication.DbComm( m_Host, m_Port, this );
+				DbComm TmpDbComm = new DbComm( m_Host, m_Port, this );
 				TmpDbComm.Open( m_User, m_Password );
 
 				//Set connection database to m_Database
 				if( m_Database.Length != 0 )
-					TmpDbComm.SendCommand(renreFen.dbProvider.MySqlClient.DbCommunication.DbComm.CommandSet.InitDB, m_Database, null);
+					TmpDbComm.SendCommand(DbComm.CommandSet.InitDB, m_Database, null);
 
 				//Set Database Server Variables
 				TmpDbComm.ServerVariables = new Hashtable();
 				if( TmpDbComm.VersionMeetsMinimum(3,22,1))
 					m_UseFastPing = true;
 
-				renreFen.dbProvider.MySqlClient.DbCommunication.DbComm	SavedDbComm = m_DbComm;
+				DbComm	SavedDbComm = m_DbComm;
 				// m_DbComm is pointed at the new connection for a short time so that a
 				// MySqlCommand on this connection can run SHOW VARIABLES.
 				m_DbComm = TmpDbComm;
@@ -412,7 +412,7 @@ namespace renreFen.dbProvider.MySqlClient
 				return TmpDbComm;
 			}
 
-			private void ParseServerVariables( renreFen.dbProvider.MySqlClient.DbCommunication.DbComm d )
+			private void ParseServerVariables( DbComm d )
 			{
 				if (d.VersionMeetsMinimum(3,21,22))
 				{
@@ -459,11 +459,11 @@ namespace renreFen.dbProvider.MySqlClient
 				// these aren't supported in the personal edition, so we just use latin1, our default character set
 				if ( MySqlEdition.CurrentEdition == MySqlEdition.Edition.Personal )
 				{
-					m_Encoding = System.Text.Encoding.GetEncoding(m_DefaultEncoding);
+					m_Encoding = System.Text.Encoding.GetEncoding(DefaultCodePage);
 					// A server with a character set per connection (4.1 on) is told to read and
 					// send latin1, which is this code page, instead of its own default.
 					if (d.ServerVariables.ContainsKey("character_set_client"))
-						d.SendCommand(renreFen.dbProvider.MySqlClient.DbCommunication.Protocol.QUERY, "SET NAMES latin1", null);
+						d.SendCommand(Protocol.QUERY, "SET NAMES latin1", null);
 				}		
 				else
 				{
@@ -479,13 +479,13 @@ namespace renreFen.dbProvider.MySqlClient
 						}
 						catch ( NotSupportedException )
 						{
-							m_Encoding = System.Text.Encoding.GetEncoding( m_DefaultEncoding );
+							m_Encoding = System.Text.Encoding.GetEncoding( DefaultCodePage );
 						}
 					}	
 					else
 					{
 						m_CharacterSet = "";
-						m_Encoding = System.Text.Encoding.GetEncoding( m_DefaultEncoding );
+						m_Encoding = System.Text.Encoding.GetEncoding( DefaultCodePage );
 					}
 				}
 				// this will reset the maxBufferSize that we change for create db and other queries that
@@ -522,14 +522,14 @@ namespace renreFen.dbProvider.MySqlClient
 				else if (MySqlEncoding.Equals("hungarian") || MySqlEncoding.Equals("czech") )
 					result = 1250;
 				else if (MySqlEncoding.Equals("latin1"))
-					result = m_DefaultEncoding;
+					result = DefaultCodePage;
 				else
-					result = m_DefaultEncoding;
+					result = DefaultCodePage;
 
 				return result;
 			}
 
-			private void CheckTransactionIsolationLevel( renreFen.dbProvider.MySqlClient.DbCommunication.DbComm d)
+			private void CheckTransactionIsolationLevel( DbComm d)
 			{
 				string val = (string) d.ServerVariables["transaction_isolation"];
 
@@ -562,7 +562,7 @@ namespace renreFen.dbProvider.MySqlClient
 				try
 				{
 					if (m_UseFastPing) 
-						m_DbComm.SendCommand(renreFen.dbProvider.MySqlClient.DbCommunication.DbComm.CommandSet.Ping, null, null);
+						m_DbComm.SendCommand(DbComm.CommandSet.Ping, null, null);
 					else
 					{
 						MySqlCommand cmd = new MySqlCommand("SELECT 1", this);
@@ -700,7 +700,7 @@ namespace renreFen.dbProvider.MySqlClient
 				m_DbComm.ClearAllReceive();
 			}
 
-			private bool AllowInGuardedTransaction( renreFen.dbProvider.MySqlClient.MySqlCommand GuardedCommand )
+			private bool AllowInGuardedTransaction( MySqlCommand GuardedCommand )
 			{
 				bool retval = false;
 	

@@ -49,7 +49,7 @@ namespace renreFen.dbProvider.MySqlClient
 			set
 			{
 				m_Value = (value == null) ? DBNull.Value : value;
-				m_DbType = renreFen.dbProvider.MySqlClient.DbCommunication.Protocol.TypeToDbType(m_Value.GetType());
+				m_DbType = DbCommunication.Protocol.TypeToDbType(m_Value.GetType());
 			}
 		}
 
