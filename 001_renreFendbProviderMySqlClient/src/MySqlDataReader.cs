@@ -54,32 +54,32 @@ namespace renreFen.dbProvider.MySqlClient
 		{
 			m_DataTable = new DataTable (schema.TableName);
 
-			Type t1 = Type.GetType("System.String"),
-			     t2 = Type.GetType("System.Int32"),
-				t3 = Type.GetType("System.Int16"),
-				t4 = Type.GetType("System.Boolean");
+			Type stringType = Type.GetType("System.String"),
+			     intType = Type.GetType("System.Int32"),
+				shortType = Type.GetType("System.Int16"),
+				boolType = Type.GetType("System.Boolean");
 
 			DataColumnCollection columns = m_DataTable.Columns;
-			columns.Add ("ColumnName", t1);
-			columns.Add ("ColumnOrdinal", t2);
-			columns.Add ("ColumnSize", t2);
-			columns.Add ("NumericPrecision", t3);
-			columns.Add ("NumericScale", t3);
-			columns.Add ("IsUnique", t4);
-			columns.Add ("IsKey", t4);
-			columns.Add ("BaseServerName", t1);
-			columns.Add ("BaseCatalogName", t1);
-			columns.Add ("BaseColumnName", t1);
-			columns.Add ("BaseSchemaName", t1);
-			columns.Add ("BaseTableName", t1);
+			columns.Add ("ColumnName", stringType);
+			columns.Add ("ColumnOrdinal", intType);
+			columns.Add ("ColumnSize", intType);
+			columns.Add ("NumericPrecision", shortType);
+			columns.Add ("NumericScale", shortType);
+			columns.Add ("IsUnique", boolType);
+			columns.Add ("IsKey", boolType);
+			columns.Add ("BaseServerName", stringType);
+			columns.Add ("BaseCatalogName", stringType);
+			columns.Add ("BaseColumnName", stringType);
+			columns.Add ("BaseSchemaName", stringType);
+			columns.Add ("BaseTableName", stringType);
 			columns.Add ("DataType", Type.GetType ("System.Object"));
-			columns.Add ("AllowDBNull", t4);
-			columns.Add ("ProviderType", t2);
-			columns.Add ("IsAutoIncrement", t4);
-			columns.Add ("IsRowVersion", t4);
-			columns.Add ("IsHidden", t4);
-			columns.Add ("IsLong", t4);
-			columns.Add ("IsReadOnly", t4);
+			columns.Add ("AllowDBNull", boolType);
+			columns.Add ("ProviderType", intType);
+			columns.Add ("IsAutoIncrement", boolType);
+			columns.Add ("IsRowVersion", boolType);
+			columns.Add ("IsHidden", boolType);
+			columns.Add ("IsLong", boolType);
+			columns.Add ("IsReadOnly", boolType);
 
 			DataRowCollection rows = m_DataTable.Rows;
 			int i = 0;
@@ -247,13 +247,13 @@ namespace renreFen.dbProvider.MySqlClient
 		/// </summary>
 		public int GetOrdinal(string name)
 		{
-			int numCols = 0;
+			int ordinal = 0;
 
 			foreach (DataColumn c in m_MySqlDataTable.Columns)
 			{
 				if (String.Compare (name, c.ColumnName, true) == 0)
-					return numCols;
-				numCols++;
+					return ordinal;
+				ordinal++;
 			}
 			throw new IndexOutOfRangeException();
 		}
@@ -294,10 +294,7 @@ namespace renreFen.dbProvider.MySqlClient
 			string sType = GetDataTypeName (i);
 
 			if (sType.Equals ("tinyint"))
-			{
-				sType = DecodeString(m_CurrentRow[i]);
-				return Convert.ToByte(sType);
-			}
+				return Convert.ToByte(DecodeString(m_CurrentRow[i]));
 			throw new InvalidCastException();
 		}
 
@@ -503,13 +500,13 @@ namespace renreFen.dbProvider.MySqlClient
 					dtReturn = Convert.ToDateTime(DecodeString(m_CurrentRow[i]));
 				else if (sType.Equals ("timestamp"))
 				{
-					sType = DecodeString(m_CurrentRow[i]);
-					int yr = Convert.ToInt32(sType.Substring(0, 4));
-					int mo = Convert.ToInt32(sType.Substring(4, 2));
-					int da = Convert.ToInt32(sType.Substring(6, 2));
-					int hr = Convert.ToInt32(sType.Substring(8, 2));
-					int mi = Convert.ToInt32(sType.Substring(10, 2));
-					int se = Convert.ToInt32(sType.Substring(12, 2));
+					string stamp = DecodeString(m_CurrentRow[i]);
+					int yr = Convert.ToInt32(stamp.Substring(0, 4));
+					int mo = Convert.ToInt32(stamp.Substring(4, 2));
+					int da = Convert.ToInt32(stamp.Substring(6, 2));
+					int hr = Convert.ToInt32(stamp.Substring(8, 2));
+					int mi = Convert.ToInt32(stamp.Substring(10, 2));
+					int se = Convert.ToInt32(stamp.Substring(12, 2));
 					dtReturn = new DateTime(yr, mo, da, hr, mi, se);
 				}
 				else

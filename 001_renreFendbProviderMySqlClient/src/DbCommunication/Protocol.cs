@@ -9,7 +9,7 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 	/// </summary>
 	internal sealed class Protocol
 	{
-		#region msql packet types
+		#region mysql packet types
 		/// <summary>
 		/// Command codes sent as the command byte of a client packet; the values are fixed by the
 		/// server protocol and must not be renumbered.
@@ -34,7 +34,7 @@ namespace renreFen.dbProvider.MySqlClient.DbCommunication
 		internal const int CHANGE_USER = 17;
 		#endregion
 
-		#region msql field types
+		#region mysql field types
 		/// <summary>
 		/// Column type codes as sent by the server in field metadata. The range jumps from 14 to
 		/// 247, so code 15 to 246 falls to each mapping's default branch.
