@@ -175,12 +175,10 @@ namespace xbot
 			//given the full message text, returns "command"
 
 			string strCmdTmp = "";
-			string strSubCmdTmp = "";
 
 			try
 			{
 				strCmdTmp = strMsg.Substring(1, strMsg.IndexOf(" ",0) - 1);
-				strSubCmdTmp = strMsg.Substring(strMsg.IndexOf(" ", 0)+1);
 
 				
 			}
@@ -264,7 +262,7 @@ namespace xbot
 
 			//determine if true command, and break command from subcommand
 			string strCommand, strSubCommand;
-			bool huh = CommandLocator(strMsg, out strCommand, out strSubCommand);
+			bool hasSubCommand = CommandLocator(strMsg, out strCommand, out strSubCommand);
 
 			//Get users priv level 
 			UserPriv = XbotData.GetUserPriv(m_cmd, strAcct);
@@ -305,7 +303,7 @@ namespace xbot
 				switch(strCommand.ToLower())
 				{
 					case "help":
-						arrOutput = cmd_Help.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Help.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "clearlog":
@@ -315,124 +313,124 @@ namespace xbot
 						this.m_boolProcessInMain = true;
 						break;
 					case "page":
-						arrOutput = cmd_Page.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Page.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						this.m_boolProcessInMain = true;
 						break;
 					case "random":
-						arrOutput = cmd_Random.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Random.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "lockout":
-						arrOutput = cmd_Lockout.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Lockout.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						this.m_boolProcessInMain = true;
 						break;
 					case "dbmode":
-						arrOutput = cmd_Dbmode.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Dbmode.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						this.m_boolProcessInMain = true;
 						break;
 					case "pwpromote":
-						arrOutput = cmd_Pwpromote.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Pwpromote.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "endpage":
-						arrOutput = cmd_EndPage.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_EndPage.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						this.m_boolProcessInMain = true;
 						break;
 					case "flush":
-						arrOutput = cmd_Flush.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Flush.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = false;
 						this.m_boolProcessInMain = true;
 						break;
 					case "8ball":
-						arrOutput = cmd_8ball.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_8ball.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "listranks":
-						arrOutput = cmd_ListRanks.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_ListRanks.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "say":
-						arrOutput = cmd_Say.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Say.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "setpriv":
-						arrOutput = cmd_Setpriv.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Setpriv.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "promote":
-						arrOutput = cmd_Promote.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Promote.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "resign":
-						arrOutput = cmd_Resign.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Resign.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "adduser":
-						arrOutput = cmd_Adduser.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Adduser.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "purgeguests":
-						arrOutput = cmd_Purgeguests.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Purgeguests.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "rejoin":
-						arrOutput = cmd_Rejoin.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Rejoin.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "demote":
-						arrOutput = cmd_Demote.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Demote.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "who":
-						arrOutput = cmd_Who.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Who.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "lastseen":
-						arrOutput = cmd_Lastseen.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Lastseen.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "last5reports":
-						arrOutput = cmd_Last5reports.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Last5reports.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "showlinked":
-						arrOutput = cmd_Showlinked.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Showlinked.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "time":
-						arrOutput = cmd_Time.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Time.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "report":
-						arrOutput = cmd_Report.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Report.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "clearstrike":
-						arrOutput = cmd_Clearstrike.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Clearstrike.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "showreport":
-						arrOutput = cmd_Showreport.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Showreport.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "whois":
-						arrOutput = cmd_Whois.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Whois.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "sendmail":
-						arrOutput = cmd_Sendmail.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Sendmail.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "readmail":
-						arrOutput = cmd_Readmail.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Readmail.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "version":
-						arrOutput = cmd_Version.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+						arrOutput = cmd_Version.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 						boolResult = true;
 						break;
 					case "ban":
@@ -442,7 +440,7 @@ namespace xbot
 						}
 						else
 						{
-							arrOutput = cmd_Ban.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+							arrOutput = cmd_Ban.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 							boolResult = true;
 						}
 						break;
@@ -453,7 +451,7 @@ namespace xbot
 						}
 						else
 						{
-							arrOutput = cmd_Unban.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+							arrOutput = cmd_Unban.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 							boolResult = true;
 						}
 						break;
@@ -464,7 +462,7 @@ namespace xbot
 						}
 						else
 						{
-							arrOutput = cmd_Clearstatus.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+							arrOutput = cmd_Clearstatus.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 							boolResult = true;
 						}
 						break;
@@ -475,7 +473,7 @@ namespace xbot
 						}
 						else
 						{
-							arrOutput = cmd_Strike.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+							arrOutput = cmd_Strike.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 							boolResult = true;
 						}
 						break;
@@ -486,7 +484,7 @@ namespace xbot
 						}
 						else
 						{
-							arrOutput = cmd_Kick.Process(m_cmd, strAcct, UserPriv, xbotSettings, huh, strSubCommand);
+							arrOutput = cmd_Kick.Process(m_cmd, strAcct, UserPriv, xbotSettings, hasSubCommand, strSubCommand);
 							boolResult = true;
 						}
 						break;
@@ -501,27 +499,27 @@ namespace xbot
                 {
                     foreach (string Line in arrOutput)
                     {
-                        string tmp = "";
+                        string lineToSend = "";
                         if (Line != "")
                         {
                             if (m_strOutputType == "WHISPER")
                                 if (Line.Substring(0, 1) != "/")
-                                    tmp = Line.Insert(0, "/w " + strAcct + " ");
+                                    lineToSend = Line.Insert(0, "/w " + strAcct + " ");
                                 else
-                                    tmp = Line;
+                                    lineToSend = Line;
                             else
                                 if (m_strOutputType == "TRIGGER")
                                     if (WasWhispered)
                                         if (Line.Substring(0, 1) != "/")
-                                            tmp = Line.Insert(0, "/w " + strAcct + " ");
+                                            lineToSend = Line.Insert(0, "/w " + strAcct + " ");
                                         else
-                                            tmp = Line;
+                                            lineToSend = Line;
                                     else
-                                        tmp = Line;
+                                        lineToSend = Line;
                                 else
-                                    tmp = Line;
+                                    lineToSend = Line;
 
-                            arrDataToSend.Add(tmp);
+                            arrDataToSend.Add(lineToSend);
                         }
                     }
                 }

@@ -59,16 +59,16 @@ namespace xbot
 
 						// Each entry is expected to hold at least five strings. Index 4 is
 						// appended right after index 1 to form the forwarded command.
-						foreach(string[] metadata in arProxyMods)
+						foreach(string[] proxymod in arProxyMods)
 						{
 
-							string proxy_acct = metadata[0];
-							string proxy_desc = metadata[1];
-							string proxy_chan = metadata[2];
-							string proxy_text = metadata[3];
-							string proxy_show = metadata[4];
+							string proxy_acct = proxymod[0];
+							string proxy_prefix = proxymod[1];
+							string proxy_kick = proxymod[2];
+							string proxy_strike = proxymod[3];
+							string proxy_banword = proxymod[4];
 
-							proxy_ban = "/w " + proxy_acct + " " + proxy_desc + proxy_show + " " + abAccountName + " " + reason;
+							proxy_ban = "/w " + proxy_acct + " " + proxy_prefix + proxy_banword + " " + abAccountName + " " + reason;
 								
 							//Store the command as a whisper
 							command_arraylist.Add(proxy_ban);

@@ -7,7 +7,7 @@ using System.Collections;
 namespace xbot
 {
 	/// <summary>
-	/// This class implements the %unban command.
+	/// This class implements the %clearstatus command.
 	/// </summary>
 	public class cmd_Clearstatus
 	{

@@ -6,7 +6,7 @@ using System.Collections;
 namespace xbot
 {
 	/// <summary>
-	/// This class implements the %pageoff command.
+	/// This class implements the %endpage command.
 	/// </summary>
 	public class cmd_EndPage
 	{

@@ -49,14 +49,14 @@ namespace xbot
 							foreach(string[] strArr in ModList)
 							{
 								string SendTo = strArr[0];
-								string HistEn = strArr[1];
-								string HistDe = strArr[2];
-								string HistMsg = strArr[3];
-								string Frmt = strArr[4];
+								string Prefix = strArr[1];
+								string KickWord = strArr[2];
+								string StrikeWord = strArr[3];
+								string BanWord = strArr[4];
 
 								// Each proxy mod gets one whispered command built from its own
 								// prefix fields, followed by a notice for the caller.
-								ModProxyCommand = "/w " + SendTo + " " + HistEn + HistDe + " " + TargetAccount + " " + ReasonForKick;
+								ModProxyCommand = "/w " + SendTo + " " + Prefix + KickWord + " " + TargetAccount + " " + ReasonForKick;
 								OutMsg.Add(ModProxyCommand);
 
 								ModProxyCommand = "The request to kick " + TargetAccount + " was forwarded to " + SendTo + ".";

@@ -20,7 +20,7 @@ namespace xbot
 			string outmsgStr = "";
 			string TargetAccount = SubCmd;
 			string NewPrivDesc = "";
-			int NewPrivLevel = -1;
+			int MaxPrivLevel = -1;
 
 			Account myAccount = new Account(DbCommand);
 
@@ -44,15 +44,15 @@ namespace xbot
 					int PromoteToPrivLevel = XbotData.GetNextPrivLevel(DbCommand, myAccount.Priv);
 
 					// Get max priv level
-					NewPrivLevel = XbotData.GetMaxPriv(DbCommand);
+					MaxPrivLevel = XbotData.GetMaxPriv(DbCommand);
 					
 					// Validate priv level exists					
 					if (PromoteToPrivLevel > 0)
 					{
 						// A step that would land on the top rank is refused.
-						if (PromoteToPrivLevel != NewPrivLevel)
+						if (PromoteToPrivLevel != MaxPrivLevel)
 						{							
-							if (myAccount.Priv != NewPrivLevel)
+							if (myAccount.Priv != MaxPrivLevel)
 							{
 								// The new rank is written to the database before its description
 								// is looked up.
@@ -76,7 +76,7 @@ namespace xbot
 					{
 						// No next rank: the account is either already at the top or at an unknown
 						// rank.
-						if (NewPrivLevel == myAccount.Priv)
+						if (MaxPrivLevel == myAccount.Priv)
 						{
 							outmsgStr = "Already at the highest rank.";
 						}

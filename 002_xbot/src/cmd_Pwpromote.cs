@@ -21,7 +21,7 @@ namespace xbot
 			string outmsgStr = "";
 			string TargetAccount = SubCmd;
 			string NewPrivDesc = "";
-			int NewPrivLevel = -1;
+			int MaxPrivLevel = -1;
 			string userpassword = "";
 
 			Account myAccount = new Account(DbCommand);
@@ -56,15 +56,15 @@ namespace xbot
 					int PromoteToPrivLevel = XbotData.GetNextPrivLevel(DbCommand, myAccount.Priv);
 
 					// Get max priv level
-					NewPrivLevel = XbotData.GetMaxPriv(DbCommand);
+					MaxPrivLevel = XbotData.GetMaxPriv(DbCommand);
 					
 					// Validate priv level exists					
 					if (PromoteToPrivLevel > 0)
 					{
 						// Promoting onto the top rank is refused even with the password.
-						if (PromoteToPrivLevel != NewPrivLevel)
+						if (PromoteToPrivLevel != MaxPrivLevel)
 						{							
-							if (myAccount.Priv != NewPrivLevel)
+							if (myAccount.Priv != MaxPrivLevel)
 							{
 								myAccount.Priv = PromoteToPrivLevel;
 								myAccount.Update();
@@ -86,7 +86,7 @@ namespace xbot
 					{
 						// No next rank: the account is either at the top or at a rank the database
 						// lacks.
-						if (NewPrivLevel == myAccount.Priv)
+						if (MaxPrivLevel == myAccount.Priv)
 						{
 							outmsgStr = "Already at the highest rank.";
 						}

@@ -45,14 +45,14 @@ namespace xbot
 						foreach(string[] strArr in ModList)
 						{
 							string SendTo = strArr[0];
-							string HistEn = strArr[1];
-							string HistDe = strArr[2];
-							string HistMsg = strArr[3];
-							string Frmt = strArr[4];
+							string Prefix = strArr[1];
+							string KickWord = strArr[2];
+							string StrikeWord = strArr[3];
+							string BanWord = strArr[4];
 
-							// Strike forwards use HistMsg after the prefix, where kick uses
-							// HistDe.
-							ModProxyCommand = "/w " + SendTo + " " + HistEn + HistMsg + " " + TargetAccount + " " + ReasonForStrike;
+							// Strike forwards use StrikeWord after the prefix, where kick uses
+							// KickWord.
+							ModProxyCommand = "/w " + SendTo + " " + Prefix + StrikeWord + " " + TargetAccount + " " + ReasonForStrike;
 							OutMsg.Add(ModProxyCommand);
 
 							ModProxyCommand = "The request to strike " + TargetAccount + " was forwarded to " + SendTo + ".";

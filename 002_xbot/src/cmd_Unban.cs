@@ -30,11 +30,11 @@ namespace xbot
 				}
 				#endregion
 
-				Account sqlacount = new Account(DbCommand, TargetAccount);
+				Account sqlAccount = new Account(DbCommand, TargetAccount);
 
 				// Top-rank accounts are refused outright, before any database change or
 				// forwarding.
-				if (sqlacount.Priv != XbotData.GetMaxPriv(DbCommand))
+				if (sqlAccount.Priv != XbotData.GetMaxPriv(DbCommand))
 				{
 					// A second lookup of the same account, used for the status change.
 					Account myAccount = new Account(DbCommand, TargetAccount);
@@ -84,15 +84,15 @@ namespace xbot
 							foreach(string[] strArr in ModList)
 							{
 								string SendTo = strArr[0];
-								string HistEn = strArr[1];
-								string HistDe = strArr[2];
-								string HistMsg = strArr[3];
-								string Frmt = strArr[4];
+								string Prefix = strArr[1];
+								string KickWord = strArr[2];
+								string StrikeWord = strArr[3];
+								string BanWord = strArr[4];
 
 								string UnbanCmd = "unban";
 								// The literal "unban" follows the mod's prefix in place of one of
 								// the stored command fields.
-								ModProxyCommand = "/w " + SendTo + " " + HistEn + UnbanCmd + " " + TargetAccount;
+								ModProxyCommand = "/w " + SendTo + " " + Prefix + UnbanCmd + " " + TargetAccount;
 								OutMsg.Add(ModProxyCommand);
 
 								ModProxyCommand = "The request to unban " + TargetAccount + " was forwarded to " + SendTo + ".";

@@ -26,12 +26,12 @@ namespace xbot
 
 			int rowcount = 1;
 
-			foreach (string NameSentence in myMembers)
+			foreach (string MemberName in myMembers)
 			{
 				// Names are batched nine to a line, after a header line.
 				if (rowcount < 9)
 				{
-					FormattedOutMsg += NameSentence;
+					FormattedOutMsg += MemberName;
 					FormattedOutMsg += ", ";
 							
 					rowcount++;
@@ -40,7 +40,7 @@ namespace xbot
 				{
 					rowcount = 1;
 							
-					FormattedOutMsg += NameSentence;
+					FormattedOutMsg += MemberName;
 					FormattedOutMsg += ", ";
 
 					FormattedOutMsg = FormattedOutMsg.Remove(FormattedOutMsg.Length - 2, 2);

@@ -41,7 +41,7 @@ namespace xbot
 					msg = "";	
 
 					if (myreader.Read())
-						msg += ((IDataRecord)myreader)["CommandHelp"].ToString();
+						msg += myreader["CommandHelp"].ToString();
 					else
 						msg = "Command does not exist or you do not have sufficient rights.";
 					
@@ -84,14 +84,14 @@ namespace xbot
 						// header plus 6 names on the first line, then 2 names on the next.
 						if (ii < 6)
 						{
-							msg += ((IDataRecord)myreader)["CommandName"].ToString();
+							msg += myreader["CommandName"].ToString();
 							msg += ", ";
 							ii++;
 						}
 						else
 						{
 							ii = 1;
-							msg += ((IDataRecord)myreader)["CommandName"].ToString();
+							msg += myreader["CommandName"].ToString();
 							msg += ", ";
 							msg = msg.Remove(msg.Length-2,2); //removes trailin ',' and space
 							command_arraylist.Add(msg);
