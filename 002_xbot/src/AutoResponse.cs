@@ -116,17 +116,17 @@ namespace xbot
 					//booleans may come back as text or as numbers depending on the database
 					try
 					{
-						m_boolWhisper = Convert.ToBoolean(((IDataRecord)myreader)["whisper"].ToString());
-						m_boolEnabled = Convert.ToBoolean(((IDataRecord)myreader)["enabled"].ToString());
+						m_boolWhisper = Convert.ToBoolean(myreader["whisper"].ToString());
+						m_boolEnabled = Convert.ToBoolean(myreader["enabled"].ToString());
 					}
 					catch
 					{
-						m_boolWhisper = Convert.ToBoolean(((IDataRecord)myreader).GetInt16(((IDataRecord)myreader).GetOrdinal("whisper")));
-						m_boolEnabled = Convert.ToBoolean(((IDataRecord)myreader).GetInt16(((IDataRecord)myreader).GetOrdinal("enabled")));
+						m_boolWhisper = Convert.ToBoolean(myreader.GetInt16(myreader.GetOrdinal("whisper")));
+						m_boolEnabled = Convert.ToBoolean(myreader.GetInt16(myreader.GetOrdinal("enabled")));
 					}
 
-					m_strMessage = ((IDataRecord)myreader)["message"].ToString();
-					m_strCommand = ((IDataRecord)myreader)["command"].ToString();
+					m_strMessage = myreader["message"].ToString();
+					m_strCommand = myreader["command"].ToString();
 				}
 			}
 			catch (Exception MyEx)

@@ -116,18 +116,18 @@ namespace xbot
 		/// </summary>
 		public BotMail(IDataReader myreader)
 		{
-			m_strToAcctName = ((IDataRecord)myreader)["ToAcctName"].ToString();
-			m_intToUserId = ((IDataRecord)myreader).GetInt32(((IDataRecord)myreader).GetOrdinal("ToUserId"));
-			m_strFromAcctName = ((IDataRecord)myreader)["FromAcctName"].ToString();
-			m_strSendDate = ((IDataRecord)myreader)["SendDate"].ToString();
-			m_strSubject = ((IDataRecord)myreader)["Subject"].ToString();
-			m_strMessage = ((IDataRecord)myreader)["Message"].ToString();
+			m_strToAcctName = myreader["ToAcctName"].ToString();
+			m_intToUserId = myreader.GetInt32(myreader.GetOrdinal("ToUserId"));
+			m_strFromAcctName = myreader["FromAcctName"].ToString();
+			m_strSendDate = myreader["SendDate"].ToString();
+			m_strSubject = myreader["Subject"].ToString();
+			m_strMessage = myreader["Message"].ToString();
 			// Access (OleDb) returns Unread as a real boolean. The other database returns it as a
 			// 16-bit integer.
 			if (DbSelector.ConnectionType == DbSelector.ConnectionTypeEnum.OleDB)
-				m_boolUnread = ((IDataRecord)myreader).GetBoolean(((IDataRecord)myreader).GetOrdinal("Unread"));
+				m_boolUnread = myreader.GetBoolean(myreader.GetOrdinal("Unread"));
 			else
-				m_boolUnread = Convert.ToBoolean(((IDataRecord)myreader).GetInt16(((IDataRecord)myreader).GetOrdinal("Unread")));
+				m_boolUnread = Convert.ToBoolean(myreader.GetInt16(myreader.GetOrdinal("Unread")));
 		}
 
 		private void Initialize() 
@@ -256,11 +256,7 @@ namespace xbot
 		public static ArrayList GetNewBotMailForLinkedAccounts(IDbCommand DbCommand, string AccountName)
 		{
 
-			string abDatabase = DbSelector.ConnectionType.ToString();
-
-
 			ArrayList botmail_arraylist = new ArrayList();
-			ArrayList command_arraylist = new ArrayList();
 
 			try
 			{

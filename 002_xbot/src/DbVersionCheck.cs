@@ -145,7 +145,7 @@ namespace xbot
 		
 		private static bool RepairVerifytbl8Ball(OleDbCommand dbcmd)
 		{
-			bool enabled = true;
+			bool result = true;
 
 			string tablename = "tbl8Ball";
 			ArrayList columninfo = new ArrayList(); 
@@ -171,12 +171,12 @@ namespace xbot
 				}
 			}
 
-			return enabled;
+			return result;
 		}
 
 		private static bool RepairVerifytblAutoResponses(OleDbCommand dbcmd)
 		{
-			bool enabled = true;
+			bool result = true;
 
 			string tablename = "tblAutoResponses";
 
@@ -195,12 +195,12 @@ namespace xbot
 				}
 			}
 
-			return enabled;
+			return result;
 		}
 
 		private static bool RepairVerifytblBotMail(OleDbCommand dbcmd)
 		{
-			bool enabled = true;
+			bool result = true;
 
 			string tablename = "tblBotMail";
 
@@ -221,12 +221,12 @@ namespace xbot
 				}
 			}
 
-			return enabled;
+			return result;
 		}
 
 		private static bool RepairVerifytblCommand(OleDbCommand dbcmd)
 		{
-			bool enabled = true;
+			bool result = true;
 
 			string tablename = "tblCommand";
 
@@ -245,12 +245,12 @@ namespace xbot
 				}
 			}
 
-			return enabled;
+			return result;
 		}
 
 		private static bool RepairVerifytblPriv(OleDbCommand dbcmd)
 		{
-			bool enabled = true;
+			bool result = true;
 
 			string tablename = "tblPriv";
 
@@ -328,12 +328,12 @@ namespace xbot
 				}
 			}
 
-			return enabled;
+			return result;
 		}
 
 		private static bool RepairVerifytblProxyMods(OleDbCommand dbcmd)
 		{
-			bool enabled = true;
+			bool result = true;
 
 			string tablename = "tblProxyMods";
 
@@ -352,12 +352,12 @@ namespace xbot
 				}
 			}
 
-			return enabled;
+			return result;
 		}
 
 		private static bool RepairVerifytblReport(OleDbCommand dbcmd)
 		{
-			bool enabled = true;
+			bool result = true;
 
 	
 			string tablename = "tblReport";
@@ -379,12 +379,12 @@ namespace xbot
 				}
 			}
 
-			return enabled;
+			return result;
 		}
 
 		private static bool RepairVerifytblStrike(OleDbCommand dbcmd)
 		{
-			bool enabled = true;
+			bool result = true;
 
 			string tablename = "tblStrike";
 
@@ -403,12 +403,12 @@ namespace xbot
 				}
 			}
 
-			return enabled;
+			return result;
 		}
 
 		private static bool RepairVerifytblUnban(OleDbCommand dbcmd)
 		{
-			bool enabled = true;
+			bool result = true;
 
 			string tablename = "tblUnban";
 
@@ -425,12 +425,12 @@ namespace xbot
 				}
 			}
 
-			return enabled;
+			return result;
 		}
 
 		private static bool RepairVerifytblUsers(OleDbCommand dbcmd)
 		{
-			bool enabled = true;
+			bool result = true;
 
 			string tablename = "tblUsers";
 
@@ -462,12 +462,12 @@ namespace xbot
 
 			}
 
-			return enabled;
+			return result;
 		}
 
 		private static bool RepairVerifytblPermittedTags(OleDbCommand dbcmd)
 		{
-			bool enabled = true;
+			bool result = true;
 
 			string tablename = "tblPermittedTags";
 
@@ -485,12 +485,12 @@ namespace xbot
 				}
 			}
 
-			return enabled;
+			return result;
 		}
 
 		private static bool RepairVerifytblRestrictedTags(OleDbCommand dbcmd)
 		{
-			bool enabled = true;
+			bool result = true;
 
 			string tablename = "tblRestrictedTags";
 
@@ -507,7 +507,7 @@ namespace xbot
 				}
 			}
 
-			return enabled;
+			return result;
 		}
 
 	}

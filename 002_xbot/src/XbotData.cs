@@ -109,16 +109,15 @@ namespace xbot
         /// </summary>
         public static string myconnstring()
         {
-            string cs = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + XbotConfig.GetAppDirectory() + "xbotdb.mdb";
-            return cs;
+            return "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + XbotConfig.GetAppDirectory() + "xbotdb.mdb";
         }
 
         /// <summary>
-        /// Priv here is a rank description, not a level. An unknown description throws before any
+        /// PrivDesc is a rank description, not a level. An unknown description throws before any
         /// update runs. An account that does not exist updates no rows and raises no error. An
         /// empty reason becomes "No reason listed."
         /// </summary>
-        public static void ModifyUser(IDbCommand DbCommand, string AccountName, string Priv, string Status, string Reason)
+        public static void ModifyUser(IDbCommand DbCommand, string AccountName, string PrivDesc, string Status, string Reason)
         {
             AccountName = AccountName.Replace("'", "''");
             Reason = Reason.Replace("'", "''");
@@ -126,7 +125,7 @@ namespace xbot
                 Reason = "No reason listed.";
             try
             {
-                DbCommand.CommandText = "select privlevel from tblPriv where privdescription = '" + EscapeSql(Priv) + "'";
+                DbCommand.CommandText = "select privlevel from tblPriv where privdescription = '" + EscapeSql(PrivDesc) + "'";
                 int rank = (int)DbCommand.ExecuteScalar();
 
                 // statusdate is always reset to now, even when only the status or reason changes.
@@ -665,16 +664,16 @@ namespace xbot
         {
             DbCommand.CommandText = "SELECT MAX(StrikeNumber) as StrikeNumber from tblStrike;";
 
-            int fsMaxStrike = -1;
+            int maxStrike = -1;
             try
             {
-                fsMaxStrike = (int)DbCommand.ExecuteScalar();
+                maxStrike = (int)DbCommand.ExecuteScalar();
             }
             catch (Exception ex)
             {
                 throw new Exception("Failed to get max strike from the database.", ex);
             }
-            return fsMaxStrike;
+            return maxStrike;
         }
 
         /// <summary>
@@ -748,7 +747,6 @@ namespace xbot
         public static bool IsProxyMod(string AccountName)
         {
             int intResult = -1;
-            ArrayList lstProxyMods = new ArrayList();
             OleDbConnection myconnection = new OleDbConnection(myconnstring());
             try
             {

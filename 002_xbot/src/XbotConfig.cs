@@ -612,7 +612,7 @@ namespace xbot
 			m_boolIncludeTimestamp=false;
 			m_intLastOptionTab=0;
 			m_strFontName="Arial";
-			m_floatFontSize=(Single)10;
+			m_floatFontSize=10;
 			// The MySQL port and option are kept as strings, so they are saved and loaded without
 			// any numeric check.
 			m_strMySQLDriver="MySQL ODBC 3.51 Driver";
@@ -777,7 +777,7 @@ namespace xbot
 		/// <summary>
 		/// A static table shared by all instances and filled on the first call to Load.
 		/// </summary>
-		private static Hashtable jt;
+		private static Hashtable m_SettingCases;
 
 		/// <summary>
 		/// Reads xbotconfig.xml and overlays each recognised row onto the current fields, so a
@@ -788,89 +788,89 @@ namespace xbot
 		public void Load()
 		{
 			// Switch statement workaround
-			if (jt==null)
+			if (m_SettingCases==null)
 			{
 				// Builds the name-to-case table once and shares it between all instances through
 				// the static field. It holds 72 names. The capacity of 144 with a load factor of
 				// .5 lets all of them fit without the table growing. Each number here must match
 				// the case of the same setting in the switch below. A name added to Save but not
 				// given an entry here is written to the file but never read back.
-				Hashtable t = new Hashtable(144,.5f);
-				t.Add("AccountName",0);
-				t.Add("AccountPassword",1);
-				t.Add("HomeChannel",2);
-				t.Add("ConnectionIP",3);
-				t.Add("LogPath",4);
-				t.Add("LogFileName",5);
-				t.Add("ConnectionPort",6);
-				t.Add("AutoReconnect",7);
-				t.Add("CaptureIP",8);
-				t.Add("CaptureIPInterval",9);
-				t.Add("LoggingEnabled",10);
-				t.Add("PageWaveFile",11);
-				t.Add("PageRepeat",12);
-				t.Add("PageRepeatInterval",13);
-				t.Add("PageStartEnabled",14);
-				t.Add("CommandPrefix",15);
-				t.Add("BotEnabled",16);
-				t.Add("ModerateByProxy",17);
-				t.Add("StrikeCheckInterval",18);
-				t.Add("IncludeTimestamp",19);
-				t.Add("LastOptionTab",20);
-				t.Add("FontName",21);
-				t.Add("FontSize",22);
-				t.Add("MySQLDriver",23);
-				t.Add("MySQLIp",24);
-				t.Add("MySQLPort",25);
-				t.Add("MySQLDb",26);
-				t.Add("MySQLUser",27);
-				t.Add("MySQLPassword",28);
-				t.Add("MySQLOption",29);
-				t.Add("DatabaseType",30);
-				t.Add("Debug",31);
-				t.Add("GreetingsEnabled",32);
-				t.Add("LockoutRank",33);
-				t.Add("LockoutMethod",34);
-				t.Add("LockoutMessage",35);
-				t.Add("LockoutEnabled",36);
-				t.Add("Moderate",37);
-				t.Add("LockCHAT",38);
-				t.Add("LockD2XP",39);
-				t.Add("LockDSHR",40);
-				t.Add("LockD2DV",41);
-				t.Add("LockSEXP",42);
-				t.Add("LockSTAR",43);
-				t.Add("LockSSHR",44);
-				t.Add("LockWAR3",45);
-				t.Add("LockDRTL",46);
-				t.Add("LockJSTR",47);
-				t.Add("LockW2BN",48);
-				t.Add("ClientLockPrivLevel",49);
-				t.Add("ClientLockMethod",50);
-				t.Add("ClientLockMessage",51);
-				t.Add("RegistrationUnbanEnabled",52);
-				t.Add("RegistrationUnbanScanInterval",53);
-				t.Add("ShowJoinMessages",54);
-				t.Add("LimitChatDisplay",55);
-				t.Add("AutoConnectOnLaunch",56);
-				t.Add("AutoClearAcctHistoryCheckBox",57);
-				t.Add("ChatDisplayLines",58);
-				t.Add("AutoPopUpWhisper",59);
-				t.Add("CheckBotMailOnJoin",60);
-				t.Add("IntervalLoggingEnabled",61);
-				t.Add("PasswordOverride",62);
-				t.Add("StartLocationX",63);
-				t.Add("StartLocationY",64);
-				t.Add("StartSizeHeight",65);
-				t.Add("StartSizeWidth",66);
-				t.Add("StartWindowState",67);
-				t.Add("TagBanEnabled",68);
-				t.Add("TagBanRestrictMode",69);
-				t.Add("TagBanMessage",70);
-				t.Add("TagBanAction",71);
+				Hashtable table = new Hashtable(144,.5f);
+				table.Add("AccountName",0);
+				table.Add("AccountPassword",1);
+				table.Add("HomeChannel",2);
+				table.Add("ConnectionIP",3);
+				table.Add("LogPath",4);
+				table.Add("LogFileName",5);
+				table.Add("ConnectionPort",6);
+				table.Add("AutoReconnect",7);
+				table.Add("CaptureIP",8);
+				table.Add("CaptureIPInterval",9);
+				table.Add("LoggingEnabled",10);
+				table.Add("PageWaveFile",11);
+				table.Add("PageRepeat",12);
+				table.Add("PageRepeatInterval",13);
+				table.Add("PageStartEnabled",14);
+				table.Add("CommandPrefix",15);
+				table.Add("BotEnabled",16);
+				table.Add("ModerateByProxy",17);
+				table.Add("StrikeCheckInterval",18);
+				table.Add("IncludeTimestamp",19);
+				table.Add("LastOptionTab",20);
+				table.Add("FontName",21);
+				table.Add("FontSize",22);
+				table.Add("MySQLDriver",23);
+				table.Add("MySQLIp",24);
+				table.Add("MySQLPort",25);
+				table.Add("MySQLDb",26);
+				table.Add("MySQLUser",27);
+				table.Add("MySQLPassword",28);
+				table.Add("MySQLOption",29);
+				table.Add("DatabaseType",30);
+				table.Add("Debug",31);
+				table.Add("GreetingsEnabled",32);
+				table.Add("LockoutRank",33);
+				table.Add("LockoutMethod",34);
+				table.Add("LockoutMessage",35);
+				table.Add("LockoutEnabled",36);
+				table.Add("Moderate",37);
+				table.Add("LockCHAT",38);
+				table.Add("LockD2XP",39);
+				table.Add("LockDSHR",40);
+				table.Add("LockD2DV",41);
+				table.Add("LockSEXP",42);
+				table.Add("LockSTAR",43);
+				table.Add("LockSSHR",44);
+				table.Add("LockWAR3",45);
+				table.Add("LockDRTL",46);
+				table.Add("LockJSTR",47);
+				table.Add("LockW2BN",48);
+				table.Add("ClientLockPrivLevel",49);
+				table.Add("ClientLockMethod",50);
+				table.Add("ClientLockMessage",51);
+				table.Add("RegistrationUnbanEnabled",52);
+				table.Add("RegistrationUnbanScanInterval",53);
+				table.Add("ShowJoinMessages",54);
+				table.Add("LimitChatDisplay",55);
+				table.Add("AutoConnectOnLaunch",56);
+				table.Add("AutoClearAcctHistoryCheckBox",57);
+				table.Add("ChatDisplayLines",58);
+				table.Add("AutoPopUpWhisper",59);
+				table.Add("CheckBotMailOnJoin",60);
+				table.Add("IntervalLoggingEnabled",61);
+				table.Add("PasswordOverride",62);
+				table.Add("StartLocationX",63);
+				table.Add("StartLocationY",64);
+				table.Add("StartSizeHeight",65);
+				table.Add("StartSizeWidth",66);
+				table.Add("StartWindowState",67);
+				table.Add("TagBanEnabled",68);
+				table.Add("TagBanRestrictMode",69);
+				table.Add("TagBanMessage",70);
+				table.Add("TagBanAction",71);
 				// Assigned only after every entry is added, so the shared field never holds a
 				// half-filled table.
-				jt=t;
+				m_SettingCases=table;
 			}
 			DataSet ds = new DataSet();
 			try 
@@ -896,10 +896,9 @@ namespace xbot
 			// Rows are applied in file order. When a name appears twice, the later row wins.
 			foreach(DataRow dr in dt.Rows)
 			{
-				string sw=dr["SettingName"].ToString();
-				object swi=sw;
-				if(sw!=null)
-				switch(jt[swi]!=null?(int)jt[swi]:-1)
+				string settingName=dr["SettingName"].ToString();
+				if(settingName!=null)
+				switch(m_SettingCases[settingName]!=null?(int)m_SettingCases[settingName]:-1)
 				{
 					case 0:
 						// A null column value becomes an empty string here rather than keeping the
@@ -1158,10 +1157,9 @@ namespace xbot
 				// "xbotconfig.xml".
 				strResult = strResult.Remove(intBeforePosition + 1, strResult.Length - intBeforePosition - 1); 
 			}
-			catch (Exception ex) 
+			catch 
 			{			
 				// A failure here is swallowed, and the unmodified location is returned.
-				string errstr = ex.Message.ToString();				
 			}
 			return(strResult);
 		}
