@@ -302,11 +302,11 @@ namespace xbot
 
                     colStrings[1] = myreader["accountname"].ToString();
                     colStrings[2] = myreader["privdescription"].ToString();
-                    string xx = myreader["status"].ToString();
+                    string status = myreader["status"].ToString();
                     // A status shorter than three characters is taken as a strike count, so "2" is
                     // shown as "Strike 2". Longer statuses are shown as stored.
-                    if (xx.Length < 3) colStrings[3] = "Strike " + xx;
-                    else colStrings[3] = xx;
+                    if (status.Length < 3) colStrings[3] = "Strike " + status;
+                    else colStrings[3] = status;
                     colStrings[4] = myreader["statusdate"].ToString();
                     //
                     //create a displayable list object.  0 is the key field, hidden.
@@ -589,24 +589,24 @@ namespace xbot
         private void btnDeleteSaying_Click(object sender, EventArgs e)
         {
             string strMsg = "";
-            string strAcctName = "";
+            string strSaying = "";
 
             // Only the last selected saying is kept, so one is deleted per click.
             foreach (ListViewItem item in this.lv8Ball.SelectedItems)
-                strAcctName = item.Text;
+                strSaying = item.Text;
 
             // The test counts selected items instead of checking the text, so a selected blank
             // saying still asks for confirmation.
             if (this.lv8Ball.SelectedItems.Count != 0)
             {
-                strMsg = "Are you sure you want to delete saying:\r\n" + strAcctName + " ?";
+                strMsg = "Are you sure you want to delete saying:\r\n" + strSaying + " ?";
                 string strCaption = "Delete selected Saying";
                 MessageBoxButtons mBtn = MessageBoxButtons.YesNo;
                 DialogResult result = MessageBox.Show(this, strMsg, strCaption, mBtn);
                 if (result == DialogResult.Yes)
                 {
                     // The saying's text itself is passed as the key for the delete.
-                    XbotData.Delete8BallSaying(strAcctName);
+                    XbotData.Delete8BallSaying(strSaying);
                     fill_8ball_list();
                 }
             }
@@ -748,22 +748,22 @@ namespace xbot
         {
 
             string strMsg = "";
-            string strAcctName = "";
+            string strCommandName = "";
 
             // Only the last selected command is kept, so one is deleted per click.
             foreach (ListViewItem item in this.lvCmd.SelectedItems)
-                strAcctName = item.Text;
+                strCommandName = item.Text;
 
             if (this.lvCmd.SelectedItems.Count != 0)
             {
-                strMsg = "Are you sure you want to delete command:\r\n" + strAcctName + " ?";
+                strMsg = "Are you sure you want to delete command:\r\n" + strCommandName + " ?";
                 string strCaption = "Delete selected Command";
                 MessageBoxButtons mBtn = MessageBoxButtons.YesNo;
                 DialogResult result = MessageBox.Show(this, strMsg, strCaption, mBtn);
                 if (result == DialogResult.Yes)
                 {
                     //check to see if we are deleting a command that need to be maintained.
-                    int rslt = XbotData.DeleteCommand(strAcctName);
+                    int rslt = XbotData.DeleteCommand(strCommandName);
                     // DeleteCommand returns a count. Anything below 1 means nothing was removed,
                     // which this reports as a protected base command.
                     if (rslt < 1) MessageBox.Show("You may not delete base Xbot commands. Canceled.");
@@ -818,13 +818,13 @@ namespace xbot
 
         private void lvPrivs_ItemActivate(object sender, EventArgs e)
         {
-            string privaccount = "";
+            string privLevelText = "";
             foreach (ListViewItem item in this.lvPrivs.SelectedItems)
-                privaccount = item.Text;
+                privLevelText = item.Text;
 
             int privlevel;
             // If parsing fails, privlevel stays 0, so the query then looks up level 0.
-            int.TryParse(privaccount, out privlevel);
+            int.TryParse(privLevelText, out privlevel);
             // The text is parsed to an int before concatenation, so only a number reaches the SQL.
             this.m_cmd.CommandText = "select PrivLevel, PrivDescription, PrivJoinMsg, Whisper from tblPriv where privlevel = " + privlevel.ToString() + ";";
 
@@ -901,7 +901,7 @@ namespace xbot
         private void btnModPriv_Click(object sender, EventArgs e)
         {
             //validation
-            string privaccount = "";
+            string privLevelText = "";
             if (this.txtPrivDescEdit.Text == "")
             {
                 MessageBox.Show("Description may not be left blank. Canceled.");
@@ -909,7 +909,7 @@ namespace xbot
             else
             {
                 foreach (ListViewItem item in this.lvPrivs.SelectedItems)
-                    privaccount = item.Text;
+                    privLevelText = item.Text;
 
                 // The level comes from the edit box, not from the selected row, so it identifies
                 // the priv being changed.
@@ -929,21 +929,21 @@ namespace xbot
         {
 
             string strMsg = "";
-            string strAcctName = "";
+            string strPrivLevel = "";
 
             foreach (ListViewItem item in this.lvPrivs.SelectedItems)
-                strAcctName = item.Text;
+                strPrivLevel = item.Text;
 
             if (this.lvPrivs.SelectedItems.Count != 0)
             {
-                strMsg = "Are you sure you want to delete Priv Level:\r\n" + strAcctName + " ?";
+                strMsg = "Are you sure you want to delete Priv Level:\r\n" + strPrivLevel + " ?";
                 string strCaption = "Delete selected Priv";
                 MessageBoxButtons mBtn = MessageBoxButtons.YesNo;
                 DialogResult result = MessageBox.Show(this, strMsg, strCaption, mBtn);
                 if (result == DialogResult.Yes)
                 {
                     // The level text of the last selected row is passed as the key.
-                    XbotData.DeletePriv(this.m_cmd, strAcctName);
+                    XbotData.DeletePriv(this.m_cmd, strPrivLevel);
                     fill_priv_list();
                 }
             }

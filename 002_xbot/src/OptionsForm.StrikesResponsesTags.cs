@@ -74,7 +74,7 @@ namespace xbot
         }
         #endregion
 
-        #region Build2 event methods 
+        #region Event methods
         private void txtStrikeLength_TextChanged(object sender, System.EventArgs e)
         {
             convert();
