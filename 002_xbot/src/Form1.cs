@@ -283,13 +283,7 @@ namespace xbot
 
 			strCurrentChannel = xbotSettings.HomeChannel;
 
-			string logpath;
-
-			logpath = xbotSettings.LogPath;
 			OpenBaseLogFile();
-
-			string BaseLogFileNameAndPath;
-			BaseLogFileNameAndPath = GetBaseLogFileNameAndPath();
 
 			try
 			{
@@ -1400,8 +1394,8 @@ namespace xbot
 				{
 					// Poll reports readable both when data is waiting and when the peer has
 					// closed; readable with zero bytes available is the closed case.
-					bool part1 = s.Poll(1, SelectMode.SelectRead);
-					if((part1 == true) && (s.Available == 0))
+					bool readable = s.Poll(1, SelectMode.SelectRead);
+					if((readable == true) && (s.Available == 0))
 					{
 						s.Close();
 						throw new Exception("Communication to the remote host has failed.");
@@ -1591,11 +1585,11 @@ namespace xbot
 								string joinClient = "";
 								string joinPing = "";
 								string joinStat = "";
-								Parser.ParseStatString(strMsg, out joinAcct, out joinStat, out joinClient, out joinPing);
+								Parser.ParseStatString(strMsg, out joinAcct, out joinClient, out joinStat, out joinPing);
 
 								try
 								{
-									SetAccountListInfo(joinAcct, joinClient, joinPing, joinStat);
+									SetAccountListInfo(joinAcct, joinStat, joinPing, joinClient);
 								}
 								catch(Exception statex)
 								{
@@ -1624,11 +1618,11 @@ namespace xbot
 								string joinClient2 = "";
 								string joinPing2 = "";
 								string joinStat2 = "";
-								Parser.ParseStatString(strMsg, out joinAcct2, out joinStat2, out joinClient2, out joinPing2);
+								Parser.ParseStatString(strMsg, out joinAcct2, out joinClient2, out joinStat2, out joinPing2);
 
 								try
 								{
-									SetAccountListInfo(joinAcct2, joinClient2, joinPing2, joinStat2);
+									SetAccountListInfo(joinAcct2, joinStat2, joinPing2, joinClient2);
 								}
 								catch(Exception statex2)
 								{
@@ -1934,9 +1928,9 @@ namespace xbot
 						
 						// ClientLockout runs for every join and may already queue a kick or ban;
 						// when it fires, the reban, greeting and tag checks below are skipped.
-						bool lockoutexempt = ClientLockout(strAcct, strClient);
+						bool joinLockedOut = ClientLockout(strAcct, strClient);
 
-						if(xbotSettings.BotEnabled && xbotSettings.Moderate && !lockoutexempt)
+						if(xbotSettings.BotEnabled && xbotSettings.Moderate && !joinLockedOut)
 						{
 							Account acctjoined = new Account(DbCommand, strAcct);
 							acctjoined.AccountName = strAcct;
@@ -1948,7 +1942,7 @@ namespace xbot
 								AddToBuffer("/ban " + strAcct + " " + acctjoined.StatusReason);
 						}
 
-						if(xbotSettings.BotEnabled && xbotSettings.GreetingsEnabled && !lockoutexempt)
+						if(xbotSettings.BotEnabled && xbotSettings.GreetingsEnabled && !joinLockedOut)
 						{
 							bool blnGreetingPrivate = true;
 							string strGreeting = XbotData.GetGreeting(DbCommand, strAcct, out blnGreetingPrivate);
@@ -2106,9 +2100,9 @@ namespace xbot
 						
 						// On a channel listing (USER) the same lockout and reban checks apply, but
 						// greetings, mail and tag checks do not.
-						bool lockoutexempt2 = ClientLockout(strAcct, strClient);
+						bool userLockedOut = ClientLockout(strAcct, strClient);
 
-						if(xbotSettings.BotEnabled && xbotSettings.Moderate && !lockoutexempt2)
+						if(xbotSettings.BotEnabled && xbotSettings.Moderate && !userLockedOut)
 						{
 							try
 							{
@@ -2324,7 +2318,7 @@ namespace xbot
 			}
 			Reconnect();
 			txtMessage.Focus();
-		} //end mnuConnect_Click
+		} //end ConnectInit
 
 		/// <summary>
 		/// Opens the socket, queues the logon and the channel join, then turns off the retry timer.
@@ -2631,7 +2625,7 @@ namespace xbot
 				// the file go out together.
 				FileStream fswebcmd = new FileStream("c:\\xbotwebcommand.txt", System.IO.FileMode.Open, FileAccess.Read, FileShare.Read);
 				byte[] data = new byte[System.Convert.ToInt32(fswebcmd.Length)];
-				int bytesread = fswebcmd.Read(data, 0, System.Convert.ToInt32(fswebcmd.Length));
+				fswebcmd.Read(data, 0, System.Convert.ToInt32(fswebcmd.Length));
 				string strData = System.Text.Encoding.ASCII.GetString(data);
 				fswebcmd.Close();
 				System.IO.FileInfo currentfile = new FileInfo("c:\\xbotwebcommand.txt");
@@ -2658,8 +2652,7 @@ namespace xbot
 				fs.Close();
 				try
 				{
-					System.IO.FileInfo z = new System.IO.FileInfo(LogFile);
-					z.Delete();
+					new System.IO.FileInfo(LogFile).Delete();
 					fs = new FileStream(LogFile, System.IO.FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
 				}
 				catch(Exception ex)
@@ -2823,8 +2816,7 @@ namespace xbot
 		private bool getconfirmation (string strConfirmationMsg, string strCaption)
 		{
 			bool boolResult = false;
-			MessageBoxButtons btnbtn = MessageBoxButtons.YesNo;
-			DialogResult drTemp = MessageBox.Show(this, strConfirmationMsg, strCaption,  btnbtn, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign);
+			DialogResult drTemp = MessageBox.Show(this, strConfirmationMsg, strCaption,  MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2, MessageBoxOptions.RightAlign);
 			if(drTemp == DialogResult.Yes)
 				boolResult = true;
 			return boolResult;
@@ -2856,28 +2848,28 @@ namespace xbot
 
 		private void AddToChannelList(string AccountName, string ClientType, string Flag)
 		{
-			bool blnExists = false;
+			bool blnIsNew = false;
 			XListViewItem temp;
 			bool UserIsMod;
 			bool UserIsMuted;
 
 			if (lvInChannel.Items.Count == 0)
-				blnExists = true;
+				blnIsNew = true;
 			else
 			{
 				for(int i = 0; i < lvInChannel.Items.Count; i++)
 				{
 					if(lvInChannel.Items[i].Text == AccountName)
 					{
-						blnExists = false;
+						blnIsNew = false;
 						break;
 					}
 					else
-						blnExists = true;
+						blnIsNew = true;
 				}
 			}
 
-			if(blnExists)
+			if(blnIsNew)
 			{
 				
 				// Flag "2"/"0002" marks a channel operator. Operators go to the top of the list,
@@ -2965,10 +2957,6 @@ namespace xbot
 			}
 		}
 
-		/// <summary>
-		/// The Info and Client parameters are passed in the opposite order to how callers name
-		/// them: the call passes the stat string as Client and the client code as Info.
-		/// </summary>
 		private void SetAccountListInfo(string AccountName, string Info, string Ping, string Client)
 		{
 			for(int i = 0; i < lvInChannel.Items.Count; i++)
@@ -2983,7 +2971,7 @@ namespace xbot
 					string strCharLevel = "";
 					string strCharMode = "";
 					string strCharClass = "";
-					string strCharOther = "";
+					string strWins = "";
 					string strBestRace = "";
 					string strIconTier = "";
 					string strStrength = "";
@@ -2993,7 +2981,7 @@ namespace xbot
 					string strGold = "";
 					string strDots = "";
 
-					bool flgReturn = Parser.ParseStatInfo(Info, Client, out strCharTitle, out strCharName, out strCharLevel, out strCharMode, out strCharClass, out strCharOther, out strBestRace, out strIconTier, out strStrength, out strMagic, out strDexterity, out strVitality, out strGold, out strDots);
+					Parser.ParseStatInfo(Info, Client, out strCharTitle, out strCharName, out strCharLevel, out strCharMode, out strCharClass, out strWins, out strBestRace, out strIconTier, out strStrength, out strMagic, out strDexterity, out strVitality, out strGold, out strDots);
 					
 					tempitem.CharacterTitle = strCharTitle;
 					tempitem.CharacterName = strCharName;
@@ -3111,47 +3099,47 @@ namespace xbot
 				drpAction.Text.ToString() == "Show Linked" 
 				)
 			{
-				string str;
-				string str2;
+				string botCmd;
+				string confirmMsg;
 				switch(drpAction.Text.ToString())
 				{
 					case "Kick":
-						str = xbotSettings.CommandPrefix + "kick " + strAcct + " " + txtMessage.Text;
-						this.XbotCmd(xbotSettings.LoggedInName, str, true);
+						botCmd = xbotSettings.CommandPrefix + "kick " + strAcct + " " + txtMessage.Text;
+						this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 						break;
 					case "Strike":
-						str2 = "Click Yes to strike " + strAcct + ".";
+						confirmMsg = "Click Yes to strike " + strAcct + ".";
 						string statusheading = "Xbot Strike Confirmation";
-						if(getconfirmation(str2, statusheading))
+						if(getconfirmation(confirmMsg, statusheading))
 						{
-							str = xbotSettings.CommandPrefix + "strike " + strAcct + " " + txtMessage.Text;
-							this.XbotCmd(xbotSettings.LoggedInName, str, true);
+							botCmd = xbotSettings.CommandPrefix + "strike " + strAcct + " " + txtMessage.Text;
+							this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 						}
 						break;
 					case "Ban":
-						str2 = "Click Yes to ban " + strAcct + ".";
+						confirmMsg = "Click Yes to ban " + strAcct + ".";
 						string statusheading2 = "Xbot Ban Confirmation";
-						if(getconfirmation(str2, statusheading2))
+						if(getconfirmation(confirmMsg, statusheading2))
 						{
-							str = xbotSettings.CommandPrefix + "ban " + strAcct + " " + txtMessage.Text;
-							this.XbotCmd(xbotSettings.LoggedInName, str, true);
+							botCmd = xbotSettings.CommandPrefix + "ban " + strAcct + " " + txtMessage.Text;
+							this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 						}
 						break;
 					case "Show Report":
-						str = xbotSettings.CommandPrefix + "showreport " + strAcct;
-						this.XbotCmd(xbotSettings.LoggedInName, str, true);
+						botCmd = xbotSettings.CommandPrefix + "showreport " + strAcct;
+						this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 						break;
 					case "User Info":
-						str = xbotSettings.CommandPrefix + "whois " + strAcct;
-						this.XbotCmd(xbotSettings.LoggedInName, str, true);
+						botCmd = xbotSettings.CommandPrefix + "whois " + strAcct;
+						this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 						break;
 					case "Show Linked":
-						str = xbotSettings.CommandPrefix + "showlinked " + strAcct;
-						this.XbotCmd(xbotSettings.LoggedInName, str, true);
+						botCmd = xbotSettings.CommandPrefix + "showlinked " + strAcct;
+						this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 						break;
 					case "Last Seen":
-						str = xbotSettings.CommandPrefix + "lastseen " + strAcct;
-						this.XbotCmd(xbotSettings.LoggedInName, str, true);
+						botCmd = xbotSettings.CommandPrefix + "lastseen " + strAcct;
+						this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 						break;
 						
 
@@ -3353,9 +3341,9 @@ namespace xbot
 				if(xbotSettings.BotEnabled)
 				{
 					ArrayList arrExpired = Moderate.GetListOfExpiredStrikes(DbCommand);
-					foreach(string s in arrExpired)
+					foreach(string expiredAcct in arrExpired)
 					{
-						string unbancmd = "/unban " + s;
+						string unbancmd = "/unban " + expiredAcct;
 						AddToBuffer(unbancmd);
 					} 
 				}
@@ -3522,7 +3510,7 @@ namespace xbot
 				if(debugform.chkDbResp.Checked && xbotSettings.Debug)
 				{
 					Display("", "", "Time: " + DateTime.Now.ToString("HH:mm:ss.fff") + "\r\n", "", "");
-					int tt = -1;
+					int userId = -1;
 					string safeAccountName = AccountName;
 					if(xbotSettings.DatabaseType == "MySQL")
 						safeAccountName = safeAccountName.Replace("\\", "\\\\");
@@ -3530,16 +3518,14 @@ namespace xbot
 					cmd.CommandText = "select id from tblUsers where accountname = '" + safeAccountName + "';";
 					try
 					{
-						// tt stays -1 when the user is missing or the id is not an int.
-						tt = (int)cmd.ExecuteScalar();
+						// userId stays -1 when the user is missing or the id is not an int.
+						userId = (int)cmd.ExecuteScalar();
 					}
 					catch
 					{
 					}
 
-					string debug = "";
-					string debug2 = "";
-					Display("", "", "Joined: " + AccountName + " #" + tt.ToString() + "\r\n", debug, debug2);
+					Display("", "", "Joined: " + AccountName + " #" + userId.ToString() + "\r\n", "", "");
 					Display("", "", "Time: " + DateTime.Now.ToString("HH:mm:ss.fff") + "\r\n", "", "");
 				}
 			}
@@ -3896,55 +3882,55 @@ namespace xbot
 						Command == "ShowLinked"  
 						)
 					{
-						string str;
-						string str2;
+						string botCmd;
+						string confirmMsg;
 						switch(Command)
 						{
 							case "Kick":
-								str = xbotSettings.CommandPrefix + "kick " + strAcct + " " + txtMessage.Text;
-								this.XbotCmd(xbotSettings.LoggedInName, str, true);
+								botCmd = xbotSettings.CommandPrefix + "kick " + strAcct + " " + txtMessage.Text;
+								this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 								break;
 							case "Strike":
-								str2 = "Click Yes to strike " + strAcct + ".";
+								confirmMsg = "Click Yes to strike " + strAcct + ".";
 								string statusheading = "Xbot Strike Confirmation";
-								if(getconfirmation(str2, statusheading))
+								if(getconfirmation(confirmMsg, statusheading))
 								{
-									str = xbotSettings.CommandPrefix + "strike " + strAcct + " " + txtMessage.Text;
-									this.XbotCmd(xbotSettings.LoggedInName, str, true);
+									botCmd = xbotSettings.CommandPrefix + "strike " + strAcct + " " + txtMessage.Text;
+									this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 								}
 								break;
 							case "Ban":
-								str2 = "Click Yes to ban " + strAcct + ".";
+								confirmMsg = "Click Yes to ban " + strAcct + ".";
 								string statusheading2 = "Xbot Ban Confirmation";
-								if(getconfirmation(str2, statusheading2))
+								if(getconfirmation(confirmMsg, statusheading2))
 								{
-									str = xbotSettings.CommandPrefix + "ban " + strAcct + " " + txtMessage.Text;
-									this.XbotCmd(xbotSettings.LoggedInName, str, true);
+									botCmd = xbotSettings.CommandPrefix + "ban " + strAcct + " " + txtMessage.Text;
+									this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 								}
 								break;
 							case "Show Report":
-								str = xbotSettings.CommandPrefix + "showreport " + strAcct;
-								this.XbotCmd(xbotSettings.LoggedInName, str, true);
+								botCmd = xbotSettings.CommandPrefix + "showreport " + strAcct;
+								this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 								break;
 							case "User Info":
-								str = xbotSettings.CommandPrefix + "whois " + strAcct;
-								this.XbotCmd(xbotSettings.LoggedInName, str, true);
+								botCmd = xbotSettings.CommandPrefix + "whois " + strAcct;
+								this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 								break;
 							case "Demote":
-								str = xbotSettings.CommandPrefix + "demote " + strAcct;
-								this.XbotCmd(xbotSettings.LoggedInName, str, true);
+								botCmd = xbotSettings.CommandPrefix + "demote " + strAcct;
+								this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 								break;
 							case "Promote":
-								str = xbotSettings.CommandPrefix + "promote " + strAcct;
-								this.XbotCmd(xbotSettings.LoggedInName, str, true);
+								botCmd = xbotSettings.CommandPrefix + "promote " + strAcct;
+								this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 								break;
 							case "ShowLinked":
-								str = xbotSettings.CommandPrefix + "showlinked " + strAcct;
-								this.XbotCmd(xbotSettings.LoggedInName, str, true);
+								botCmd = xbotSettings.CommandPrefix + "showlinked " + strAcct;
+								this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 								break;
 							case "LastSeen":
-								str = xbotSettings.CommandPrefix + "lastseen " + strAcct;
-								this.XbotCmd(xbotSettings.LoggedInName, str, true);
+								botCmd = xbotSettings.CommandPrefix + "lastseen " + strAcct;
+								this.XbotCmd(xbotSettings.LoggedInName, botCmd, true);
 								break;
 							case "Edit":
 								if(lvInChannel.SelectedItems.Count == 1)
