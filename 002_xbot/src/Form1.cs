@@ -2981,7 +2981,7 @@ namespace xbot
 					string strGold = "";
 					string strDots = "";
 
-					Parser.ParseStatInfo(Info, Client, out strCharTitle, out strCharName, out strCharLevel, out strCharMode, out strCharClass, out strWins, out strBestRace, out strIconTier, out strStrength, out strMagic, out strDexterity, out strVitality, out strGold, out strDots);
+					Parser.ParseStatInfo(Info, Client, out strCharTitle, out strCharName, out strCharLevel, out strCharMode, out strCharClass, out strWins, out strBestRace, out strIconTier, out strStrength, out strDexterity, out strMagic, out strVitality, out strGold, out strDots);
 					
 					tempitem.CharacterTitle = strCharTitle;
 					tempitem.CharacterName = strCharName;
