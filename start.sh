@@ -8,5 +8,5 @@ dotnet build xbot.slnx -nologo -v q
 mono stubs/chatserver/bin/Debug/net48/chatserver.exe 6112 &
 CHAT=$!
 trap 'kill $CHAT 2>/dev/null' EXIT
-cd 002_xbot/bin/Debug/net48
+cd xbot/bin/Debug/net48
 mono xbot.exe

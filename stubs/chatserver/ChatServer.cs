@@ -1,5 +1,5 @@
 // Stand-in for the game's chat server, which is not on these machines. It speaks the plain text
-// chat protocol the bot (002_xbot: Form1.Logon, Form1.SendToSocket, Parser.Parse) writes and reads:
+// chat protocol the bot (xbot: Form1.Logon, Form1.SendToSocket, Parser.Parse) writes and reads:
 // bytes 3 and 4, an account line and a password line, then slash commands and chat text; every
 // answer is one "NNNN WORD ..." line ending CRLF. Accounts and passwords are not checked.
 // Start: mono chatserver.exe [port]   (listens on 127.0.0.1, port 6112 when none is given)
